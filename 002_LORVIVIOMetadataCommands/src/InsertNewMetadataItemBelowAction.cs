@@ -1,0 +1,97 @@
+using LORVIVIO.Editor;
+using LORVIVIO.Editor.Model;
+using LORVIVIO.Metadata.Model.Definitions.Members;
+using LORVIVIO.Metadata.Model.Tunables;
+using LORVIVIO.Metadata.ViewModel.Tunables;
+using LORVIVIO.Project.Commands;
+using LORVIVIO.Project.Model;
+using System;
+using System.Linq;
+using System.Windows;
+
+namespace LORVIVIO.Metadata.Commands
+{
+    /// <summary>
+    /// <see cref="MetadataCommands.InsertNewMetadataItemBelow"/> Command logic.
+    /// </summary>
+    public class InsertNewMetadataItemBelowAction :
+        ButtonAction<MetadataCommandArgs, Model.Definitions.IStructure>
+    {
+        private LORVIVIO.Editor.CommandDefinition _definition;
+        public InsertNewMetadataItemBelowAction(MetadataCommandArgsResolver resolver, LORVIVIO.Editor.CommandDefinition definition)
+            : base(new ParameterResolverDelegate<MetadataCommandArgs>(resolver.Invoke))
+        {
+            _definition = definition;
+        }
+
+        public override bool CanExecute(
+            MetadataCommandArgs args, Model.Definitions.IStructure structure)
+        {
+            ITunableViewModel item = args.SelectedTunables.FirstOrDefault();
+            if (item == null)
+            {
+                return false;
+            }
+
+            IDynamicTunableParent parent = item.Model.Parent as IDynamicTunableParent;
+            if (parent == null)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public override void Execute(
+            MetadataCommandArgs args, Model.Definitions.IStructure structure)
+        {
+            ITunableViewModel item = args.SelectedTunables.FirstOrDefault();
+            if (item == null)
+            {
+                return;
+            }
+
+            ITunable tunable = item.Model as ITunable;
+            if (tunable == null)
+            {
+                return;
+            }
+
+            IDynamicTunableParent parent = tunable.Parent as IDynamicTunableParent;
+            if (parent == null)
+            {
+                return;
+            }
+
+            int index = parent.IndexOf(tunable);
+            if (index == -1)
+            {
+                return;
+            }
+
+            using (UndoRedoBatch undoRedo = new UndoRedoBatch(args.UndoEngine))
+            {
+                // Add the new item and change its pointer type if applicable.
+                ITunable newTunable = parent.InsertNewItem(index + 1);
+                PointerTunable pointer = newTunable as PointerTunable;
+                if (pointer != null)
+                {
+                    pointer.ChangePointerType(structure);
+                }
+
+                if (args.TunableSelectionDelegate != null && item.Parent != null)
+                {
+                    // The new sibling is looked up through the parent view model, since it is not
+                    // a child of the selected item.
+                    args.TunableSelectionDelegate(item.Parent[newTunable]);
+                }
+            }
+        }
+
+        protected override LORVIVIO.Editor.CommandDefinition CreateDefinition(
+            LORVIVIO.Editor.SolvitraRoutedCommand command)
+        {
+            return this._definition;
+        }
+    }
+}

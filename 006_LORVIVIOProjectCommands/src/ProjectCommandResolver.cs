@@ -1,0 +1,10 @@
+using LORVIVIO.Editor;
+
+namespace LORVIVIO.Project.Commands
+{
+    /// <summary>
+    /// Represents a method that can be used to resolve the command args parameter
+    /// from the command data context.
+    /// </summary>
+    public delegate ProjectCommandArgs ProjectCommandResolver(CommandData commandData);
+} // LORVIVIO.Project.Commands {Namespace}
