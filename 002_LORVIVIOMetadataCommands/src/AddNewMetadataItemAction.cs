@@ -61,8 +61,8 @@ namespace LORVIVIO.Metadata.Commands
 
             // The structure is validated before anything changes, so a badly defined type never
             // leaves a half-built item in the tree or on the undo stack.
-            ValidationResult validate = structure.Validate(true);
-            if (validate.HasErrors)
+            ValidationResult validate = structure == null ? null : structure.Validate(true);
+            if (validate != null && validate.HasErrors)
             {
                 IMessageBoxService messageBox = this.GetService<IMessageBoxService>();
                 // The type name fills {0}; each validation error is then appended on its own line

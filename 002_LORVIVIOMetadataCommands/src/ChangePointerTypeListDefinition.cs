@@ -1,4 +1,3 @@
-using LORVIVIO.Base.Configuration.Reports;
 using LORVIVIO.Editor;
 using LORVIVIO.Metadata.Model.Definitions;
 using LORVIVIO.Metadata.Model.Definitions.Members;

@@ -88,7 +88,7 @@ namespace LORVIVIO.Metadata.Commands
             // Process.Start throwing.
             if (!resourceExecutableInfo.Exists)
             {
-                messageService.ShowStandardErrorBox("Unable to resource as the specified converter doesn't exist {0}", null);
+                messageService.ShowStandardErrorBox(string.Format("Unable to resource as the specified converter doesn't exist {0}", resourceExecutable), null);
                 return;
             }
 

@@ -89,7 +89,7 @@ namespace LORVIVIO.Metadata.Commands
             FileInfo resourceExecutableInfo = new FileInfo(resourceExecutable);
             if (!resourceExecutableInfo.Exists)
             {
-                messageService.ShowStandardErrorBox("Unable to resource as the specified converter doesn't exist {0}", null);
+                messageService.ShowStandardErrorBox(string.Format("Unable to resource as the specified converter doesn't exist {0}", resourceExecutable), null);
                 return;
             }
 

@@ -1,9 +1,6 @@
 namespace LORVIVIO.Metadata.Commands
 {
-    using LORVIVIO.Base.Collections;
-    using LORVIVIO.Base.ConfigParser;
     using LORVIVIO.Editor;
-    using LORVIVIO.Metadata.Data;
     using LORVIVIO.Metadata.Model;
     using LORVIVIO.Metadata.Model.Definitions;
     using LORVIVIO.Project.Commands;

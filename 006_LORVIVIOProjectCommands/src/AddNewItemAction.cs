@@ -107,7 +107,7 @@ namespace LORVIVIO.Project.Commands
             while (true)
             {
                 projectAddService.ShowNewItemSelector(
-                    project, initialDirectory, initialFileName, ref definition, ref fullFilePath);
+                    project, initialDirectory, initialFileName, out definition, out fullFilePath);
 
                 // An empty definition or path from the selector is taken as cancellation.
                 if (definition == null || String.IsNullOrWhiteSpace(fullFilePath))

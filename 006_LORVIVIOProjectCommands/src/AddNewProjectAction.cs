@@ -99,7 +99,7 @@ namespace LORVIVIO.Project.Commands
             string initialDirectory = scope.DirectoryPath;
             ProjectDefinition definition = null;
             string projectFilePath = null;
-            projectAddService.ShowNewProjectSelector(collection, initialDirectory, ref definition, ref projectFilePath);
+            projectAddService.ShowNewProjectSelector(collection, initialDirectory, out definition, out projectFilePath);
             // An empty definition or path from the selector is taken as cancellation.
             if (definition == null || String.IsNullOrWhiteSpace(projectFilePath))
             {
@@ -110,11 +110,13 @@ namespace LORVIVIO.Project.Commands
             // relative conversion.
             ProjectItem newProjectItem = collection.Model.AddNewProjectItem(
                 "Project", projectFilePath);
+            if ((node is ProjectCollectionNode) == false)
+            {
+                newProjectItem.SetMetadata("Filter", node.Include, MetadataLevel.None);
+            }
 
             ProjectNode projNode = definition.CreateProjectNode();
-            // The parent is set to the collection even when the node is added under a selected
-            // folder.
-            projNode.SetParentAndModel(collection, newProjectItem);
+            projNode.SetParentAndModel(node, newProjectItem);
 
             byte[] contentsToWrite = definition.Template;
             // A failed variable replacement cancels after the project item was created but before

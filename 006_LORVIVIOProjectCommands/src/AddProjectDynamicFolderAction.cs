@@ -90,7 +90,7 @@ namespace LORVIVIO.Project.Commands
             String selectedFolderFilter = null;
             Boolean recurseFolders = false;
             if (!projectAddService.ShowAddNewDynamicFolder(
-                msgService, ref selectedFolderPath, ref selectedFolderFilter, ref recurseFolders))
+                msgService, out selectedFolderPath, out selectedFolderFilter, out recurseFolders))
             {
                 throw new OperationCanceledException();
             }

@@ -74,16 +74,11 @@ namespace LORVIVIO.Project.Commands
             string fullPath = null;
             // The selector fills all three values by reference; a missing definition or empty path
             // means the user cancelled.
-            projectAdd.ShowNewProjectSelector(collection, ref isMemoryFile, ref projectDefinition, ref fullPath);
+            projectAdd.ShowNewProjectSelector(collection, out isMemoryFile, out projectDefinition, out fullPath);
             if (projectDefinition == null || String.IsNullOrWhiteSpace(fullPath))
             {
                 throw new OperationCanceledException();
             }
-
-            // Create a new project model and node.
-            LORVIVIO.Project.Model.ProjectItem projectItem = collection.Model.AddNewProjectItem("Project", fullPath);
-            LORVIVIO.Project.ViewModel.ProjectNode newProject = projectDefinition.CreateProjectNode();
-            newProject.SetParentAndModel(collection, projectItem);
 
             // Serialise the project to the given file path.
             byte[] fileContents = projectDefinition.Template;
@@ -102,6 +97,11 @@ namespace LORVIVIO.Project.Commands
             {
                 closeAction.Execute(args);
             }
+
+            // Create a new project model and node.
+            LORVIVIO.Project.Model.ProjectItem projectItem = collection.Model.AddNewProjectItem("Project", fullPath);
+            LORVIVIO.Project.ViewModel.ProjectNode newProject = projectDefinition.CreateProjectNode();
+            newProject.SetParentAndModel(collection, projectItem);
 
             if (!Directory.Exists(Path.GetDirectoryName(fullPath)))
             {

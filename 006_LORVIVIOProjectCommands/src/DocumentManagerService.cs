@@ -941,7 +941,7 @@ namespace LORVIVIO.Project.Commands
             foreach (DocumentItem document in this.OpenedDocuments)
             {
                 ProjectDocumentItem projectItem = document as ProjectDocumentItem;
-                if (projectItem != null)
+                if (projectItem != null && projectItem.FileNode != null)
                 {
                     ProjectNode owningProject = projectItem.FileNode.ParentProject;
                     if (Object.ReferenceEquals(project, owningProject))
@@ -986,7 +986,7 @@ namespace LORVIVIO.Project.Commands
                 foreach (DocumentItem document in this.OpenedDocuments)
                 {
                     ProjectDocumentItem projectItem = document as ProjectDocumentItem;
-                    if (projectItem != null)
+                    if (projectItem != null && projectItem.FileNode != null)
                     {
                         ProjectNode owningProject = projectItem.FileNode.ParentProject;
                         if (Object.ReferenceEquals(project, owningProject))

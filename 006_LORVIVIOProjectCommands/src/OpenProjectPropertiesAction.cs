@@ -111,7 +111,7 @@ namespace LORVIVIO.Project.Commands
             {
                 // Any exception while building the property content is reported to the user and
                 // nothing is inserted.
-                messageBoxService.ShowStandardErrorBox(StringTable.FailedFileParsing.FormatInvariant(ex.Message), null);
+                messageBoxService.ShowStandardErrorBox(StringTable.FailedFileParsing.FormatInvariant(path, ex.Message), null);
                 return;
             }
 

@@ -1,4 +1,5 @@
 using LORVIVIO.Editor;
+using SharedCommands = LORVIVIO.Editor.SharedCommands;
 using LORVIVIO.Editor.Controls.Dock.ViewModel;
 using LORVIVIO.Project.ViewModel;
 

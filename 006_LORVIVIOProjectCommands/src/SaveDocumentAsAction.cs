@@ -1,5 +1,6 @@
 using LORVIVIO.Base.Extensions;
 using LORVIVIO.Editor;
+using SharedCommands = LORVIVIO.Editor.SharedCommands;
 using LORVIVIO.Editor.Controls.Dock.ViewModel;
 using LORVIVIO.Project.ViewModel;
 

@@ -1,4 +1,5 @@
 using LORVIVIO.Editor;
+using SharedCommands = LORVIVIO.Editor.SharedCommands;
 using LORVIVIO.Project.ViewModel;
 using System.Collections.Generic;
 using System.Linq;

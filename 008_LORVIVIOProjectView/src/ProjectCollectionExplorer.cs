@@ -15,9 +15,6 @@ using LORVIVIO.Editor.Model;
 using LORVIVIO.Editor.View;
 using LORVIVIO.Project.Model;
 using LORVIVIO.Project.ViewModel;
-using MessageBoxButton = LORVIVIO.Editor.MessageBoxButton;
-using MessageBoxImage = LORVIVIO.Editor.MessageBoxImage;
-using MessageBoxResult = LORVIVIO.Editor.MessageBoxResult;
 
 namespace LORVIVIO.Project.View
 {

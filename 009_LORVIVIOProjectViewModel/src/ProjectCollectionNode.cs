@@ -577,18 +577,7 @@ namespace LORVIVIO.Project.ViewModel
                 List<ProjectNode> projects = new List<ProjectNode>();
                 foreach (IHierarchyNode item in _selectedItems)
                 {
-                    // A selected project can be added twice: once directly here, and again below,
-                    // because the Contains check runs after it has already been added.
-                    ProjectNode project = item as ProjectNode;
-                    if (project != null)
-                    {
-                        projects.Add(project);
-                    }
-                    else
-                    {
-                        project = item.ParentProject;
-                    }
-
+                    ProjectNode project = item as ProjectNode ?? item.ParentProject;
                     if (project != null && !projects.Contains(project))
                     {
                         projects.Add(project);

@@ -408,8 +408,9 @@ namespace LORVIVIO.Project.ViewModel
                 // The array itself serves as the lock object for filling slots.
                 lock (_internalCommands)
                 {
-                    // This tests the local copy read before the lock, so it is always true here;
-                    // another thread that filled the slot meanwhile may have its command replaced.
+                    // The slot is read again under the lock, so a command another thread made
+                    // meanwhile is kept.
+                    command = _internalCommands[index];
                     if (command == null)
                     {
                         // The icon passed by whichever caller first creates the command is the one

@@ -16,5 +16,41 @@ namespace LORVIVIO.Base.Extensions
         {
             return String.Format(CultureInfo.InvariantCulture, format, args);
         }
+
+        /// <summary>
+        /// Formats the string with the current culture.
+        /// </summary>
+        public static String FormatCurrent(this String format, params Object[] args)
+        {
+            return String.Format(CultureInfo.CurrentCulture, format, args);
+        }
+
+        /// <summary>
+        /// Splits the string at the separator; a null or empty string gives an empty array.
+        /// </summary>
+        public static String[] SafeSplit(this String value, Char separator, Boolean removeEmptyEntries)
+        {
+            if (String.IsNullOrEmpty(value))
+            {
+                return new String[0];
+            }
+
+            StringSplitOptions options = removeEmptyEntries ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None;
+            return value.Split(new Char[] { separator }, options);
+        }
     } // StringExtensions
+
+    /// <summary>
+    /// Culture-invariant conversions of numbers to strings.
+    /// </summary>
+    public static class NumericExtensions
+    {
+        /// <summary>
+        /// Converts the value to a string with the invariant culture.
+        /// </summary>
+        public static String ToStringInvariant(this Int32 value)
+        {
+            return value.ToString(CultureInfo.InvariantCulture);
+        }
+    } // NumericExtensions
 } // LORVIVIO.Base.Extensions

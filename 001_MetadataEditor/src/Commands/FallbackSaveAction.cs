@@ -30,9 +30,9 @@ namespace MetadataEditor.Commands
         public override bool CanExecute(ProjectCommandArgs args)
         {
             String itemText = "Save Selected Items";
-            RockstarCommandManager.UpdateItemText(RockstarCommands.Save, itemText);
+            SolvitraCommandManager.UpdateItemText(SolvitraCommands.Save, itemText);
             itemText = "Save Selected Items As...";
-            RockstarCommandManager.UpdateItemText(RockstarCommands.SaveAs, itemText);
+            SolvitraCommandManager.UpdateItemText(SolvitraCommands.SaveAs, itemText);
             return false;
         }
 

@@ -161,9 +161,81 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         /// <summary>
         ///   Looks up a localized string similar to Metadata.
         /// </summary>
-        internal static string InsertNewMetadataItemAboveCateory {
+        internal static string CopyTunableNameCategory {
             get {
-                return ResourceManager.GetString("InsertNewMetadataItemAboveCateory", resourceCulture);
+                return ResourceManager.GetString("CopyTunableNameCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copies the names of the selected tunables to the clipboard..
+        /// </summary>
+        internal static string CopyTunableNameDescription {
+            get {
+                return ResourceManager.GetString("CopyTunableNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string CopyTunableNameKeyGestures {
+            get {
+                return ResourceManager.GetString("CopyTunableNameKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy Name.
+        /// </summary>
+        internal static string CopyTunableNameName {
+            get {
+                return ResourceManager.GetString("CopyTunableNameName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Metadata.
+        /// </summary>
+        internal static string CopyTunableTypeCategory {
+            get {
+                return ResourceManager.GetString("CopyTunableTypeCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copies the types of the selected tunables to the clipboard..
+        /// </summary>
+        internal static string CopyTunableTypeDescription {
+            get {
+                return ResourceManager.GetString("CopyTunableTypeDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string CopyTunableTypeKeyGestures {
+            get {
+                return ResourceManager.GetString("CopyTunableTypeKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copy Type.
+        /// </summary>
+        internal static string CopyTunableTypeName {
+            get {
+                return ResourceManager.GetString("CopyTunableTypeName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Metadata.
+        /// </summary>
+        internal static string InsertNewMetadataItemAboveCategory {
+            get {
+                return ResourceManager.GetString("InsertNewMetadataItemAboveCategory", resourceCulture);
             }
         }
         
@@ -179,9 +251,9 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         /// <summary>
         ///   Looks up a localized string similar to None.
         /// </summary>
-        internal static string InsertNewMetadataItemAboveKeyCategory {
+        internal static string InsertNewMetadataItemAboveKeyGestures {
             get {
-                return ResourceManager.GetString("InsertNewMetadataItemAboveKeyCategory", resourceCulture);
+                return ResourceManager.GetString("InsertNewMetadataItemAboveKeyGestures", resourceCulture);
             }
         }
         
@@ -197,14 +269,14 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         /// <summary>
         ///   Looks up a localized string similar to Metadata.
         /// </summary>
-        internal static string InsertNewMetadataItemBelowCateory {
+        internal static string InsertNewMetadataItemBelowCategory {
             get {
-                return ResourceManager.GetString("InsertNewMetadataItemBelowCateory", resourceCulture);
+                return ResourceManager.GetString("InsertNewMetadataItemBelowCategory", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Adds a new instance of this tunable above this tunable.
+        ///   Looks up a localized string similar to Adds a new instance of this tunable below this tunable.
         /// </summary>
         internal static string InsertNewMetadataItemBelowDescription {
             get {
@@ -215,9 +287,9 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         /// <summary>
         ///   Looks up a localized string similar to None.
         /// </summary>
-        internal static string InsertNewMetadataItemBelowKeyCategory {
+        internal static string InsertNewMetadataItemBelowKeyGestures {
             get {
-                return ResourceManager.GetString("InsertNewMetadataItemBelowKeyCategory", resourceCulture);
+                return ResourceManager.GetString("InsertNewMetadataItemBelowKeyGestures", resourceCulture);
             }
         }
         
@@ -240,11 +312,29 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Moves the selected tunable down one place in its parent..
+        /// </summary>
+        internal static string MoveMetadataItemDownDescription {
+            get {
+                return ResourceManager.GetString("MoveMetadataItemDownDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to None.
         /// </summary>
         internal static string MoveMetadataItemDownKeyGestures {
             get {
                 return ResourceManager.GetString("MoveMetadataItemDownKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move Down.
+        /// </summary>
+        internal static string MoveMetadataItemDownName {
+            get {
+                return ResourceManager.GetString("MoveMetadataItemDownName", resourceCulture);
             }
         }
         
@@ -258,11 +348,29 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Moves the selected tunable up one place in its parent..
+        /// </summary>
+        internal static string MoveMetadataItemUpDescription {
+            get {
+                return ResourceManager.GetString("MoveMetadataItemUpDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to None.
         /// </summary>
         internal static string MoveMetadataItemUpKeyGestures {
             get {
                 return ResourceManager.GetString("MoveMetadataItemUpKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move Up.
+        /// </summary>
+        internal static string MoveMetadataItemUpName {
+            get {
+                return ResourceManager.GetString("MoveMetadataItemUpName", resourceCulture);
             }
         }
         
@@ -299,6 +407,78 @@ namespace LORVIVIO.Metadata.Commands.Resources {
         internal static string ResetToDefaultName {
             get {
                 return ResourceManager.GetString("ResetToDefaultName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Metadata.
+        /// </summary>
+        internal static string ResourceFileCategory {
+            get {
+                return ResourceManager.GetString("ResourceFileCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Runs the project's resource converter on the active document..
+        /// </summary>
+        internal static string ResourceFileDescription {
+            get {
+                return ResourceManager.GetString("ResourceFileDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string ResourceFileKeyGestures {
+            get {
+                return ResourceManager.GetString("ResourceFileKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Resource Selected Item.
+        /// </summary>
+        internal static string ResourceFileName {
+            get {
+                return ResourceManager.GetString("ResourceFileName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Metadata.
+        /// </summary>
+        internal static string SaveAndResourceFileCategory {
+            get {
+                return ResourceManager.GetString("SaveAndResourceFileCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saves the active document and runs the project's resource converter on it..
+        /// </summary>
+        internal static string SaveAndResourceFileDescription {
+            get {
+                return ResourceManager.GetString("SaveAndResourceFileDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string SaveAndResourceFileKeyGestures {
+            get {
+                return ResourceManager.GetString("SaveAndResourceFileKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save and Resource Selected Item.
+        /// </summary>
+        internal static string SaveAndResourceFileName {
+            get {
+                return ResourceManager.GetString("SaveAndResourceFileName", resourceCulture);
             }
         }
         

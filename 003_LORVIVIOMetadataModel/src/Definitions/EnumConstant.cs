@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using LORVIVIO.Base.Extensions;
 using LORVIVIO.Editor;
@@ -174,11 +175,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
             this._description = other._description;
             this._rawValue = other._rawValue;
             this._value = other._value;
-            if (other.HideFrom != null)
-            {
-                // This goes through the setter, which joins the items with ", ".
-                this.HideFrom = other.HideFrom.Clone() as string[];
-            }
+            this._hideFrom = other._hideFrom;
              _enumeration = enumeration;
 
             _unrecognisedAttributes = new HashSet<String>();
@@ -304,7 +301,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
                 {
                     return new String[0];
                 }
-                return _hideFrom.Split(new char[] { ',' });
+                return _hideFrom.Split(new char[] { ',' }).Select(s => s.Trim()).ToArray();
             }
             set
             {
@@ -590,7 +587,8 @@ namespace LORVIVIO.Metadata.Model.Definitions
                 result.AddError(emptyNameText, this.Location);
             }
 
-            // _validValue is updated only by GetValue.
+            // _validValue is updated only by GetValue, which the first read of Value runs.
+            long value = this.Value;
             if (!_validValue)
             {
                 String valueText = Resources.StringTable.EnumConstantValueParseError;
@@ -672,7 +670,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
             {
                 // Numbers are tried first, through the dictionary's conversion. Names are looked
                 // up only when that fails.
-                TryResult<long> result = this.Dictionary.TryTo(value, 0);
+                TryResult<long> result = this.Dictionary.TryTo<long>(value, 0);
                 if (result.Success)
                 {
                     return result.Value;

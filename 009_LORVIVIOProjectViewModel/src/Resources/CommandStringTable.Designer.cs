@@ -230,6 +230,42 @@ namespace LORVIVIO.Project.ViewModel.Resources {
         /// <summary>
         ///   Looks up a localized string similar to Solution.
         /// </summary>
+        internal static string AddProjectDynamicFolderCategory {
+            get {
+                return ResourceManager.GetString("AddProjectDynamicFolderCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Adds a new dynamic folder to this project, filled with the files that match its filters..
+        /// </summary>
+        internal static string AddProjectDynamicFolderDescription {
+            get {
+                return ResourceManager.GetString("AddProjectDynamicFolderDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        internal static string AddProjectDynamicFolderKeyGestures {
+            get {
+                return ResourceManager.GetString("AddProjectDynamicFolderKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Dynamic Folder....
+        /// </summary>
+        internal static string AddProjectDynamicFolderName {
+            get {
+                return ResourceManager.GetString("AddProjectDynamicFolderName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Solution.
+        /// </summary>
         internal static string AddProjectFolderCategory {
             get {
                 return ResourceManager.GetString("AddProjectFolderCategory", resourceCulture);
@@ -518,6 +554,42 @@ namespace LORVIVIO.Project.ViewModel.Resources {
         /// <summary>
         ///   Looks up a localized string similar to All.
         /// </summary>
+        internal static string OpenDocumentFromProjectCategory {
+            get {
+                return ResourceManager.GetString("OpenDocumentFromProjectCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Opens this document..
+        /// </summary>
+        internal static string OpenDocumentFromProjectDescription {
+            get {
+                return ResourceManager.GetString("OpenDocumentFromProjectDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        internal static string OpenDocumentFromProjectKeyGestures {
+            get {
+                return ResourceManager.GetString("OpenDocumentFromProjectKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open Document.
+        /// </summary>
+        internal static string OpenDocumentFromProjectName {
+            get {
+                return ResourceManager.GetString("OpenDocumentFromProjectName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All.
+        /// </summary>
         internal static string OpenFileFromProjectCategory {
             get {
                 return ResourceManager.GetString("OpenFileFromProjectCategory", resourceCulture);
@@ -656,6 +728,42 @@ namespace LORVIVIO.Project.ViewModel.Resources {
         internal static string OpenProjectPropertiesName {
             get {
                 return ResourceManager.GetString("OpenProjectPropertiesName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        internal static string RegenerateCategory {
+            get {
+                return ResourceManager.GetString("RegenerateCategory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Regenerates the contents of this dynamic folder from the files on disk..
+        /// </summary>
+        internal static string RegenerateDescription {
+            get {
+                return ResourceManager.GetString("RegenerateDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        internal static string RegenerateKeyGestures {
+            get {
+                return ResourceManager.GetString("RegenerateKeyGestures", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Regenerate.
+        /// </summary>
+        internal static string RegenerateName {
+            get {
+                return ResourceManager.GetString("RegenerateName", resourceCulture);
             }
         }
         

@@ -47,10 +47,9 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         private const String ArrayTypeRanged = "atRangeArray";
 
         /// <summary>
-        /// The trailing space is part of the attribute name, so reads and writes look for
-        /// "addGroupWidget " exactly.
+        /// Name of the xml attribute specifying whether the array widgets are grouped.
         /// </summary>
-        private const String XmlGroupWidgetsAttr = "addGroupWidget ";
+        private const String XmlGroupWidgetsAttr = "addGroupWidget";
 
         private const String XmlIndexBitsAttr = "indexBits";
 

@@ -159,9 +159,8 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
                     return new String[] {};
                 }
 
-                // Entries are not trimmed, so text written by the setter as "a, b" reads back as
-                // "a" and " b", with a leading space.
-                return _hideFrom.Split(new Char[] { ',' });
+                // Entries are trimmed, so text written by the setter as "a, b" reads back as "a", "b".
+                return _hideFrom.Split(new Char[] { ',' }).Select(s => s.Trim()).ToArray();
             }
 
             set 

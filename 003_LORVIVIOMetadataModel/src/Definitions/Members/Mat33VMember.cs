@@ -1,0 +1,75 @@
+using System;
+using System.Xml;
+using LORVIVIO.Base.Logging;
+using LORVIVIO.Metadata.Model.Tunables;
+
+namespace LORVIVIO.Metadata.Model.Definitions.Members
+{
+    /// <summary>
+    /// The "Mat33V" member: a 3x3 vectorised float matrix.
+    /// </summary>
+    public class Mat33VMember : FloatVectorMemberBase
+    {
+        #region Constructors
+        /// <summary>
+        /// Copy constructor, defining a new instance of the <see cref="Mat33VMember"/> class.
+        /// </summary>
+        public Mat33VMember(Mat33VMember other, IStructure structure)
+            : base(other, structure)
+        {
+        }
+
+        /// <summary>
+        /// XML constructor, defining a new instance of the <see cref="Mat33VMember"/> class.
+        /// </summary>
+        public Mat33VMember(XmlReader reader, IStructure structure)
+            : base(reader, structure)
+        {
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets the type name of this member.
+        /// </summary>
+        public override String TypeName
+        {
+            get { return "Mat33V"; }
+        }
+
+        /// <summary>
+        /// Gets the number of components, 9.
+        /// </summary>
+        public override int ComponentCount
+        {
+            get { return 9; }
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Creates a new tunable for this member.
+        /// </summary>
+        public override ITunable CreateTunable(ITunableParent parent)
+        {
+            return new Mat33VTunable(this, parent);
+        }
+
+        /// <summary>
+        /// Creates a new tunable for this member from the specified xml reader.
+        /// </summary>
+        public override ITunable CreateTunable(XmlReader reader, ITunableParent parent, ILog log)
+        {
+            return new Mat33VTunable(reader, this, parent, log);
+        }
+
+        /// <summary>
+        /// Creates a copy of this member in the same structure.
+        /// </summary>
+        public override Object DeepClone()
+        {
+            return new Mat33VMember(this, this.Structure);
+        }
+        #endregion
+    } // Mat33VMember
+} // LORVIVIO.Metadata.Model.Definitions.Members

@@ -1,0 +1,75 @@
+using System;
+using System.Xml;
+using LORVIVIO.Base.Logging;
+using LORVIVIO.Metadata.Model.Tunables;
+
+namespace LORVIVIO.Metadata.Model.Definitions.Members
+{
+    /// <summary>
+    /// The "Matrix44" member: a 4x4 float matrix.
+    /// </summary>
+    public class Matrix44Member : FloatVectorMemberBase
+    {
+        #region Constructors
+        /// <summary>
+        /// Copy constructor, defining a new instance of the <see cref="Matrix44Member"/> class.
+        /// </summary>
+        public Matrix44Member(Matrix44Member other, IStructure structure)
+            : base(other, structure)
+        {
+        }
+
+        /// <summary>
+        /// XML constructor, defining a new instance of the <see cref="Matrix44Member"/> class.
+        /// </summary>
+        public Matrix44Member(XmlReader reader, IStructure structure)
+            : base(reader, structure)
+        {
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets the type name of this member.
+        /// </summary>
+        public override String TypeName
+        {
+            get { return "Matrix44"; }
+        }
+
+        /// <summary>
+        /// Gets the number of components, 16.
+        /// </summary>
+        public override int ComponentCount
+        {
+            get { return 16; }
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Creates a new tunable for this member.
+        /// </summary>
+        public override ITunable CreateTunable(ITunableParent parent)
+        {
+            return new Matrix44Tunable(this, parent);
+        }
+
+        /// <summary>
+        /// Creates a new tunable for this member from the specified xml reader.
+        /// </summary>
+        public override ITunable CreateTunable(XmlReader reader, ITunableParent parent, ILog log)
+        {
+            return new Matrix44Tunable(reader, this, parent, log);
+        }
+
+        /// <summary>
+        /// Creates a copy of this member in the same structure.
+        /// </summary>
+        public override Object DeepClone()
+        {
+            return new Matrix44Member(this, this.Structure);
+        }
+        #endregion
+    } // Matrix44Member
+} // LORVIVIO.Metadata.Model.Definitions.Members

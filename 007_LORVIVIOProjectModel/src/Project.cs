@@ -1,0 +1,395 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
+using LORVIVIO.Base.Extensions;
+
+namespace LORVIVIO.Project.Model
+{
+    /// <summary>
+    /// A project file: properties plus typed items whose relative includes are resolved against
+    /// the file's directory. Inside a collection the same object is the collection's "Project"
+    /// item, and its path is that item's include.
+    /// </summary>
+    public class Project : ProjectItem, IProjectItemScope
+    {
+        #region Private Fields
+        /// <summary>
+        /// The items in file order.
+        /// </summary>
+        private readonly List<ProjectItem> _items = new List<ProjectItem>();
+
+        /// <summary>
+        /// The properties by case-insensitive name.
+        /// </summary>
+        private readonly Dictionary<String, String> _properties = new Dictionary<String, String>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The path of a project that is not an item of another scope.
+        /// </summary>
+        private String _fullPath;
+        #endregion // Private Fields
+
+        #region Constructors
+        /// <summary>
+        /// Initialises a new instance of the <see cref="Project"/> class that stands on its own.
+        /// </summary>
+        public Project()
+            : base(null, "Project", null)
+        {
+        }
+
+        /// <summary>
+        /// Initialises a new instance of the <see cref="Project"/> class as an item of a scope.
+        /// </summary>
+        internal Project(IProjectItemScope scope, String itemType, String include)
+            : base(scope, itemType, include)
+        {
+        }
+        #endregion // Constructors
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the path of the file; null while it has none. Relative includes are
+        /// rebased when the directory changes.
+        /// </summary>
+        public String FullPath
+        {
+            get { return Scope == null ? _fullPath : IncludeFullPath; }
+            set
+            {
+                String oldDirectory = DirectoryPath;
+                if (Scope == null)
+                {
+                    _fullPath = value;
+                }
+                else
+                {
+                    UpdateIncludeValueFromPathChange(value);
+                }
+
+                String newDirectory = DirectoryPath;
+                if (oldDirectory == null || newDirectory == null || String.Equals(oldDirectory, newDirectory))
+                {
+                    return;
+                }
+
+                foreach (ProjectItem item in _items)
+                {
+                    if (!item.IsFolder && !Path.IsPathRooted(item.Include))
+                    {
+                        String full = Path.GetFullPath(Path.Combine(oldDirectory, item.Include));
+                        item.Include = MakeRelative(newDirectory, full);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets the file name without extension, or null while the file has no path.
+        /// </summary>
+        public String Name
+        {
+            get { return FullPath == null ? null : Path.GetFileNameWithoutExtension(FullPath); }
+        }
+
+        /// <summary>
+        /// Gets the directory of the file, or null while it has no path.
+        /// </summary>
+        public String DirectoryPath
+        {
+            get { return FullPath == null ? null : Path.GetDirectoryName(FullPath); }
+        }
+
+        /// <summary>
+        /// Gets a snapshot of all items.
+        /// </summary>
+        public IEnumerable<ProjectItem> Items
+        {
+            get { return _items.ToList(); }
+        }
+
+        /// <summary>
+        /// Gets a snapshot of the items of the specified type.
+        /// </summary>
+        public IEnumerable<ProjectItem> this[String itemType]
+        {
+            get { return _items.Where(i => String.Equals(i.ItemType, itemType, StringComparison.OrdinalIgnoreCase)).ToList(); }
+        }
+
+        /// <summary>
+        /// Gets the properties of the file.
+        /// </summary>
+        public IEnumerable<KeyValuePair<String, String>> Properties
+        {
+            get { return _properties.ToList(); }
+        }
+        #endregion // Properties
+
+        #region Methods
+        /// <summary>
+        /// Adds a new item; a "Project" item is itself a loadable project.
+        /// </summary>
+        public ProjectItem AddNewProjectItem(String itemType, String include)
+        {
+            ProjectItem item = String.Equals(itemType, "Project", StringComparison.OrdinalIgnoreCase) ?
+                new Project(this, itemType, include) : new ProjectItem(this, itemType, include);
+            _items.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// Returns the first item with the specified include (case-insensitive), or null.
+        /// </summary>
+        public ProjectItem Find(String include)
+        {
+            return _items.FirstOrDefault(i => String.Equals(i.Include, include, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Removes the specified item.
+        /// </summary>
+        public void RemoveProjectItem(ProjectItem item)
+        {
+            _items.Remove(item);
+        }
+
+        /// <summary>
+        /// Returns the include, with a number appended if another item already has it.
+        /// </summary>
+        public String GetUniqueInclude(String include)
+        {
+            return MakeUnique(include, String.Empty, name => Find(name) != null);
+        }
+
+        /// <summary>
+        /// Returns the file name, with a number before its first dot if an item already has it.
+        /// </summary>
+        public String GetUniqueFilename(String fileName)
+        {
+            int dot = fileName.IndexOf('.');
+            String stem = dot < 0 ? fileName : fileName.Substring(0, dot);
+            String extension = dot < 0 ? String.Empty : fileName.Substring(dot);
+            return MakeUnique(stem, extension, name => _items.Any(
+                i => String.Equals(Path.GetFileName(i.Include), name, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        /// <summary>
+        /// Renames a folder: the folder, the folders under it and the "Filter" of the items in
+        /// them take the new include.
+        /// </summary>
+        public void RenameFolder(String include, String newInclude)
+        {
+            foreach (ProjectItem item in _items)
+            {
+                item.ReplaceFolder(include, newInclude);
+            }
+        }
+
+        /// <summary>
+        /// Returns the named property, or null when it is not set.
+        /// </summary>
+        public String GetProperty(String name)
+        {
+            String value;
+            return _properties.TryGetValue(name, out value) ? value : null;
+        }
+
+        /// <summary>
+        /// Returns the named property resolved against the file's directory, or null.
+        /// </summary>
+        public String GetPropertyAsFullPath(String name)
+        {
+            String value = GetProperty(name);
+            if (value == null || DirectoryPath == null)
+            {
+                return value;
+            }
+
+            return Path.GetFullPath(Path.Combine(DirectoryPath, value));
+        }
+
+        /// <summary>
+        /// Sets the named property; a null value removes it.
+        /// </summary>
+        public void SetProperty(String name, String value)
+        {
+            if (value == null)
+            {
+                _properties.Remove(name);
+                return;
+            }
+
+            _properties[name] = value;
+        }
+
+        /// <summary>
+        /// Loads the file at the specified path, then the file of each other metadata level that
+        /// exists beside it.
+        /// </summary>
+        /// <exception cref="ProjectLoadException">
+        /// When a file cannot be read or parsed, an item has no include or metadata overrides a
+        /// built-in name. The project is left empty.
+        /// </exception>
+        public void Load(String fullPath)
+        {
+            Unload();
+            if (Scope == null)
+            {
+                _fullPath = fullPath;
+            }
+
+            try
+            {
+                Read(fullPath, MetadataLevel.NonVolatile, true);
+                foreach (MetadataLevel level in Enum.GetValues(typeof(MetadataLevel)))
+                {
+                    String extension = MetadataLevelUtil.GetExtensionAttribute(level);
+                    if (!String.IsNullOrEmpty(extension) && File.Exists(fullPath + extension))
+                    {
+                        Read(fullPath + extension, level, false);
+                    }
+                }
+            }
+            catch
+            {
+                Unload();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Removes every item and property; a project on its own also loses its path.
+        /// </summary>
+        public void Unload()
+        {
+            _items.Clear();
+            _properties.Clear();
+            if (Scope == null)
+            {
+                _fullPath = null;
+            }
+        }
+
+        /// <summary>
+        /// Writes the part of the file that belongs to the given level: for the non-volatile
+        /// level the properties and every item, otherwise only the items with metadata at it.
+        /// </summary>
+        public Boolean Save(Stream stream, MetadataLevel level)
+        {
+            Boolean main = (level & MetadataLevel.NonVolatile) != 0;
+            XElement root = new XElement("Project");
+            if (main && _properties.Count > 0)
+            {
+                root.Add(new XElement("PropertyGroup", _properties.Select(p => new XElement(p.Key, p.Value))));
+            }
+
+            XElement group = new XElement("ItemGroup");
+            foreach (ProjectItem item in _items)
+            {
+                XElement element = item.ToXml(level);
+                if (main || element.HasElements)
+                {
+                    group.Add(element);
+                }
+            }
+
+            root.Add(group);
+            new XDocument(root).Save(stream);
+            return true;
+        }
+
+        /// <summary>
+        /// Adds an existing item moved here from another scope.
+        /// </summary>
+        internal void AddItem(ProjectItem item)
+        {
+            _items.Add(item);
+        }
+
+        /// <summary>
+        /// Reads one file: properties and items from the main file; from a level's own file only
+        /// metadata for the items already read.
+        /// </summary>
+        private void Read(String path, MetadataLevel level, Boolean main)
+        {
+            XDocument document;
+            try
+            {
+                document = XDocument.Load(path);
+            }
+            catch (XmlException ex)
+            {
+                throw ProjectLoadException.XmlException(path, ex);
+            }
+            catch (Exception ex)
+            {
+                throw ProjectLoadException.GenericException(path, ex);
+            }
+
+            foreach (XElement group in document.Root.Elements())
+            {
+                if (group.Name.LocalName == "PropertyGroup" && main)
+                {
+                    foreach (XElement property in group.Elements())
+                    {
+                        _properties[property.Name.LocalName] = property.Value;
+                    }
+                }
+                else if (group.Name.LocalName == "ItemGroup")
+                {
+                    foreach (XElement element in group.Elements())
+                    {
+                        ReadItem(element, path, level, main);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads one item element with its metadata.
+        /// </summary>
+        private void ReadItem(XElement element, String path, MetadataLevel level, Boolean main)
+        {
+            String itemType = element.Name.LocalName;
+            XAttribute include = element.Attribute("Include");
+            if (include == null)
+            {
+                throw ProjectLoadException.MissingInclude(itemType, path);
+            }
+
+            ProjectItem item = main ? AddNewProjectItem(itemType, include.Value) : _items.FirstOrDefault(
+                i => String.Equals(i.ItemType, itemType) && String.Equals(i.Include, include.Value));
+            foreach (XElement metadata in element.Elements())
+            {
+                String name = metadata.Name.LocalName;
+                if (String.Equals(name, FullPathName, StringComparison.OrdinalIgnoreCase))
+                {
+                    throw ProjectLoadException.BuiltinOverride(name, path);
+                }
+
+                if (item != null)
+                {
+                    item.SetMetadata(name, metadata.Value, level);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns stem + suffix, or the first stem + number + suffix not in use.
+        /// </summary>
+        private static String MakeUnique(String stem, String suffix, Func<String, Boolean> inUse)
+        {
+            String candidate = stem + suffix;
+            for (int i = 1; inUse(candidate); i++)
+            {
+                candidate = stem + i.ToStringInvariant() + suffix;
+            }
+
+            return candidate;
+        }
+        #endregion // Methods
+    } // Project
+} // LORVIVIO.Project.Model

@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using LORVIVIO.Editor.Model;
+
+namespace LORVIVIO.Project.Model
+{
+    /// <summary>
+    /// A typed item of a project or collection file: an include plus named metadata values.
+    /// Metadata names are case-insensitive; "FullPath" is built in and derived from the include.
+    /// </summary>
+    public class ProjectItem : IModel
+    {
+        #region Constants
+        /// <summary>
+        /// The built-in metadata name that resolves the include against the scope's directory.
+        /// </summary>
+        internal const String FullPathName = "FullPath";
+        #endregion // Constants
+
+        #region Private Fields
+        /// <summary>
+        /// The item type, which is the item's element name in the file.
+        /// </summary>
+        private readonly String _itemType;
+
+        /// <summary>
+        /// The private field for the <see cref="Scope"/> property.
+        /// </summary>
+        private IProjectItemScope _scope;
+
+        /// <summary>
+        /// The private field for the <see cref="Parent"/> property.
+        /// </summary>
+        private IModel _parent;
+
+        /// <summary>
+        /// The metadata values with the level each is kept at, by case-insensitive name.
+        /// </summary>
+        private readonly Dictionary<String, KeyValuePair<String, MetadataLevel>> _metadata =
+            new Dictionary<String, KeyValuePair<String, MetadataLevel>>(StringComparer.OrdinalIgnoreCase);
+        #endregion // Private Fields
+
+        #region Constructors
+        /// <summary>
+        /// Initialises a new instance of the <see cref="ProjectItem"/> class in the given scope.
+        /// </summary>
+        internal ProjectItem(IProjectItemScope scope, String itemType, String include)
+        {
+            _scope = scope;
+            _parent = scope as IModel;
+            _itemType = itemType;
+            Include = include;
+        }
+        #endregion // Constructors
+
+        #region Properties
+        /// <summary>
+        /// Gets the item type.
+        /// </summary>
+        public String ItemType
+        {
+            get { return _itemType; }
+        }
+
+        /// <summary>
+        /// Gets the include: a path relative to the scope's directory, an absolute path, or for
+        /// folders a backslash-separated virtual path.
+        /// </summary>
+        public String Include { get; internal set; }
+
+        /// <summary>
+        /// Gets the project or collection that holds this item.
+        /// </summary>
+        public IProjectItemScope Scope
+        {
+            get { return _scope; }
+        }
+
+        /// <summary>
+        /// Gets the model this item sits under: its folder item, or its scope.
+        /// </summary>
+        public IModel Parent
+        {
+            get { return _parent; }
+        }
+
+        /// <summary>
+        /// Gets the undo engine; project items record no undo.
+        /// </summary>
+        public UndoEngine UndoEngine
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether this is a "Folder" item, whose include is a virtual
+        /// path rather than a file path.
+        /// </summary>
+        internal Boolean IsFolder
+        {
+            get { return String.Equals(_itemType, "Folder", StringComparison.OrdinalIgnoreCase); }
+        }
+
+        /// <summary>
+        /// Gets the include resolved against the scope's directory (absolute includes as they
+        /// are; the include itself while the scope has no path).
+        /// </summary>
+        internal String IncludeFullPath
+        {
+            get
+            {
+                String directory = _scope == null ? null : _scope.DirectoryPath;
+                if (directory == null || Include == null || Path.IsPathRooted(Include))
+                {
+                    return Include;
+                }
+
+                return Path.GetFullPath(Path.Combine(directory, Include));
+            }
+        }
+        #endregion // Properties
+
+        #region Methods
+        /// <summary>
+        /// Returns the named metadata value, or null when it is not set.
+        /// </summary>
+        public String GetMetadata(String name)
+        {
+            if (String.Equals(name, FullPathName, StringComparison.OrdinalIgnoreCase))
+            {
+                return IncludeFullPath;
+            }
+
+            KeyValuePair<String, MetadataLevel> value;
+            return _metadata.TryGetValue(name, out value) ? value.Key : null;
+        }
+
+        /// <summary>
+        /// Returns the named metadata value parsed as a boolean, or the default when it is not
+        /// set or not a boolean.
+        /// </summary>
+        public Boolean GetMetadataAsBool(String name, Boolean defaultValue)
+        {
+            Boolean result;
+            return Boolean.TryParse(GetMetadata(name), out result) ? result : defaultValue;
+        }
+
+        /// <summary>
+        /// Sets the named metadata value at the given level; a null value removes it.
+        /// </summary>
+        public void SetMetadata(String name, String value, MetadataLevel level)
+        {
+            if (value == null)
+            {
+                _metadata.Remove(name);
+                return;
+            }
+
+            _metadata[name] = new KeyValuePair<String, MetadataLevel>(value, level);
+        }
+
+        /// <summary>
+        /// Moves this item to another scope. Its include is rebased onto the new scope's
+        /// directory, except for folders, whose includes are virtual paths.
+        /// </summary>
+        public void ChangeProjectScope(IProjectItemScope newScope)
+        {
+            String fullPath = IncludeFullPath;
+            _scope.RemoveProjectItem(this);
+            ((Project)newScope).AddItem(this);
+            _scope = newScope;
+            if (!IsFolder)
+            {
+                Include = MakeInclude(fullPath);
+            }
+        }
+
+        /// <summary>
+        /// Puts this item under another model: a folder item, recorded as the "Filter" metadata,
+        /// or its scope, which clears the filter.
+        /// </summary>
+        public void ChangeParent(IModel newParent)
+        {
+            _parent = newParent;
+            ProjectItem folder = newParent as ProjectItem;
+            String filter = (folder == null || folder is IProjectItemScope) ? null : folder.Include;
+            SetMetadata("Filter", filter, MetadataLevel.NonVolatile);
+        }
+
+        /// <summary>
+        /// Updates the include after the item's file has moved to the specified path.
+        /// </summary>
+        /// <returns>
+        /// True if the include changed; otherwise, false.
+        /// </returns>
+        public Boolean UpdateIncludeValueFromPathChange(String newFullPath)
+        {
+            String include = MakeInclude(newFullPath);
+            if (String.Equals(include, Include))
+            {
+                return false;
+            }
+
+            Include = include;
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the include for the specified full path: relative to the scope's directory,
+        /// unless this item's include is absolute or the scope has no path.
+        /// </summary>
+        internal String MakeInclude(String fullPath)
+        {
+            String directory = _scope == null ? null : _scope.DirectoryPath;
+            if (directory == null || (Include != null && Path.IsPathRooted(Include)))
+            {
+                return fullPath;
+            }
+
+            return MakeRelative(directory, fullPath);
+        }
+
+        /// <summary>
+        /// Follows a folder rename: a folder include or "Filter" equal to the old include, or
+        /// under it, takes the new include in its place.
+        /// </summary>
+        internal void ReplaceFolder(String include, String newInclude)
+        {
+            if (IsFolder)
+            {
+                Include = ReplaceFolder(Include, include, newInclude);
+            }
+
+            KeyValuePair<String, MetadataLevel> filter;
+            if (_metadata.TryGetValue("Filter", out filter))
+            {
+                _metadata["Filter"] = new KeyValuePair<String, MetadataLevel>(ReplaceFolder(filter.Key, include, newInclude), filter.Value);
+            }
+        }
+
+        /// <summary>
+        /// Returns the path with the old folder include at its start replaced by the new one.
+        /// </summary>
+        private static String ReplaceFolder(String path, String include, String newInclude)
+        {
+            if (String.Equals(path, include, StringComparison.OrdinalIgnoreCase))
+            {
+                return newInclude;
+            }
+
+            return path.StartsWith(include + "\\", StringComparison.OrdinalIgnoreCase) ? newInclude + path.Substring(include.Length) : path;
+        }
+
+        /// <summary>
+        /// Returns the element that saves this item with its metadata of the given level.
+        /// </summary>
+        internal XElement ToXml(MetadataLevel level)
+        {
+            XElement element = new XElement(_itemType, new XAttribute("Include", Include ?? String.Empty));
+            foreach (KeyValuePair<String, KeyValuePair<String, MetadataLevel>> metadata in _metadata)
+            {
+                // Values with no level of their own are kept with the non-volatile ones.
+                MetadataLevel own = metadata.Value.Value == MetadataLevel.None ? MetadataLevel.NonVolatile : metadata.Value.Value;
+                if ((own & level) != 0)
+                {
+                    element.Add(new XElement(metadata.Key, metadata.Value.Key));
+                }
+            }
+
+            return element;
+        }
+
+        /// <summary>
+        /// Returns the path of the file or directory relative to the specified directory, or the
+        /// path itself when no relative form exists.
+        /// </summary>
+        internal static String MakeRelative(String directory, String fullPath)
+        {
+            Uri from = new Uri(directory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
+            Uri relative = from.MakeRelativeUri(new Uri(fullPath));
+            if (relative.IsAbsoluteUri)
+            {
+                return fullPath;
+            }
+
+            return Uri.UnescapeDataString(relative.ToString()).Replace('/', Path.DirectorySeparatorChar);
+        }
+        #endregion // Methods
+    } // ProjectItem
+} // LORVIVIO.Project.Model

@@ -1,0 +1,68 @@
+// Stand-in for the general framework (LORVIVIO.Editor.Controls.Dock): the size of a docked pane.
+using System;
+
+namespace LORVIVIO.Editor.Controls.Dock
+{
+    /// <summary>
+    /// Specifies how a <see cref="SplitterLength"/> value is read.
+    /// </summary>
+    public enum SplitterUnitType
+    {
+        /// <summary>
+        /// The value is a weight shared with the other star-sized panes.
+        /// </summary>
+        Star,
+
+        /// <summary>
+        /// The value is a fixed size in device independent pixels.
+        /// </summary>
+        Pixel,
+    } // SplitterUnitType
+
+    /// <summary>
+    /// The length of a pane within a split group, e.g. a 2:7 star split.
+    /// </summary>
+    public struct SplitterLength
+    {
+        #region Fields
+        /// <summary>
+        /// The private field used for the <see cref="Value"/> property.
+        /// </summary>
+        private readonly Double _value;
+
+        /// <summary>
+        /// The private field used for the <see cref="UnitType"/> property.
+        /// </summary>
+        private readonly SplitterUnitType _unitType;
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// Initialises a new instance of the <see cref="SplitterLength"/> struct.
+        /// </summary>
+        public SplitterLength(Double value, SplitterUnitType unitType)
+        {
+            _value = value;
+            _unitType = unitType;
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets the numeric value of this length.
+        /// </summary>
+        public Double Value
+        {
+            get { return _value; }
+        }
+
+        /// <summary>
+        /// Gets how the value is read.
+        /// </summary>
+        public SplitterUnitType UnitType
+        {
+            get { return _unitType; }
+        }
+        #endregion
+    } // SplitterLength
+} // LORVIVIO.Editor.Controls.Dock

@@ -1,0 +1,78 @@
+// Stand-in for the general framework (LORVIVIO.Editor.Controls): dialog window with its own OK and Cancel buttons.
+using System;
+using System.Windows;
+using System.Windows.Input;
+
+namespace LORVIVIO.Editor.Controls
+{
+    /// <summary>
+    /// A dialog window whose template (Themes/Generic.xaml) adds OK and Cancel buttons below
+    /// the content. OK (or Enter) runs <see cref="ConfirmDialogCommand"/>, enabled by
+    /// <see cref="CanConfirmDialog"/> and carried out by <see cref="ConfirmDialog"/>; Cancel (or
+    /// Escape) closes the dialog with a false result.
+    /// </summary>
+    public class RsWindow : Window
+    {
+        #region Fields
+        /// <summary>
+        /// The command of the OK button.
+        /// </summary>
+        public static readonly RoutedCommand ConfirmDialogCommand =
+            new RoutedCommand("ConfirmDialog", typeof(RsWindow));
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// Initialises static members of the <see cref="RsWindow"/> class.
+        /// </summary>
+        static RsWindow()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(
+                typeof(RsWindow),
+                new FrameworkPropertyMetadata(typeof(RsWindow)));
+        }
+
+        /// <summary>
+        /// Initialises a new instance of the <see cref="RsWindow"/> class.
+        /// </summary>
+        public RsWindow()
+        {
+            this.CommandBindings.Add(
+                new CommandBinding(
+                    ConfirmDialogCommand,
+                    (s, e) =>
+                    {
+                        e.Handled = true;
+                        this.ConfirmDialog(new ExecuteCommandData(e.Command, e.Parameter));
+                    },
+                    (s, e) =>
+                    {
+                        e.Handled = true;
+                        e.CanExecute = this.CanConfirmDialog(new CanExecuteCommandData(e.Command, e.Parameter));
+                    }));
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// When overridden in a derived class gets called to update the can execute state of
+        /// the confirm dialog command.
+        /// </summary>
+        /// <returns>
+        /// True if the dialog can be confirmed in its current state; otherwise, false.
+        /// </returns>
+        protected virtual bool CanConfirmDialog(CanExecuteCommandData e)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Confirms the dialog; closes it with a true result unless overridden.
+        /// </summary>
+        protected virtual void ConfirmDialog(ExecuteCommandData e)
+        {
+            this.DialogResult = true;
+        }
+        #endregion
+    } // RsWindow
+} // LORVIVIO.Editor.Controls
