@@ -39,6 +39,28 @@ namespace MetadataEditor.Tests
         }
 
         [Fact]
+        public void ClosingActiveDocumentActivatesItsNeighbour()
+        {
+            ViewSite site = ViewSite.CreateMainViewSite();
+            DocumentPane pane = new DocumentPane(site);
+            site.RootGroup.InsertChild(0, pane);
+            DocumentItem first = new DocumentItem(pane, "a.meta");
+            DocumentItem second = new DocumentItem(pane, "b.meta");
+            first.IsSelected = true;
+            pane.InsertChild(0, first);
+            second.IsSelected = true;
+            pane.InsertChild(1, second);
+            Assert.Same(second, site.ActiveDocument);
+            Assert.False(first.IsSelected);
+
+            site.HandleDocumentClosing(second);
+            pane.RemoveItem(second);
+            Assert.Same(first, site.ActiveDocument);
+            Assert.Null(second.ParentPane);
+            Assert.Equal(new[] { first }, site.AllDocuments);
+        }
+
+        [Fact]
         public void WatcherReportsOutsideChangeButNotSuspendedWrite()
         {
             String path = Path.Combine(_dir, "b.meta");

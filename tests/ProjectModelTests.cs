@@ -122,7 +122,7 @@ namespace MetadataEditor.Tests
         }
 
         [Fact]
-        public void UniqueIncludeAndFilenameSkipTakenOnes()
+        public void FolderNamesAreUniqueAndRenamesFollow()
         {
             Project project = new Project();
             project.AddNewProjectItem("Folder", "NewFolder");
@@ -131,6 +131,14 @@ namespace MetadataEditor.Tests
             Assert.Equal("newfolder2", project.GetUniqueInclude("newfolder"));
             Assert.Equal("Other", project.GetUniqueInclude("Other"));
             Assert.Equal("Item1.pso.meta", project.GetUniqueFilename("Item.pso.meta"));
+
+            project.AddNewProjectItem("Folder", @"NewFolder\Sub");
+            ProjectItem file = project.AddNewProjectItem("File", "f.meta");
+            file.SetMetadata("Filter", @"NewFolder\Sub", MetadataLevel.NonVolatile);
+            project.RenameFolder("NewFolder", "Art");
+            Assert.Equal(@"Art\Sub", file.GetMetadata("Filter"));
+            Assert.NotNull(project.Find(@"Art\Sub"));
+            Assert.NotNull(project.Find("NewFolder1"));
         }
     }
 }

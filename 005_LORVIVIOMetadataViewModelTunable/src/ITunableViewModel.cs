@@ -12,7 +12,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         #region Properties
         Boolean IsExpandable { get; }
 
-        MapKeyViewModel MapKey { get; }
+        MapKeyViewModel MapKey { get; set; }
 
         ITunableViewModel Parent { get; }
 

@@ -6,6 +6,7 @@ namespace LORVIVIO.Project.View
     using System.Windows;
     using LORVIVIO.Editor;
     using LORVIVIO.Editor.Controls;
+    using LORVIVIO.Project.View.Dialogs;
     using LORVIVIO.Project.ViewModel;
     using LORVIVIO.Project.ViewModel.Definitions;
 
@@ -167,9 +168,9 @@ namespace LORVIVIO.Project.View
             view.Owner = Application.Current.MainWindow;
             view.SetDefinition(collection);
             view.Title = "New Project";
-            if (collection.Loaded && !String.IsNullOrWhiteSpace(collection.Filename))
+            if (collection.Loaded && !String.IsNullOrWhiteSpace(collection.FullPath))
             {
-                view.LocationValueTextBox.Text = Path.GetDirectoryName(collection.Filename);
+                view.LocationValueTextBox.Text = Path.GetDirectoryName(collection.FullPath);
             }
 
             // Adding to the current collection is only offered when one is loaded; index 1 is the

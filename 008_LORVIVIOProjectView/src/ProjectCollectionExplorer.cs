@@ -197,7 +197,7 @@ namespace LORVIVIO.Project.View
             // All Perforce commands share this check. They are enabled when a service exists and
             // at least one selected item is a file or the collection, even if other selected items
             // are not.
-            if (ProjectCollection.PerforceService == null)
+            if (ProjectCollection == null || ProjectCollection.PerforceService == null || _treeView == null)
             {
                 return false;
             }
@@ -1095,7 +1095,7 @@ namespace LORVIVIO.Project.View
             object[] dragItems = args.Data.GetData(format) as object[];
             RsVirtualisedTreeViewItem item = sender as RsVirtualisedTreeViewItem;
             object context = item.DataContext;
-            IHierarchyNode destination = null;
+            IHierarchyNode destination = context as IHierarchyNode;
             if (context is VirtualisedTreeNode)
             {
                 destination = ((VirtualisedTreeNode)context).Item as IHierarchyNode;
