@@ -250,14 +250,12 @@ namespace MetadataEditor
             // Path.GetExtension(null) returns null, which matches neither branch, so a missing
             // argument falls through quietly.
             string extension = Path.GetExtension(commandline);
-            // This comparison is case-sensitive, whereas the project-definition lookup below
-            // ignores case.
-            if (String.Equals(extension, ".metaprojs"))
+            if (String.Equals(extension, ".metaprojs", StringComparison.OrdinalIgnoreCase))
             {
                 dataContext.CollectionNode.Load(commandline);
                 this.AddToMruList("Projects and Collections", commandline);
             }
-            else if (String.Equals(extension, ".metaproj"))
+            else if (String.Equals(extension, ".metaproj", StringComparison.OrdinalIgnoreCase))
             {
                 // Opening a single project builds a temporary, unsaved collection around it.
                 LORVIVIO.Project.ViewModel.Definitions.ProjectDefinition definition = null;

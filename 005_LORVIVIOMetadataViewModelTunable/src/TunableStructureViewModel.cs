@@ -20,7 +20,6 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         public TunableStructureViewModel(TunableStructure structure)
             : base(structure)
         {
-            Text = structure.Definition.MetadataName;
         }
         #endregion
 

@@ -1,7 +1,6 @@
 using LORVIVIO.Base.Command;
 using LORVIVIO.Editor;
 using LORVIVIO.Editor.Model;
-using LORVIVIO.Metadata.Model.Definitions.DataStructures;
 using LORVIVIO.Metadata.ViewModel;
 using LORVIVIO.Project.Model;
 using LORVIVIO.Project.ViewModel;

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Xml;
 using LORVIVIO.Base.Logging;
+using LORVIVIO.Editor;
 using LORVIVIO.Metadata.Model.Definitions.Members;
 
 namespace LORVIVIO.Metadata.Model.Tunables
@@ -53,7 +54,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// </summary>
         protected override Boolean TryParse(String text, out Int32 value)
         {
-            LORVIVIO.Editor.TryResult<UInt32> result = this.Member.Dictionary.TryTo<UInt32>(text, 0);
+            TryResult<UInt32> result = this.Member.Dictionary.TryTo<UInt32>(text, 0);
             value = unchecked((Int32)result.Value);
             return result.Success;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using LORVIVIO.Base.Logging;
+using LORVIVIO.Editor;
 using LORVIVIO.Metadata.Model.Definitions.Members;
 
 namespace LORVIVIO.Metadata.Model.Tunables
@@ -103,7 +104,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// </summary>
         protected virtual Boolean TryParse(String text, out T value)
         {
-            LORVIVIO.Editor.TryResult<T> result = this.Member.Dictionary.TryTo(text, this.DefaultValue);
+            TryResult<T> result = this.Member.Dictionary.TryTo(text, this.DefaultValue);
             value = result.Value;
             return result.Success;
         }
