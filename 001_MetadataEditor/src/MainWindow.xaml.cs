@@ -145,11 +145,10 @@ namespace MetadataEditor
 
             // The resource actions take their arguments from the command parameter only, so they
             // are run here with the resolved arguments.
-            foreach (ButtonAction<ProjectCommandArgs> action in new ButtonAction<ProjectCommandArgs>[] { new ResourceFileAction(_app), new SaveAndResourceFileAction(_app) })
-            {
-                ICommand command = action is ResourceFileAction ? MetadataCommands.ResourceFile : MetadataCommands.SaveAndResourceFile;
-                SolvitraCommandManager.AddBinding(this, command, d => action.Execute(this.CommandResolver(d)), d => action.CanExecute(this.CommandResolver(d)));
-            }
+            ResourceFileAction resourceFile = new ResourceFileAction(_app);
+            SolvitraCommandManager.AddBinding(this, MetadataCommands.ResourceFile, d => resourceFile.Execute(this.CommandResolver(d)), d => resourceFile.CanExecute(this.CommandResolver(d)));
+            SaveAndResourceFileAction saveAndResourceFile = new SaveAndResourceFileAction(_app);
+            SolvitraCommandManager.AddBinding(this, MetadataCommands.SaveAndResourceFile, d => saveAndResourceFile.Execute(this.CommandResolver(d)), d => saveAndResourceFile.CanExecute(this.CommandResolver(d)));
 
             new SaveItemAction(resolver).AddBinding(SolvitraCommands.Save, this.Explorer);
             new SaveItemAsAction(resolver).AddBinding(SolvitraCommands.SaveAs, this.Explorer);

@@ -16,6 +16,7 @@ namespace LORVIVIO.Project.ViewModel
         ViewModelBase<ProjectItem>,
         IHierarchyNode,
         ITreeDisplayItem,
+        IExpandingItem,
         IDisplayItemWithState
     {
         #region Private Fields

@@ -79,6 +79,17 @@ namespace LORVIVIO.Editor.View
     } // IDisplayItemWithState
 
     /// <summary>
+    /// A tree item that prepares its children just before the tree shows them.
+    /// </summary>
+    public interface IExpandingItem
+    {
+        /// <summary>
+        /// Called just before the item is expanded.
+        /// </summary>
+        void BeforeExpand();
+    } // IExpandingItem
+
+    /// <summary>
     /// An item that can be renamed in place in a tree.
     /// </summary>
     public interface IRenameable

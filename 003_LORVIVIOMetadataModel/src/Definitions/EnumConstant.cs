@@ -485,7 +485,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
                 // With no name, the hash falls back to the base implementation.
                 return base.GetHashCode();
             }
-            return _name.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(_name);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using LORVIVIO.Editor.View;
 
 namespace LORVIVIO.Editor.Controls.Helpers
 {
@@ -174,6 +175,12 @@ namespace LORVIVIO.Editor.Controls.Helpers
         private void Show(ChildState state)
         {
             state.IsShown = true;
+            IExpandingItem expanding = state.Node == null ? null : state.Node.Item as IExpandingItem;
+            if (expanding != null)
+            {
+                expanding.BeforeExpand();
+            }
+
             if (state.Source == null)
             {
                 return;
