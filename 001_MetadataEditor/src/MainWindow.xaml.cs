@@ -10,6 +10,7 @@ using LORVIVIO.Editor;
 using LORVIVIO.Editor.Controls;
 using LORVIVIO.Editor.Controls.Dock.ViewModel;
 using LORVIVIO.Editor.Controls.Perforce;
+using LORVIVIO.Editor.Model;
 using LORVIVIO.Editor.SharedCommands;
 using LORVIVIO.Editor.View;
 using LORVIVIO.Editor.View.Controls.Perforce;
@@ -107,8 +108,28 @@ namespace MetadataEditor
         private void BindActions()
         {
             ProjectCommandResolver resolver = this.CommandResolver;
+            MainWindowDataContext dataContext = (MainWindowDataContext)this.DataContext;
             OpenCollectionAction openCollection = new OpenCollectionAction(resolver);
-            openCollection.CollectionOpened += (s, e) => _app.AddToMruList(RecentListName, e.FullPath);
+            openCollection.CollectionOpened += (s, e) =>
+            {
+                _app.AddToMruList(RecentListName, e.FullPath);
+                foreach (FileNode node in e.Collection.PreviouslyOpenedDocuments.Select(e.Collection.FindNodeWithFullPath).OfType<FileNode>().ToList())
+                {
+                    ProjectCommands.OpenFileFromProject.Execute(node, this);
+                }
+            };
+            _app.GetService<IDocumentManagerService>().CollectionClosing += (s, e) =>
+            {
+                int index = 0;
+                if (e.Collection.Loaded && !e.Collection.IsTemporaryFile)
+                {
+                    e.Collection.SetOpenedDocuments(dataContext.ViewSite.AllDocuments.ToDictionary(d => d.FullPath, d => index++));
+                }
+            };
+            dataContext.CollectionNode.ProjectFailed += (s, e) => _app.GetService<IMessageBoxService>().ShowStandardErrorBox(e.Exception.Message, null);
+            Func<UndoEngine> undoEngine = () => dataContext.ViewSite.ActiveDocument?.UndoEngine;
+            SolvitraCommandManager.AddBinding(this, ApplicationCommands.Undo, d => undoEngine().Undo(), d => undoEngine()?.CanUndo == true);
+            SolvitraCommandManager.AddBinding(this, ApplicationCommands.Redo, d => undoEngine().Redo(), d => undoEngine()?.CanRedo == true);
             OpenProjectAction openProject = new OpenProjectAction(resolver);
             openProject.ProjectOpened += (s, e) => _app.AddToMruList(RecentListName, e.FullPath, "Project");
             Dictionary<ICommand, ICommandAction> actions = new Dictionary<ICommand, ICommandAction>
@@ -188,7 +209,7 @@ namespace MetadataEditor
             file.Items.Add(CommandMenuBuilder.CreateMruMenuItem("Recent Projects and Collections", RecentListName, OpenRecentCommand));
             AddItems(file, save.Concat(new RoutedCommand[] { SolvitraCommands.SaveAll }));
             this.MainMenu.Items.Add(file);
-            this.MainMenu.Items.Add(CreateMenu("_Edit", SolvitraCommands.Copy, SolvitraCommands.Paste, SolvitraCommands.Delete));
+            this.MainMenu.Items.Add(CreateMenu("_Edit", ApplicationCommands.Undo, ApplicationCommands.Redo, null, SolvitraCommands.Copy, SolvitraCommands.Paste, SolvitraCommands.Delete));
             this.MainMenu.Items.Add(CreateMenu("_Project", addProject.Concat(new RoutedCommand[] { null }).Concat(addItem).Concat(new RoutedCommand[] { ProjectCommands.Regenerate, ProjectCommands.LocateInExplorer }).Concat(project).ToArray()));
             this.MainMenu.Items.Add(CreateMenu("_Metadata", metadata));
         }

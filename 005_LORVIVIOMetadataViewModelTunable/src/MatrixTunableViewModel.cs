@@ -20,77 +20,18 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         #endregion
 
         #region Properties
-        public Single XX
-        {
-            get { return Model.XX; }
-            set { Model.XX = value; }
-        }
-
-        public Single XY
-        {
-            get { return Model.XY; }
-            set { Model.XY = value; }
-        }
-
-        public Single XZ
-        {
-            get { return Model.XZ; }
-            set { Model.XZ = value; }
-        }
-
-        public Single XW
-        {
-            get { return Model.XW; }
-            set { Model.XW = value; }
-        }
-
-        public Single YX
-        {
-            get { return Model.YX; }
-            set { Model.YX = value; }
-        }
-
-        public Single YY
-        {
-            get { return Model.YY; }
-            set { Model.YY = value; }
-        }
-
-        public Single YZ
-        {
-            get { return Model.YZ; }
-            set { Model.YZ = value; }
-        }
-
-        public Single YW
-        {
-            get { return Model.YW; }
-            set { Model.YW = value; }
-        }
-
-        public Single ZX
-        {
-            get { return Model.ZX; }
-            set { Model.ZX = value; }
-        }
-
-        public Single ZY
-        {
-            get { return Model.ZY; }
-            set { Model.ZY = value; }
-        }
-
-        public Single ZZ
-        {
-            get { return Model.ZZ; }
-            set { Model.ZZ = value; }
-        }
-
-        public Single ZW
-        {
-            get { return Model.ZW; }
-            set { Model.ZW = value; }
-        }
+        public Single XX { get { return Model.XX; } set { Model.XX = value; } }
+        public Single XY { get { return Model.XY; } set { Model.XY = value; } }
+        public Single XZ { get { return Model.XZ; } set { Model.XZ = value; } }
+        public Single XW { get { return Model.XW; } set { Model.XW = value; } }
+        public Single YX { get { return Model.YX; } set { Model.YX = value; } }
+        public Single YY { get { return Model.YY; } set { Model.YY = value; } }
+        public Single YZ { get { return Model.YZ; } set { Model.YZ = value; } }
+        public Single YW { get { return Model.YW; } set { Model.YW = value; } }
+        public Single ZX { get { return Model.ZX; } set { Model.ZX = value; } }
+        public Single ZY { get { return Model.ZY; } set { Model.ZY = value; } }
+        public Single ZZ { get { return Model.ZZ; } set { Model.ZZ = value; } }
+        public Single ZW { get { return Model.ZW; } set { Model.ZW = value; } }
         #endregion
     } // LORVIVIO.Metadata.ViewModel.Tunables.Matrix34TunableViewModelBase {Class}
 
@@ -109,29 +50,10 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         #endregion
 
         #region Properties
-        public Single WX
-        {
-            get { return Model.WX; }
-            set { Model.WX = value; }
-        }
-
-        public Single WY
-        {
-            get { return Model.WY; }
-            set { Model.WY = value; }
-        }
-
-        public Single WZ
-        {
-            get { return Model.WZ; }
-            set { Model.WZ = value; }
-        }
-
-        public Single WW
-        {
-            get { return Model.WW; }
-            set { Model.WW = value; }
-        }
+        public Single WX { get { return Model.WX; } set { Model.WX = value; } }
+        public Single WY { get { return Model.WY; } set { Model.WY = value; } }
+        public Single WZ { get { return Model.WZ; } set { Model.WZ = value; } }
+        public Single WW { get { return Model.WW; } set { Model.WW = value; } }
         #endregion
     } // LORVIVIO.Metadata.ViewModel.Tunables.Matrix44TunableViewModelBase {Class}
 

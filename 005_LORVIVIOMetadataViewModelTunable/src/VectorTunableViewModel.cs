@@ -20,17 +20,8 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         #endregion
 
         #region Properties
-        public Single X
-        {
-            get { return Model.X; }
-            set { Model.X = value; }
-        }
-
-        public Single Y
-        {
-            get { return Model.Y; }
-            set { Model.Y = value; }
-        }
+        public Single X { get { return Model.X; } set { Model.X = value; } }
+        public Single Y { get { return Model.Y; } set { Model.Y = value; } }
         #endregion
     } // LORVIVIO.Metadata.ViewModel.Tunables.Vector2TunableViewModelBase {Class}
 
@@ -49,11 +40,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         #endregion
 
         #region Properties
-        public Single Z
-        {
-            get { return Model.Z; }
-            set { Model.Z = value; }
-        }
+        public Single Z { get { return Model.Z; } set { Model.Z = value; } }
         #endregion
     } // LORVIVIO.Metadata.ViewModel.Tunables.Vector3TunableViewModelBase {Class}
 
@@ -72,11 +59,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         #endregion
 
         #region Properties
-        public Single W
-        {
-            get { return Model.W; }
-            set { Model.W = value; }
-        }
+        public Single W { get { return Model.W; } set { Model.W = value; } }
         #endregion
     } // LORVIVIO.Metadata.ViewModel.Tunables.Vector4TunableViewModelBase {Class}
 

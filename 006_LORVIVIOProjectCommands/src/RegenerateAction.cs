@@ -107,22 +107,20 @@ namespace LORVIVIO.Project.Commands
         private void RegenerateFolder(ProjectDynamicFolderNode folder)
         {
             ProjectNode project = folder.ParentProject;
-            // The children are copied to a list first because the folder's child collection is
-            // changed during the loop.
-            List<IHierarchyNode> children = folder.GetChildren(false).ToList();
+            // All descendants are copied to a list first, so that the items of nested dynamic
+            // folders leave the model too, and because the folder's children change in the loop.
+            List<IHierarchyNode> children = folder.GetChildren(true).ToList();
 
             IProjectItemScope scope = folder.ProjectItem.Scope;
             foreach (IHierarchyNode child in children)
             {
-                if (folder.RemoveChild(child))
+                // Removals mark the owning scope modified and drop the item from the model so
+                // that no stale items are left behind.
+                folder.RemoveChild(child);
+                child.ModifiedScopeNode.IsModified = true;
+                if (folder.ProjectItem != null && scope != null)
                 {
-                    // Removals mark the owning scope modified and drop the item from the model so
-                    // that no stale items are left behind.
-                    child.ModifiedScopeNode.IsModified = true;
-                    if (folder.ProjectItem != null && scope != null)
-                    {
-                        scope.RemoveProjectItem(child.ProjectItem);
-                    }
+                    scope.RemoveProjectItem(child.ProjectItem);
                 }
             }
 

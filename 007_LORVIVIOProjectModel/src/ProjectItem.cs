@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using LORVIVIO.Editor.Model;
 
@@ -168,12 +169,20 @@ namespace LORVIVIO.Project.Model
         public void ChangeProjectScope(IProjectItemScope newScope)
         {
             String fullPath = IncludeFullPath;
-            _scope.RemoveProjectItem(this);
+            Project oldScope = (Project)_scope;
+            oldScope.RemoveProjectItem(this);
             ((Project)newScope).AddItem(this);
             _scope = newScope;
             if (!IsFolder)
             {
                 Include = MakeInclude(fullPath);
+                return;
+            }
+
+            // A folder takes the items filed under it along.
+            foreach (ProjectItem item in oldScope.Items.Where(i => String.Equals(i.GetMetadata("Filter"), Include, StringComparison.OrdinalIgnoreCase)))
+            {
+                item.ChangeProjectScope(newScope);
             }
         }
 
@@ -183,10 +192,18 @@ namespace LORVIVIO.Project.Model
         /// </summary>
         public void ChangeParent(IModel newParent)
         {
+            Boolean moved = IsFolder && !ReferenceEquals(newParent, _parent);
             _parent = newParent;
             ProjectItem folder = newParent as ProjectItem;
             String filter = (folder == null || folder is IProjectItemScope) ? null : folder.Include;
             SetMetadata("Filter", filter, MetadataLevel.NonVolatile);
+            if (moved)
+            {
+                // A moved folder's virtual path, and the filters beneath it, follow its new parent.
+                String name = Include.TrimEnd('\\');
+                name = name.Substring(name.LastIndexOf('\\') + 1);
+                ((Project)_scope).RenameFolder(Include, filter == null ? name : filter.TrimEnd('\\') + "\\" + name);
+            }
         }
 
         /// <summary>

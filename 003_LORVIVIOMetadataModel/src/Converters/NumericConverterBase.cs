@@ -10,20 +10,54 @@ namespace LORVIVIO.Metadata.Model.Converters
     /// </summary>
     public abstract class NumericConverterBase<T> : ConverterBase<T>
     {
+        #region Delegates
+        /// <summary>
+        /// A numeric type's TryParse method taking a style and a culture.
+        /// </summary>
+        protected delegate Boolean Parser(String text, NumberStyles style, IFormatProvider provider, out T value);
+        #endregion
+
         #region Private Fields
         /// <summary>
         /// The constants that may stand for a number.
         /// </summary>
         private readonly NumericalConstants _constants;
+
+        /// <summary>
+        /// Takes the bits of a hexadecimal number; null for floating point types.
+        /// </summary>
+        private readonly Func<UInt64, T> _fromHex;
+
+        /// <summary>
+        /// The largest hexadecimal number allowed.
+        /// </summary>
+        private readonly UInt64 _hexMax;
+
+        /// <summary>
+        /// Parses decimal text.
+        /// </summary>
+        private readonly Parser _parse;
         #endregion
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the converter.
+        /// Initializes a floating point converter.
         /// </summary>
-        protected NumericConverterBase(NumericalConstants constants)
+        protected NumericConverterBase(NumericalConstants constants, Parser parse)
+            : this(constants, parse, 0, null)
+        {
+        }
+
+        /// <summary>
+        /// Initializes an integer converter; hexadecimal up to hexMax (the unsigned maximum of
+        /// the size) gives its bits through fromHex.
+        /// </summary>
+        protected NumericConverterBase(NumericalConstants constants, Parser parse, UInt64 hexMax, Func<UInt64, T> fromHex)
         {
             _constants = constants;
+            _parse = parse;
+            _hexMax = hexMax;
+            _fromHex = fromHex;
         }
         #endregion
 
@@ -44,20 +78,22 @@ namespace LORVIVIO.Metadata.Model.Converters
         }
 
         /// <summary>
-        /// Parses trimmed text.
+        /// Parses trimmed text: "0x" hexadecimal for integers, else decimal.
         /// </summary>
-        protected abstract Boolean TryParse(String text, out T value);
-
-        /// <summary>
-        /// Parses "0x" hexadecimal text no larger than max; signed types pass their unsigned
-        /// maximum and take the bits.
-        /// </summary>
-        protected static Boolean TryParseHex(String text, UInt64 max, out UInt64 value)
+        private Boolean TryParse(String text, out T value)
         {
-            value = 0;
-            return text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
-                && UInt64.TryParse(text.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value)
-                && value <= max;
+            UInt64 hex;
+            if (_fromHex != null
+                && text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+                && UInt64.TryParse(text.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out hex)
+                && hex <= _hexMax)
+            {
+                value = _fromHex(hex);
+                return true;
+            }
+
+            NumberStyles style = (_fromHex == null) ? NumberStyles.Float : NumberStyles.Integer;
+            return _parse(text, style, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // NumericConverterBase{T}

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,18 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToDoubleConverter"/> class.
         /// </summary>
         public StringToDoubleConverter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, Double.TryParse)
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out Double value)
-        {
-            return Double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToDoubleConverter

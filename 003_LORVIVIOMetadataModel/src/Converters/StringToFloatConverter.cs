@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,18 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToFloatConverter"/> class.
         /// </summary>
         public StringToFloatConverter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, Single.TryParse)
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out Single value)
-        {
-            return Single.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToFloatConverter

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToInt16Converter"/> class.
         /// </summary>
         public StringToInt16Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, Int16.TryParse, UInt16.MaxValue, hex => unchecked((Int16)hex))
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out Int16 value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, UInt16.MaxValue, out hex))
-            {
-                value = unchecked((Int16)hex);
-                return true;
-            }
-
-            return Int16.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToInt16Converter

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToInt32Converter"/> class.
         /// </summary>
         public StringToInt32Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, Int32.TryParse, UInt32.MaxValue, hex => unchecked((Int32)hex))
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out Int32 value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, UInt32.MaxValue, out hex))
-            {
-                value = unchecked((Int32)hex);
-                return true;
-            }
-
-            return Int32.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToInt32Converter

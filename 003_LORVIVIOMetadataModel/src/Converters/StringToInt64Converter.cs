@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToInt64Converter"/> class.
         /// </summary>
         public StringToInt64Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, Int64.TryParse, UInt64.MaxValue, hex => unchecked((Int64)hex))
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out Int64 value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, UInt64.MaxValue, out hex))
-            {
-                value = unchecked((Int64)hex);
-                return true;
-            }
-
-            return Int64.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToInt64Converter

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToInt8Converter"/> class.
         /// </summary>
         public StringToInt8Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, SByte.TryParse, Byte.MaxValue, hex => unchecked((SByte)hex))
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out SByte value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, Byte.MaxValue, out hex))
-            {
-                value = unchecked((SByte)hex);
-                return true;
-            }
-
-            return SByte.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToInt8Converter

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToUnsignedInt32Converter"/> class.
         /// </summary>
         public StringToUnsignedInt32Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, UInt32.TryParse, UInt32.MaxValue, hex => (UInt32)hex)
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out UInt32 value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, UInt32.MaxValue, out hex))
-            {
-                value = (UInt32)hex;
-                return true;
-            }
-
-            return UInt32.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToUnsignedInt32Converter

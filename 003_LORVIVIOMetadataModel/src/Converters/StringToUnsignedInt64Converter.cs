@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToUnsignedInt64Converter"/> class.
         /// </summary>
         public StringToUnsignedInt64Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, UInt64.TryParse, UInt64.MaxValue, hex => hex)
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out UInt64 value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, UInt64.MaxValue, out hex))
-            {
-                value = hex;
-                return true;
-            }
-
-            return UInt64.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToUnsignedInt64Converter

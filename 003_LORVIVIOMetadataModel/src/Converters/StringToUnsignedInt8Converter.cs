@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace LORVIVIO.Metadata.Model.Converters
 {
@@ -13,25 +12,8 @@ namespace LORVIVIO.Metadata.Model.Converters
         /// Initializes a new instance of the <see cref="StringToUnsignedInt8Converter"/> class.
         /// </summary>
         public StringToUnsignedInt8Converter(NumericalConstants constants)
-            : base(constants)
+            : base(constants, Byte.TryParse, Byte.MaxValue, hex => (Byte)hex)
         {
-        }
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// Parses trimmed text.
-        /// </summary>
-        protected override Boolean TryParse(String text, out Byte value)
-        {
-            UInt64 hex;
-            if (TryParseHex(text, Byte.MaxValue, out hex))
-            {
-                value = (Byte)hex;
-                return true;
-            }
-
-            return Byte.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         }
         #endregion
     } // StringToUnsignedInt8Converter

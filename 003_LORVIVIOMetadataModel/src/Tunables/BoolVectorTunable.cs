@@ -32,38 +32,22 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the W component.
         /// </summary>
-        public Boolean W
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Boolean W { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the X component.
         /// </summary>
-        public Boolean X
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Boolean X { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the Y component.
         /// </summary>
-        public Boolean Y
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Boolean Y { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the Z component.
         /// </summary>
-        public Boolean Z
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Boolean Z { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // BoolVectorTunable
 } // LORVIVIO.Metadata.Model.Tunables

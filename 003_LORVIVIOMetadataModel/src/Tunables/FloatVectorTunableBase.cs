@@ -33,20 +33,12 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the X component.
         /// </summary>
-        public Single X
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single X { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the Y component.
         /// </summary>
-        public Single Y
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single Y { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // Vector2TunableBase{TMember}
 
@@ -78,11 +70,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the Z component.
         /// </summary>
-        public Single Z
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single Z { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // Vector3TunableBase{TMember}
 
@@ -114,11 +102,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the W component.
         /// </summary>
-        public Single W
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single W { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // Vector4TunableBase{TMember}
 } // LORVIVIO.Metadata.Model.Tunables

@@ -33,83 +33,47 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the XX component.
         /// </summary>
-        public Single XX
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single XX { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the XY component.
         /// </summary>
-        public Single XY
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single XY { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the XZ component.
         /// </summary>
-        public Single XZ
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single XZ { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the YX component.
         /// </summary>
-        public Single YX
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single YX { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the YY component.
         /// </summary>
-        public Single YY
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single YY { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the YZ component.
         /// </summary>
-        public Single YZ
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single YZ { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the ZX component.
         /// </summary>
-        public Single ZX
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single ZX { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the ZY component.
         /// </summary>
-        public Single ZY
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single ZY { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the ZZ component.
         /// </summary>
-        public Single ZZ
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single ZZ { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // Matrix33TunableBase{TMember}
 
@@ -141,29 +105,17 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the XW component.
         /// </summary>
-        public Single XW
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single XW { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the YW component.
         /// </summary>
-        public Single YW
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single YW { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the ZW component.
         /// </summary>
-        public Single ZW
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single ZW { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // Matrix34TunableBase{TMember}
 
@@ -195,38 +147,22 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Gets or sets the WX component.
         /// </summary>
-        public Single WX
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single WX { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the WY component.
         /// </summary>
-        public Single WY
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single WY { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the WZ component.
         /// </summary>
-        public Single WZ
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single WZ { get { return this.Get(); } set { this.Set(value); } }
 
         /// <summary>
         /// Gets or sets the WW component.
         /// </summary>
-        public Single WW
-        {
-            get { return this.Get(); }
-            set { this.Set(value); }
-        }
+        public Single WW { get { return this.Get(); } set { this.Set(value); } }
         #endregion
     } // Matrix44TunableBase{TMember}
 } // LORVIVIO.Metadata.Model.Tunables

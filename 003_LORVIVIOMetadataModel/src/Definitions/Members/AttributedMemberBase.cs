@@ -26,12 +26,43 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         protected const String XmlInitAttr = "init";
 
         /// <summary>
+        /// Name of the attribute holding the maximum.
+        /// </summary>
+        protected const String XmlMaxAttr = "max";
+
+        /// <summary>
+        /// Name of the attribute holding the minimum.
+        /// </summary>
+        protected const String XmlMinAttr = "min";
+
+        /// <summary>
+        /// Name of the attribute holding the step.
+        /// </summary>
+        protected const String XmlStepAttr = "step";
+
+        /// <summary>
         /// Name of the attribute naming a referenced structure or enumeration.
         /// </summary>
         protected const String XmlTypeAttr = "type";
         #endregion
 
         #region Private Fields
+        /// <summary>
+        /// The attributes of a plain value member.
+        /// </summary>
+        private static readonly String[] InitAttributes = { XmlInitAttr };
+
+        /// <summary>
+        /// The attributes of a member with a range.
+        /// </summary>
+        protected static readonly String[] RangeAttributes = { XmlInitAttr, XmlMinAttr, XmlMaxAttr, XmlStepAttr };
+
+        /// <summary>
+        /// The attributes of a member with a range that may represent a colour.
+        /// </summary>
+        protected static readonly String[] ColourAttributes =
+            { XmlInitAttr, XmlMinAttr, XmlMaxAttr, XmlStepAttr, XmlColourAttr };
+
         /// <summary>
         /// The raw attribute values by attribute name.
         /// </summary>
@@ -70,9 +101,22 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
 
         #region Properties
         /// <summary>
-        /// Gets the names of the attributes this kind reads, in the order they are written.
+        /// Gets a value indicating whether the value is edited as a colour ("colour" attribute,
+        /// read by the kinds whose AttributeNames are ColourAttributes).
         /// </summary>
-        protected abstract String[] AttributeNames { get; }
+        public Boolean RepresentsColourValue
+        {
+            get { return this.GetValue(XmlColourAttr, false); }
+        }
+
+        /// <summary>
+        /// Gets the names of the attributes this kind reads, in the order they are written;
+        /// by default just "init".
+        /// </summary>
+        protected virtual String[] AttributeNames
+        {
+            get { return InitAttributes; }
+        }
         #endregion
 
         #region Methods

@@ -14,35 +14,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </typeparam>
     public abstract class RangedMemberBase<T> : ValueMemberBase<T>, IHasRange
     {
-        #region Constants
-        /// <summary>
-        /// Name of the attribute holding the maximum.
-        /// </summary>
-        protected const String XmlMaxAttr = "max";
-
-        /// <summary>
-        /// Name of the attribute holding the minimum.
-        /// </summary>
-        protected const String XmlMinAttr = "min";
-
-        /// <summary>
-        /// Name of the attribute holding the step.
-        /// </summary>
-        protected const String XmlStepAttr = "step";
-        #endregion
-
         #region Private Fields
-        /// <summary>
-        /// The attributes of a ranged member.
-        /// </summary>
-        private static readonly String[] Attributes = { XmlInitAttr, XmlMinAttr, XmlMaxAttr, XmlStepAttr };
-
-        /// <summary>
-        /// The attributes of a ranged member that may represent a colour.
-        /// </summary>
-        protected static readonly String[] ColourAttributes =
-            { XmlInitAttr, XmlMinAttr, XmlMaxAttr, XmlStepAttr, XmlColourAttr };
-
         /// <summary>
         /// The smallest value of T, the minimum when none is given.
         /// </summary>
@@ -110,7 +82,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         /// </summary>
         protected override String[] AttributeNames
         {
-            get { return Attributes; }
+            get { return RangeAttributes; }
         }
         #endregion
 

@@ -1,8 +1,6 @@
 using System;
 using System.Xml;
-using LORVIVIO.Base.Extensions;
 using LORVIVIO.Base.Logging;
-using LORVIVIO.Editor.Model;
 using LORVIVIO.Metadata.Model.Tunables;
 
 namespace LORVIVIO.Metadata.Model.Definitions.Members
@@ -12,13 +10,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </summary>
     public class StringMember : AttributedMemberBase
     {
-        #region Private Fields
-        /// <summary>
-        /// The attributes of this kind.
-        /// </summary>
-        private static readonly String[] Attributes = { XmlInitAttr };
-        #endregion
-
         #region Constructors
         /// <summary>
         /// Copy constructor, defining a new instance of the <see cref="StringMember"/> class.
@@ -38,14 +29,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Gets the attributes this kind reads.
-        /// </summary>
-        protected override String[] AttributeNames
-        {
-            get { return Attributes; }
-        }
-
         /// <summary>
         /// Gets the type name of this member.
         /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using LORVIVIO.Base.Extensions;
 using LORVIVIO.Base.Logging;
 using LORVIVIO.Editor.Model;
 using LORVIVIO.Metadata.Model.Tunables;

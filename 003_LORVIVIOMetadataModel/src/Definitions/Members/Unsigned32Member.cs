@@ -38,14 +38,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Gets a value indicating whether the value is edited as a colour ("colour" attribute).
-        /// </summary>
-        public Boolean RepresentsColourValue
-        {
-            get { return this.GetValue(XmlColourAttr, false); }
-        }
-
-        /// <summary>
         /// Gets the attributes this kind reads.
         /// </summary>
         protected override String[] AttributeNames

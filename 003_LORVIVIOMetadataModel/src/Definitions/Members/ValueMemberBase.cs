@@ -12,13 +12,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </typeparam>
     public abstract class ValueMemberBase<T> : AttributedMemberBase
     {
-        #region Private Fields
-        /// <summary>
-        /// The attributes of a plain value member.
-        /// </summary>
-        private static readonly String[] Attributes = { XmlInitAttr };
-        #endregion
-
         #region Constructors
         /// <summary>
         /// Copy constructor.
@@ -44,14 +37,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         public T InitialValue
         {
             get { return this.GetValue(XmlInitAttr, default(T)); }
-        }
-
-        /// <summary>
-        /// Gets the attributes this kind reads.
-        /// </summary>
-        protected override String[] AttributeNames
-        {
-            get { return Attributes; }
         }
         #endregion
 

@@ -15,13 +15,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </typeparam>
     public abstract class VectorMemberBase<T> : AttributedMemberBase
     {
-        #region Private Fields
-        /// <summary>
-        /// The attributes of a plain vector member.
-        /// </summary>
-        private static readonly String[] Attributes = { XmlInitAttr };
-        #endregion
-
         #region Constructors
         /// <summary>
         /// Copy constructor.
@@ -54,14 +47,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         public T[] InitialValue
         {
             get { return this.Dictionary.To(this.GetAttribute(XmlInitAttr), this.ComponentCount, default(T)); }
-        }
-
-        /// <summary>
-        /// Gets the attributes this kind reads.
-        /// </summary>
-        protected override String[] AttributeNames
-        {
-            get { return Attributes; }
         }
         #endregion
 
@@ -96,36 +81,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </summary>
     public abstract class FloatVectorMemberBase : VectorMemberBase<Single>, IHasRange
     {
-        #region Constants
-        /// <summary>
-        /// Name of the attribute holding the maximum.
-        /// </summary>
-        private const String XmlMaxAttr = "max";
-
-        /// <summary>
-        /// Name of the attribute holding the minimum.
-        /// </summary>
-        private const String XmlMinAttr = "min";
-
-        /// <summary>
-        /// Name of the attribute holding the steps.
-        /// </summary>
-        private const String XmlStepAttr = "step";
-        #endregion
-
-        #region Private Fields
-        /// <summary>
-        /// The attributes of a float vector member.
-        /// </summary>
-        private static readonly String[] Attributes = { XmlInitAttr, XmlMinAttr, XmlMaxAttr, XmlStepAttr };
-
-        /// <summary>
-        /// The attributes of a float vector member that may represent a colour.
-        /// </summary>
-        protected static readonly String[] ColourAttributes =
-            { XmlInitAttr, XmlMinAttr, XmlMaxAttr, XmlStepAttr, XmlColourAttr };
-        #endregion
-
         #region Constructors
         /// <summary>
         /// Copy constructor.
@@ -174,7 +129,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         /// </summary>
         protected override String[] AttributeNames
         {
-            get { return Attributes; }
+            get { return RangeAttributes; }
         }
         #endregion
 
