@@ -106,6 +106,25 @@ namespace MetadataEditor.Tests
             Assert.Equal(Path.Combine("..", "a", "a.metaproj"), a.Include);
         }
 
+        [Fact]
+        public void MovedFolderTakesItsItemsAndPath()
+        {
+            Project a = new Project { FullPath = Path.Combine(_dir, "a.metaproj") };
+            Project b = new Project { FullPath = Path.Combine(_dir, "b", "b.metaproj") };
+            ProjectItem folder = a.AddNewProjectItem("Folder", "F");
+            ProjectItem sub = a.AddNewProjectItem("Folder", @"F\S");
+            sub.ChangeParent(folder);
+            ProjectItem file = a.AddNewProjectItem("File", "x.meta");
+            file.ChangeParent(sub);
+
+            folder.ChangeProjectScope(b);
+            folder.ChangeParent(b.AddNewProjectItem("Folder", "G"));
+            Assert.Empty(a.Items);
+            Assert.Equal(@"G\F\S", sub.Include);
+            Assert.Equal(@"G\F\S", file.GetMetadata("Filter"));
+            Assert.Equal(Path.Combine("..", "x.meta"), file.Include);
+        }
+
         [Theory]
         [InlineData("<Project><ItemGroup><File><Filter>A</Filter></File></ItemGroup></Project>", "File")]
         [InlineData("<Project><ItemGroup><File Include='x'><FullPath>y</FullPath></File></ItemGroup></Project>", "FullPath")]

@@ -154,7 +154,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
         {
             // An empty array cannot be expanded.
             bool expandable = Tunables.Count > 0;
-            SetProperty(ref _isExpandable, expandable);
+            SetProperty(ref _isExpandable, expandable, "IsExpandable");
         }
 
         private void UpdateTypeValue()
@@ -182,7 +182,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
             }
             
             String value = "{0}[{1}]".FormatCurrent(typeName, count);
-            SetProperty(ref _typeValue, value);
+            SetProperty(ref _typeValue, value, "TypeValue");
         }
         #endregion
     } // LORVIVIO.Metadata.ViewModel.Tunables.ArrayTunableViewModel {Class}

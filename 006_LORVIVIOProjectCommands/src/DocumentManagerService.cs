@@ -814,6 +814,9 @@ namespace LORVIVIO.Project.Commands
                     return;
                 }
 
+                // As for the collection, the path is taken before writing, so that relative
+                // includes are rebased onto a new directory before they are saved.
+                project.FullPath = path;
                 foreach (MetadataLevel type in Enum.GetValues(typeof(MetadataLevel)))
                 {
                     string extension = MetadataLevelUtil.GetExtensionAttribute(type);
@@ -859,9 +862,7 @@ namespace LORVIVIO.Project.Commands
                     }
                 }
 
-                // The project's path and modified flag change only after every level file was
-                // written; an early return leaves both unchanged.
-                project.FullPath = path;
+                // The modified flag is cleared only after every level file was written.
                 project.IsModified = false;
             }
         }
