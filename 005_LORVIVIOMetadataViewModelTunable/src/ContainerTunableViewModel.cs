@@ -8,8 +8,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.ViewModel.Tunables
 {
     /// <summary>
-    /// Base for the view models of tunables with a fixed set of children (structs and pointers);
-    /// the child view models are created on first access.
+    /// Base for view models of tunables with fixed children (structs, pointers), created on first access.
     /// </summary>
     public abstract class ContainerTunableViewModel<TTunable, TMember> : TunableViewModelBase<TTunable>, ITunableViewModelParent
         where TTunable : ContainerTunableBase<TMember>
@@ -86,8 +85,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
     } // LORVIVIO.Metadata.ViewModel.Tunables.StructTunableViewModel {Class}
 
     /// <summary>
-    /// An owning pointer shows the members of the structure it holds; a link pointer holds the
-    /// name of what it points at in Value.
+    /// An owning pointer shows its structure's members; a link pointer's Value is the name it points at.
     /// </summary>
     public class PointerTunableViewModel : ContainerTunableViewModel<PointerTunable, PointerMember>
     {

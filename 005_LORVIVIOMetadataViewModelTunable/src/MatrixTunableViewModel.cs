@@ -5,8 +5,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.ViewModel.Tunables
 {
     /// <summary>
-    /// Base for 3x4 and 4x4 matrix view models; each component reads and writes the model
-    /// directly.
+    /// Base for 3x4 and 4x4 matrix view models; each component reads and writes the model directly.
     /// </summary>
     public abstract class Matrix34TunableViewModelBase<TTunable, TMember> : TunableViewModelBase<TTunable>
         where TTunable : Matrix34TunableBase<TMember>

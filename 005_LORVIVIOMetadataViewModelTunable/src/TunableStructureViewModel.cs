@@ -7,8 +7,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.ViewModel.Tunables
 {
     /// <summary>
-    /// The view model of one open .meta document: wraps its TunableStructure, shows the top-level
-    /// tunables and saves the document for the document item that hosts it.
+    /// The view model of one open .meta document: shows its top-level tunables and saves it.
     /// </summary>
     public class TunableStructureViewModel : ViewModelBase<TunableStructure>, ISaveable
     {

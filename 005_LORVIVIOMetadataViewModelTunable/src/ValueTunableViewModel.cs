@@ -5,8 +5,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.ViewModel.Tunables
 {
     /// <summary>
-    /// Base for the view models of tunables that hold one value; Value passes straight through to
-    /// the model, which raises the change.
+    /// Base for view models of tunables holding one value; Value passes straight through to the model.
     /// </summary>
     public abstract class ValueTunableViewModel<TTunable, TMember, T> : TunableViewModelBase<TTunable>
         where TTunable : ValueTunableBase<TMember, T>

@@ -5,8 +5,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.ViewModel.Tunables
 {
     /// <summary>
-    /// Base for two to four component float vector view models; each component reads and writes
-    /// the model directly.
+    /// Base for two to four component float vector view models; each component reads and writes the model directly.
     /// </summary>
     public abstract class Vector2TunableViewModelBase<TTunable, TMember> : TunableViewModelBase<TTunable>
         where TTunable : Vector2TunableBase<TMember>

@@ -1,8 +1,7 @@
 namespace LORVIVIO.Project.Commands
 {
     /// <summary>
-    /// Represents the information a build command uses during its execute and can execute
-    /// routines. No build action uses it yet.
+    /// Represents the information a build command uses during its execute and can execute routines.
     /// </summary>
     public class BuildProjectCommandArgs
     {

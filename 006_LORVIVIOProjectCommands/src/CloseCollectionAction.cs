@@ -4,8 +4,7 @@ using LORVIVIO.Project.ViewModel;
 namespace LORVIVIO.Project.Commands
 {
     /// <summary>
-    /// Provides a action that closes the opened project collection, asking the user about any
-    /// unsaved changes first.
+    /// Provides a action that closes the opened project collection, asking the user about any unsaved changes first.
     /// </summary>
     public sealed class CloseCollectionAction : ButtonAction<ProjectCommandArgs>
     {
@@ -13,9 +12,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Initialises a new instance of the <see cref="CloseCollectionAction"/> class.
         /// </summary>
-        /// <param name="serviceProvider">
-        /// The service provider that is to be used to obtain services.
-        /// </param>
         public CloseCollectionAction(ICommandServiceProvider serviceProvider)
             : base(serviceProvider)
         {
@@ -24,10 +20,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Initialises a new instance of the <see cref="CloseCollectionAction"/> class.
         /// </summary>
-        /// <param name="resolver">
-        /// The delegate that can be used to resolve the real type from the generic
-        /// command data object.
-        /// </param>
         public CloseCollectionAction(ProjectCommandResolver resolver)
             : base((data) => resolver(data))
         {
@@ -38,12 +30,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Gets a value indicating whether the action can be executed for the specified parameter.
         /// </summary>
-        /// <param name="args">
-        /// The parameter that the execution should be based off.
-        /// </param>
-        /// <returns>
-        /// <c>true</c> if a collection is loaded; otherwise, <c>false</c>.
-        /// </returns>
         public override bool CanExecute(ProjectCommandArgs args)
         {
             return args != null && args.CollectionNode != null && args.CollectionNode.Loaded;
@@ -52,12 +38,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Closes the collection through the document manager service.
         /// </summary>
-        /// <param name="args">
-        /// The parameter that the execution should be based off.
-        /// </param>
-        /// <exception cref="System.OperationCanceledException">
-        /// When the user cancels the prompt about unsaved changes.
-        /// </exception>
         public override void Execute(ProjectCommandArgs args)
         {
             IDocumentManagerService documentMan = GetService<IDocumentManagerService>();

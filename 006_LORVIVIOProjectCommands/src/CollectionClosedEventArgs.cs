@@ -11,12 +11,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Initialises a new instance of the <see cref="CollectionClosedEventArgs"/> class.
         /// </summary>
-        /// <param name="collection">
-        /// The collection node that is being closed.
-        /// </param>
-        /// <param name="fullPath">
-        /// The file system path of the collection.
-        /// </param>
         public CollectionClosedEventArgs(ProjectCollectionNode collection, string fullPath)
             : base(collection, fullPath)
         {

@@ -24,12 +24,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Initialises a new instance of the <see cref="CollectionEventArgs"/> class.
         /// </summary>
-        /// <param name="collection">
-        /// The collection node the event is about.
-        /// </param>
-        /// <param name="fullPath">
-        /// The file system path of the collection.
-        /// </param>
         protected CollectionEventArgs(ProjectCollectionNode collection, string fullPath)
         {
             _collection = collection;

@@ -11,9 +11,6 @@ namespace LORVIVIO.Project.Commands
         /// <summary>
         /// Initialises a new instance of the <see cref="DocumentClosingEventArgs"/> class.
         /// </summary>
-        /// <param name="document">
-        /// The document that is about to be closed.
-        /// </param>
         public DocumentClosingEventArgs(DocumentItem document)
             : base(document)
         {

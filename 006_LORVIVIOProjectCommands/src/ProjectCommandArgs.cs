@@ -7,8 +7,7 @@ using LORVIVIO.Project.ViewModel;
 namespace LORVIVIO.Project.Commands
 {
     /// <summary>
-    /// Represents a class that holds all of the information a project command might need to use
-    /// during its execute and can execute routines.
+    /// Holds the information a project command uses in its execute and can execute routines.
     /// </summary>
     public class ProjectCommandArgs
     {
@@ -73,8 +72,7 @@ namespace LORVIVIO.Project.Commands
         }
 
         /// <summary>
-        /// Gets or sets the currently selected hierarchy nodes. If this is <c>null</c> it is interpreted
-        /// to be the empty set.
+        /// Gets or sets the currently selected hierarchy nodes.
         /// </summary>
         public IEnumerable<IHierarchyNode> SelectedNodes
         {
@@ -125,8 +123,7 @@ namespace LORVIVIO.Project.Commands
         }
 
         /// <summary>
-        /// Gets or sets the currently opened documents. If this is <c>null</c> it is interpreted to be
-        /// the empty set.
+        /// Gets or sets the currently opened documents. If this is <c>null</c> it is interpreted to be the empty set.
         /// </summary>
         public IEnumerable<DocumentItem> OpenedDocuments
         {

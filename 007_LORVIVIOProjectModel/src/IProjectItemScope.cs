@@ -3,8 +3,7 @@ using System;
 namespace LORVIVIO.Project.Model
 {
     /// <summary>
-    /// A file that holds project items (a project or a collection); relative includes of its
-    /// items are resolved against its directory.
+    /// A file that holds project items; relative includes are resolved against its directory.
     /// </summary>
     public interface IProjectItemScope
     {
@@ -34,8 +33,7 @@ namespace LORVIVIO.Project.Model
         String GetUniqueInclude(String include);
 
         /// <summary>
-        /// Returns the file name, numbered before its extension if needed so that no item in this
-        /// scope has it yet.
+        /// Returns the file name, numbered before its extension if needed so that no item in this scope has it yet.
         /// </summary>
         String GetUniqueFilename(String fileName);
     } // IProjectItemScope

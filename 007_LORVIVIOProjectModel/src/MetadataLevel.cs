@@ -3,8 +3,7 @@ using System;
 namespace LORVIVIO.Project.Model
 {
     /// <summary>
-    /// The level a metadata value is kept at; each level with an extension is saved to its own
-    /// file, named by appending that extension to the project or collection path.
+    /// The level a metadata value is kept at; a level with an extension is saved to its own file.
     /// </summary>
     [Flags]
     public enum MetadataLevel
@@ -35,8 +34,7 @@ namespace LORVIVIO.Project.Model
     } // MetadataLevel
 
     /// <summary>
-    /// Gives the file extension a <see cref="MetadataLevel"/> is saved under; null means the level
-    /// has no file of its own.
+    /// Gives the file extension a <see cref="MetadataLevel"/> is saved under; null for none.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class FileExtensionAttribute : Attribute

@@ -9,9 +9,7 @@ using LORVIVIO.Base.Extensions;
 namespace LORVIVIO.Project.Model
 {
     /// <summary>
-    /// A project file: properties plus typed items whose relative includes are resolved against
-    /// the file's directory. Inside a collection the same object is the collection's "Project"
-    /// item, and its path is that item's include.
+    /// A project file: properties plus typed items whose relative includes are resolved against the file's directory.
     /// </summary>
     public class Project : ProjectItem, IProjectItemScope
     {
@@ -52,8 +50,7 @@ namespace LORVIVIO.Project.Model
 
         #region Properties
         /// <summary>
-        /// Gets or sets the path of the file; null while it has none. Relative includes are
-        /// rebased when the directory changes.
+        /// Gets or sets the path of the file; null while it has none.
         /// </summary>
         public String FullPath
         {
@@ -177,8 +174,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Renames a folder: the folder, the folders under it and the "Filter" of the items in
-        /// them take the new include.
+        /// Renames a folder: it, its subfolders and the "Filter" of the items in them take the new include.
         /// </summary>
         public void RenameFolder(String include, String newInclude)
         {
@@ -226,13 +222,8 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Loads the file at the specified path, then the file of each other metadata level that
-        /// exists beside it.
+        /// Loads the file at the specified path, then the file of each other metadata level that exists beside it.
         /// </summary>
-        /// <exception cref="ProjectLoadException">
-        /// When a file cannot be read or parsed, an item has no include or metadata overrides a
-        /// built-in name. The project is left empty.
-        /// </exception>
         public void Load(String fullPath)
         {
             Unload();
@@ -274,8 +265,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Writes the part of the file that belongs to the given level: for the non-volatile
-        /// level the properties and every item, otherwise only the items with metadata at it.
+        /// Writes the part of the file for the level: all for the non-volatile level, else items with metadata at it.
         /// </summary>
         public Boolean Save(Stream stream, MetadataLevel level)
         {
@@ -310,8 +300,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Reads one file: properties and items from the main file; from a level's own file only
-        /// metadata for the items already read.
+        /// Reads one file: properties and items from the main file; only their metadata from a level's file.
         /// </summary>
         private void Read(String path, MetadataLevel level, Boolean main)
         {

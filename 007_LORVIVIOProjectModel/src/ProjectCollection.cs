@@ -3,15 +3,13 @@ using System;
 namespace LORVIVIO.Project.Model
 {
     /// <summary>
-    /// A collection file: "Project" items (each a loadable <see cref="Project"/>) and "Folder"
-    /// items that group them, in the same format as a project.
+    /// A collection file: "Project" items (each a loadable <see cref="Project"/>) and "Folder" items.
     /// </summary>
     public class ProjectCollection : Project
     {
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="ProjectCollection"/> class, empty and
-        /// without a path.
+        /// Initialises a new instance of the <see cref="ProjectCollection"/> class, empty and without a path.
         /// </summary>
         public ProjectCollection()
         {

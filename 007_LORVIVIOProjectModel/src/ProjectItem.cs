@@ -9,7 +9,6 @@ namespace LORVIVIO.Project.Model
 {
     /// <summary>
     /// A typed item of a project or collection file: an include plus named metadata values.
-    /// Metadata names are case-insensitive; "FullPath" is built in and derived from the include.
     /// </summary>
     public class ProjectItem : IModel
     {
@@ -66,8 +65,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Gets the include: a path relative to the scope's directory, an absolute path, or for
-        /// folders a backslash-separated virtual path.
+        /// Gets the include: relative to the scope's directory, absolute, or for folders a virtual path.
         /// </summary>
         public String Include { get; internal set; }
 
@@ -96,8 +94,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Gets a value indicating whether this is a "Folder" item, whose include is a virtual
-        /// path rather than a file path.
+        /// Gets a value indicating whether this is a "Folder" item, whose include is a virtual path.
         /// </summary>
         internal Boolean IsFolder
         {
@@ -105,8 +102,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Gets the include resolved against the scope's directory (absolute includes as they
-        /// are; the include itself while the scope has no path).
+        /// Gets the include resolved against the scope's directory (as it is when absolute or the scope has no path).
         /// </summary>
         internal String IncludeFullPath
         {
@@ -139,8 +135,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Returns the named metadata value parsed as a boolean, or the default when it is not
-        /// set or not a boolean.
+        /// Returns the named metadata value parsed as a boolean, or the default when it is not set or not a boolean.
         /// </summary>
         public Boolean GetMetadataAsBool(String name, Boolean defaultValue)
         {
@@ -163,8 +158,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Moves this item to another scope. Its include is rebased onto the new scope's
-        /// directory, except for folders, whose includes are virtual paths.
+        /// Moves this item to another scope.
         /// </summary>
         public void ChangeProjectScope(IProjectItemScope newScope)
         {
@@ -187,8 +181,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Puts this item under another model: a folder item, recorded as the "Filter" metadata,
-        /// or its scope, which clears the filter.
+        /// Puts this item under a folder item (its "Filter" metadata) or its scope (which clears the filter).
         /// </summary>
         public void ChangeParent(IModel newParent)
         {
@@ -209,9 +202,6 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Updates the include after the item's file has moved to the specified path.
         /// </summary>
-        /// <returns>
-        /// True if the include changed; otherwise, false.
-        /// </returns>
         public Boolean UpdateIncludeValueFromPathChange(String newFullPath)
         {
             String include = MakeInclude(newFullPath);
@@ -225,8 +215,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Returns the include for the specified full path: relative to the scope's directory,
-        /// unless this item's include is absolute or the scope has no path.
+        /// Returns the include for a full path: relative to the scope unless the include is absolute or unscoped.
         /// </summary>
         internal String MakeInclude(String fullPath)
         {
@@ -240,8 +229,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Follows a folder rename: a folder include or "Filter" equal to the old include, or
-        /// under it, takes the new include in its place.
+        /// Follows a folder rename: a folder include or "Filter" at or under the old include takes the new one.
         /// </summary>
         internal void ReplaceFolder(String include, String newInclude)
         {
@@ -290,8 +278,7 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Returns the path of the file or directory relative to the specified directory, or the
-        /// path itself when no relative form exists.
+        /// Returns the path relative to the directory, or the path itself when no relative form exists.
         /// </summary>
         internal static String MakeRelative(String directory, String fullPath)
         {

@@ -3,8 +3,7 @@ using System.Windows.Media.Imaging;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// Base of the folders a project type always shows; they have no project item and cannot be
-    /// moved, removed or renamed.
+    /// Base of the folders a project type always shows; no item, and they cannot be moved, removed or renamed.
     /// </summary>
     public abstract class CoreFolderNode : HierarchyNode
     {

@@ -3,8 +3,7 @@ using LORVIVIO.Project.Model;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// Base of the nodes that stand for a file on disk (files and projects); dropping items on
-    /// one files them beside it.
+    /// Base of the nodes for a file on disk (files and projects); items dropped on one are filed beside it.
     /// </summary>
     public abstract class DocumentNode : HierarchyNode
     {

@@ -28,8 +28,7 @@ namespace LORVIVIO.Project.ViewModel
 
         #region Properties
         /// <summary>
-        /// Gets or sets the full path; setting it updates the include and marks the scope
-        /// modified when the include changes.
+        /// Gets or sets the full path; a changed include marks the scope modified.
         /// </summary>
         public virtual String FullPath
         {

@@ -6,8 +6,7 @@ using LORVIVIO.Project.Model;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// Base of the folder nodes: a "Folder" item whose include is a backslash-separated virtual
-    /// path; the node shows its last part and can be renamed.
+    /// Base of the folder nodes: a "Folder" item with a virtual path include; shows its last part, renameable.
     /// </summary>
     public abstract class FolderNode : HierarchyNode, IRenameable
     {
@@ -51,9 +50,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Renames the folder: its include, the folders under it and the filters of the items in
-        /// them follow. An empty name, a backslash or a name already taken is refused; the unchanged
-        /// name is accepted as it is.
+        /// Renames the folder: its include, the folders under it and the filters of the items in them follow.
         /// </summary>
         private Boolean Rename(String newText)
         {

@@ -9,8 +9,7 @@ using LORVIVIO.Project.Model;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// Base of the explorer tree nodes below the collection; wraps the project item the node
-    /// shows.
+    /// Base of the explorer tree nodes below the collection; wraps the project item the node shows.
     /// </summary>
     public abstract class HierarchyNode :
         ViewModelBase<ProjectItem>,
@@ -112,8 +111,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Gets the node whose model is the scope holding this node's item: the project for its
-        /// folders and files, the collection for projects and collection folders.
+        /// Gets the node whose model is the scope holding this node's item (its project or the collection).
         /// </summary>
         public IHierarchyNode ProjectItemScopeNode
         {
@@ -251,8 +249,7 @@ namespace LORVIVIO.Project.ViewModel
 
         #region Methods
         /// <summary>
-        /// Adds the child node; its item is put under this node's item, which records the folder
-        /// it sits in.
+        /// Adds the child node; its item is put under this node's item, which records the folder it sits in.
         /// </summary>
         public Boolean AddChild(IHierarchyNode child)
         {
@@ -310,8 +307,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Moves this node under another parent node (the caller moves it between the child
-        /// lists).
+        /// Moves this node under another parent node (the caller moves it between the child lists).
         /// </summary>
         public void ChangeParent(IHierarchyNode newParent)
         {

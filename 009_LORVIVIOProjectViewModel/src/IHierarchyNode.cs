@@ -6,8 +6,7 @@ using LORVIVIO.Project.Model;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// A node of the project explorer tree: the collection, its folders and projects, and the
-    /// folders and files inside the projects.
+    /// A node of the project explorer tree: the collection, its folders and projects, and their contents.
     /// </summary>
     public interface IHierarchyNode : IViewModel
     {

@@ -5,8 +5,7 @@ using System.Windows.Media.Imaging;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// The icons of the project explorer and project commands. The images are blank placeholders,
-    /// frozen so they can be read from any thread.
+    /// The icons of the project explorer and project commands.
     /// </summary>
     public static class ProjectIcons
     {

@@ -12,9 +12,7 @@ using Shlwapi = LORVIVIO.Interop.Microsoft.Windows.Shlwapi;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// A project of the collection. Its model is the collection's "Project" item, which is also
-    /// the loaded <see cref="LORVIVIO.Project.Model.Project"/>; loading builds the core folders and
-    /// a node for every item, placed in the folder its "Filter" names.
+    /// A project of the collection; its model is the collection's "Project" item, also the loaded project.
     /// </summary>
     public abstract class ProjectNode : FileNode, ISaveable
     {
@@ -32,8 +30,7 @@ namespace LORVIVIO.Project.ViewModel
 
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="ProjectNode"/> class; its parent and model
-        /// are set by <see cref="SetParentAndModel"/>.
+        /// Initialises a new instance of the <see cref="ProjectNode"/> class; see <see cref="SetParentAndModel"/>.
         /// </summary>
         protected ProjectNode(ProjectDefinition definition)
             : base(null, null)
@@ -62,8 +59,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets the project file path; a new path updates the include in the collection
-        /// (marking it modified) and rebases the project's relative includes.
+        /// Gets or sets the project file path; a new path updates the collection's include and rebases includes.
         /// </summary>
         public override String FullPath
         {
@@ -110,8 +106,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Gets a value indicating whether the project can be saved: only when loaded, so an
-        /// unloaded project never overwrites its file.
+        /// Gets a value indicating whether the project can be saved: only when loaded.
         /// </summary>
         public override Boolean CanBeSaved
         {
@@ -155,8 +150,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Loads the project file and builds the children; a failure is reported through the
-        /// collection and leaves the node unloaded in the tree.
+        /// Loads the project file and builds the children; a failure is reported and leaves the node unloaded.
         /// </summary>
         public void Load()
         {
@@ -223,8 +217,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Adds a new file item with the include under the parent node, and marks the project
-        /// modified.
+        /// Adds a new file item with the include under the parent node, and marks the project modified.
         /// </summary>
         public IHierarchyNode AddNewFile(IHierarchyNode parent, String include)
         {

@@ -5,8 +5,7 @@ using System.Linq;
 namespace LORVIVIO.Project.ViewModel
 {
     /// <summary>
-    /// The content of a project properties document: the project's properties as editable
-    /// name/value pairs, written back by <see cref="ApplyProperties"/>.
+    /// The content of a project properties document: editable name/value pairs, written back on apply.
     /// </summary>
     public class ProjectPropertyContent : IProjectPropertyContent
     {
@@ -19,8 +18,7 @@ namespace LORVIVIO.Project.ViewModel
 
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="ProjectPropertyContent"/> class with the
-        /// project's current properties.
+        /// Initialises a new instance of the <see cref="ProjectPropertyContent"/> class.
         /// </summary>
         public ProjectPropertyContent(ProjectNode project)
         {

@@ -57,13 +57,8 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Asks the user what to do when the file being saved to is read-only: overwrite it
-        /// (clearing its read-only attribute), save somewhere else, or cancel.
+        /// Asks whether to overwrite a read-only target file, save elsewhere, or cancel.
         /// </summary>
-        /// <returns>
-        /// False when the file stays read-only because its attribute could not be cleared;
-        /// otherwise, true, with <paramref name="readOnly"/> set when the user cancelled.
-        /// </returns>
         public virtual Boolean HandleSavingOfReadOnlyFile(ref String filePath, ref Boolean readOnly)
         {
             FileInfo info = new FileInfo(filePath);
@@ -108,10 +103,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Sets up and shows a file dialog over the active window.
         /// </summary>
-        /// <returns>
-        /// True if the user chose a file, then given in <paramref name="filePath"/>; otherwise,
-        /// false.
-        /// </returns>
         private static Boolean Show(FileDialog dialog, String initialDirectory, String fileName, String filter, Int32 filterIndex, out String filePath)
         {
             dialog.InitialDirectory = initialDirectory ?? String.Empty;

@@ -8,8 +8,7 @@ using LORVIVIO.Editor.Controls;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Shows the standard WPF message box, and simple dialogs for message boxes with custom
-    /// buttons.
+    /// Shows the standard WPF message box, and simple dialogs for message boxes with custom buttons.
     /// </summary>
     public class MessageBoxService : IMessageBoxService
     {
@@ -79,8 +78,7 @@ namespace LORVIVIO.Editor
             }
 
             /// <summary>
-            /// Shows the message box and returns the value of the button clicked; closing the
-            /// box returns the value of the cancel button (0 when there is none).
+            /// Shows the box; returns the clicked button's value (on close, the cancel button's or 0).
             /// </summary>
             public Int64 ShowMessageBox()
             {

@@ -11,11 +11,7 @@ using System.Windows;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// The base class of the editor applications. <see cref="OnEntry"/> runs the application:
-    /// it creates and shows the main window, calls <see cref="OnMainWindowShown"/>, and asks
-    /// <see cref="CanCloseWithoutInteraction"/> and <see cref="HandleWindowsClosing"/> before
-    /// the main window closes. It also serves the framework's default services and keeps the
-    /// recent-file lists.
+    /// The base class of the editor applications: runs the main window, serves default services, keeps recent-file lists.
     /// </summary>
     public abstract class RsApplication : Application, ICommandServiceProvider
     {
@@ -47,15 +43,6 @@ namespace LORVIVIO.Editor
         private String[] _trailingArguments = new String[0];
         #endregion // Private Fields
 
-        #region Constructors
-        /// <summary>
-        /// Initialises a new instance of the <see cref="RsApplication"/> class.
-        /// </summary>
-        protected RsApplication()
-        {
-        }
-        #endregion // Constructors
-
         #region Properties
         /// <summary>
         /// Gets a value indicating whether the main window's placement is kept between runs.
@@ -66,8 +53,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the command-line arguments that are not switches (switches start with '-' or
-        /// '/').
+        /// Gets the command-line arguments that are not switches (switches start with '-' or '/').
         /// </summary>
         protected IEnumerable<String> TrailingArguments
         {
@@ -86,8 +72,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Determines whether the specified windows can close without asking the user; when
-        /// not, <see cref="HandleWindowsClosing"/> is called first.
+        /// Determines whether the windows can close without <see cref="HandleWindowsClosing"/> asking the user.
         /// </summary>
         public virtual bool CanCloseWithoutInteraction(ISet<Window> windows)
         {
@@ -95,16 +80,14 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets called when the specified windows are about to close; setting
-        /// <see cref="CancelEventArgs.Cancel"/> keeps them open.
+        /// Gets called when the windows are about to close; setting Cancel keeps them open.
         /// </summary>
         public virtual void HandleWindowsClosing(ISet<Window> windows, CancelEventArgs e)
         {
         }
 
         /// <summary>
-        /// Gets the service of the specified type: the framework's message box and common
-        /// dialog services, or null.
+        /// Gets the service of the specified type: the framework's message box and common dialog services, or null.
         /// </summary>
         public virtual object GetService(Type serviceType)
         {
@@ -130,8 +113,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Puts the path at the top of the named recent-file list (removing an older entry for
-        /// it), together with the additional strings, and saves the list.
+        /// Puts the path and its additional strings at the top of the named recent-file list and saves it.
         /// </summary>
         public void AddToMruList(String listName, String path, params String[] additional)
         {
@@ -154,8 +136,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the entries of the named recent-file list, most recent first: each is the path
-        /// followed by its additional strings, the parameter a MruCommandAction takes.
+        /// Gets the named recent-file list, most recent first: each entry is the path and its additional strings.
         /// </summary>
         public ReadOnlyObservableCollection<String[]> GetMruList(String listName)
         {
@@ -191,11 +172,11 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Starts the application: keeps the arguments, creates, places and shows the main
-        /// window, then calls <see cref="OnMainWindowShown"/>.
+        /// Starts the application: keeps the arguments, then creates, places and shows the main window.
         /// </summary>
         private async void OnApplicationStartup(Object sender, StartupEventArgs e)
         {
+            DispatcherHelper.Initialise();
             _trailingArguments = e.Args.Where(a => !a.StartsWith("-") && !a.StartsWith("/")).ToArray();
             Window mainWindow = this.CreateMainWindow();
             this.MainWindow = mainWindow;
@@ -210,8 +191,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Lets the application handle the closing of its windows, cancelling it on request,
-        /// and saves the main window's placement.
+        /// Lets the application cancel the closing of its windows, and saves the main window's placement.
         /// </summary>
         private void OnMainWindowClosing(Object sender, CancelEventArgs e)
         {

@@ -9,8 +9,7 @@ using System.Xml.Linq;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Keeps named lists of string entries in an XML file under the user's application data
-    /// folder, one file per program.
+    /// Keeps named lists of string entries in an XML file under the user's application data folder, one file per program.
     /// </summary>
     internal static class UserSettings
     {

@@ -14,11 +14,6 @@ namespace LORVIVIO.Base.Logging
     public enum LogLevel
     {
         /// <summary>
-        /// An informational message.
-        /// </summary>
-        Message,
-
-        /// <summary>
         /// A warning.
         /// </summary>
         Warning,
@@ -78,12 +73,7 @@ namespace LORVIVIO.Base.Logging
 
         #region Methods
         /// <summary>
-        /// Logs an informational message (formatted with the invariant culture when args are given).
-        /// </summary>
-        void Message(String message, params Object[] args);
-
-        /// <summary>
-        /// Logs a warning.
+        /// Logs a warning (formatted with the invariant culture when args are given).
         /// </summary>
         void Warning(String message, params Object[] args);
 
@@ -110,8 +100,6 @@ namespace LORVIVIO.Base.Logging
         /// <summary>
         /// Sets up logging; safe to call more than once.
         /// </summary>
-        /// <param name="applicationLog">The application log to use, or null for a new one.</param>
-        /// <param name="keepExisting">Whether an existing application log is kept.</param>
         public static void Initialize(IUniversalLog applicationLog, Boolean keepExisting)
         {
             if (ApplicationLog != null && keepExisting && applicationLog == null)
@@ -207,12 +195,6 @@ namespace LORVIVIO.Base.Logging.Universal
 
         #region Methods
         /// <inheritdoc/>
-        public void Message(String message, params Object[] args)
-        {
-            Write(LogLevel.Message, message, args);
-        }
-
-        /// <inheritdoc/>
         public void Warning(String message, params Object[] args)
         {
             HasWarnings = true;
@@ -286,8 +268,7 @@ namespace LORVIVIO.Base.Logging.Universal
 
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="UniversalLogFile"/> class; the file is
-        /// opened with the given mode (Create empties it) and then receives the log's messages.
+        /// Opens the file with the given mode (Create empties it); it then receives the log's messages.
         /// </summary>
         public UniversalLogFile(String path, FileMode mode, FlushMode flushMode, IUniversalLog log, int queueSize)
         {

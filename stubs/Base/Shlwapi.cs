@@ -8,34 +8,23 @@ using System.Linq;
 namespace LORVIVIO.Interop.Microsoft.Windows
 {
     /// <summary>
-    /// Relative-path helpers in the manner of the shell's PathRelativePathTo. Results have no
-    /// leading ".\" and use the platform separator; an empty string means no relative path exists.
+    /// Relative-path helpers in the manner of PathRelativePathTo; "" means no relative path exists.
     /// </summary>
     public static class Shlwapi
     {
         #region Methods
         /// <summary>
-        /// Gets the path of the file relative to the directory, or "" when they share no root.
-        /// </summary>
-        public static String MakeRelativeFromDirectoryToFile(String directory, String file)
-        {
-            return MakeRelative(directory, file);
-        }
-
-        /// <summary>
-        /// Gets the path of the directory relative to the file's folder ("." for that folder itself),
-        /// or "" when they share no root.
+        /// Gets the path of the directory relative to the file's folder ("." for that folder itself).
         /// </summary>
         public static String MakeRelativeFromFileToDirectory(String file, String directory)
         {
-            return MakeRelative(Path.GetDirectoryName(Path.GetFullPath(file)), directory);
+            return MakeRelativeFromDirectoryToFile(Path.GetDirectoryName(Path.GetFullPath(file)), directory);
         }
 
         /// <summary>
-        /// Builds the relative path from a directory to a target; "." when the target is the
-        /// directory itself, "" when the two have different roots.
+        /// Gets the path of the target relative to the directory ("." for the directory itself).
         /// </summary>
-        private static String MakeRelative(String fromDirectory, String to)
+        public static String MakeRelativeFromDirectoryToFile(String fromDirectory, String to)
         {
             if (String.IsNullOrEmpty(fromDirectory) || String.IsNullOrEmpty(to))
             {

@@ -30,13 +30,8 @@ namespace LORVIVIO.Base.Extensions
         /// </summary>
         public static String[] SafeSplit(this String value, Char separator, Boolean removeEmptyEntries)
         {
-            if (String.IsNullOrEmpty(value))
-            {
-                return new String[0];
-            }
-
             StringSplitOptions options = removeEmptyEntries ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None;
-            return value.Split(new Char[] { separator }, options);
+            return String.IsNullOrEmpty(value) ? new String[0] : value.Split(new Char[] { separator }, options);
         }
     } // StringExtensions
 

@@ -10,8 +10,7 @@ namespace LORVIVIO.Base.Extensions
     public static class XmlReaderExtensions
     {
         /// <summary>
-        /// Moves to the next element or comment, passing over text, whitespace and other nodes;
-        /// stays where it is when already on one. Returns false on an end tag or at the end.
+        /// Moves to the next element or comment (staying on one); false on an end tag or at the end.
         /// </summary>
         public static Boolean MoveToElementOrComment(this XmlReader reader)
         {

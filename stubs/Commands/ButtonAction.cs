@@ -8,31 +8,20 @@ namespace LORVIVIO.Editor
     /// <summary>
     /// An action run by a button or menu item on the typed arguments of the command.
     /// </summary>
-    /// <typeparam name="T">
-    /// The type of the arguments the action works on.
-    /// </typeparam>
     public abstract class ButtonAction<T> : CommandActionBase<T>
     {
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="ButtonAction{T}"/> class that takes its
-        /// arguments from the command parameter.
+        /// Initialises a new instance that takes its arguments from the command parameter.
         /// </summary>
-        /// <param name="serviceProvider">
-        /// The provider of the services the action uses.
-        /// </param>
         protected ButtonAction(ICommandServiceProvider serviceProvider)
             : base(serviceProvider, null)
         {
         }
 
         /// <summary>
-        /// Initialises a new instance of the <see cref="ButtonAction{T}"/> class that takes its
-        /// arguments from the specified resolver.
+        /// Initialises a new instance that takes its arguments from the specified resolver.
         /// </summary>
-        /// <param name="resolver">
-        /// The resolver of the arguments from the command data.
-        /// </param>
         protected ButtonAction(ParameterResolverDelegate<T> resolver)
             : base(null, resolver)
         {
@@ -74,21 +63,13 @@ namespace LORVIVIO.Editor
     } // ButtonAction<T>
 
     /// <summary>
-    /// An action run by a button or menu item on the typed arguments of the command and a second
-    /// parameter: the command parameter, e.g. the chosen entry of a dynamic menu.
+    /// An action run on the typed arguments and a second parameter: the command parameter (e.g. a chosen menu entry).
     /// </summary>
-    /// <typeparam name="T">
-    /// The type of the arguments the action works on.
-    /// </typeparam>
-    /// <typeparam name="U">
-    /// The type of the command parameter.
-    /// </typeparam>
     public abstract class ButtonAction<T, U> : CommandActionBase<T>
     {
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="ButtonAction{T,U}"/> class that takes its
-        /// arguments from the command parameter.
+        /// Initialises a new instance that takes its arguments from the command parameter.
         /// </summary>
         protected ButtonAction(ICommandServiceProvider serviceProvider)
             : base(serviceProvider, null)
@@ -96,8 +77,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Initialises a new instance of the <see cref="ButtonAction{T,U}"/> class that takes its
-        /// arguments from the specified resolver.
+        /// Initialises a new instance that takes its arguments from the specified resolver.
         /// </summary>
         protected ButtonAction(ParameterResolverDelegate<T> resolver)
             : base(null, resolver)
@@ -117,8 +97,7 @@ namespace LORVIVIO.Editor
         public abstract void Execute(T args, U secondaryParameter);
 
         /// <summary>
-        /// Adds the command binding, and registers the menu definition this action supplies for
-        /// the command.
+        /// Adds the command binding, and registers the menu definition this action supplies for the command.
         /// </summary>
         public override void AddBinding(ICommand command, DependencyObject element)
         {
@@ -131,12 +110,8 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// When overridden, gets the menu definition (a dynamic or multi menu) that shows the
-        /// specified command.
+        /// When overridden, gets the menu definition (a dynamic or multi menu) that shows the specified command.
         /// </summary>
-        /// <returns>
-        /// The definition; or null when the command is shown as a plain item.
-        /// </returns>
         protected virtual CommandDefinition CreateDefinition(SolvitraRoutedCommand command)
         {
             return null;
@@ -159,8 +134,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the command parameter as a <typeparamref name="U"/>; the default when it is
-        /// missing or of another type.
+        /// Gets the command parameter as a <typeparamref name="U"/>; the default when it is missing or of another type.
         /// </summary>
         private static U GetParameter(CommandData data)
         {

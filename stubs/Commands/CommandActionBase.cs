@@ -7,12 +7,8 @@ using System.Windows.Input;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// The shared base of the command actions: resolves the typed arguments from the command data,
-    /// finds the services and binds a routed command to the action.
+    /// The shared base of the command actions: resolves typed arguments, finds services, binds commands.
     /// </summary>
-    /// <typeparam name="T">
-    /// The type of the arguments the action works on.
-    /// </typeparam>
     public abstract class CommandActionBase<T> : ICommandAction
     {
         #region Private Fields
@@ -50,8 +46,7 @@ namespace LORVIVIO.Editor
 
         #region Methods
         /// <summary>
-        /// Adds a command binding to the specified element that routes the specified command to
-        /// this action.
+        /// Adds a command binding to the specified element that routes the specified command to this action.
         /// </summary>
         public virtual void AddBinding(ICommand command, DependencyObject element)
         {
@@ -61,9 +56,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Gets the service of the specified type from <see cref="ServiceProvider"/>.
         /// </summary>
-        /// <returns>
-        /// The service; or null if there is no provider or it has no such service.
-        /// </returns>
         protected TService GetService<TService>() where TService : class
         {
             ICommandServiceProvider provider = this.ServiceProvider;
@@ -71,8 +63,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Resolves the typed arguments: through the resolver when one was given, otherwise the
-        /// command parameter when it is a <typeparamref name="T"/>.
+        /// Resolves the typed arguments through the resolver, or else from a command parameter of type T.
         /// </summary>
         internal T ResolveArgs(CommandData data)
         {
@@ -95,8 +86,7 @@ namespace LORVIVIO.Editor
         internal abstract void ExecuteCommand(CommandData data);
 
         /// <summary>
-        /// Gets the running application as a service provider. Kept apart so that the
-        /// application type is only loaded when no provider was given.
+        /// Gets the running application as a service provider (kept apart so WPF loads only when needed).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static ICommandServiceProvider GetApplicationProvider()

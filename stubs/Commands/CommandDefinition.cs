@@ -27,9 +27,7 @@ namespace LORVIVIO.Editor
     } // CommandDefinition
 
     /// <summary>
-    /// Shows a command as a menu with one entry per item of <see cref="Items"/>; an entry runs
-    /// the command with the entry's <see cref="IDynamicMenuItem.CommandParameter"/>. The items
-    /// may be rebuilt at any time; menus follow the collection.
+    /// Shows a command as a menu with one entry per item of <see cref="Items"/>, run with its CommandParameter.
     /// </summary>
     public abstract class DynamicMenuCommand : CommandDefinition
     {
@@ -49,9 +47,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Initialises a new instance of the <see cref="DynamicMenuCommand"/> class.
         /// </summary>
-        /// <param name="command">
-        /// The command the entries run.
-        /// </param>
         protected DynamicMenuCommand(SolvitraRoutedCommand command)
         {
             _command = command;
@@ -101,8 +96,7 @@ namespace LORVIVIO.Editor
     } // IDynamicMenuItem
 
     /// <summary>
-    /// Shows one command as a list of choices; choosing an item runs <see cref="Command"/> with
-    /// the item's <see cref="MultiCommandItem.CommandParameter"/>.
+    /// Shows one command as a list of choices, each run with its <see cref="MultiCommandItem.CommandParameter"/>.
     /// </summary>
     public abstract class MultiCommand : CommandDefinition
     {
@@ -111,15 +105,6 @@ namespace LORVIVIO.Editor
         /// The private field used for the <see cref="Items"/> property.
         /// </summary>
         private readonly ObservableCollection<MultiCommandItem> _items = new ObservableCollection<MultiCommandItem>();
-        #endregion
-
-        #region Constructors
-        /// <summary>
-        /// Initialises a new instance of the <see cref="MultiCommand"/> class.
-        /// </summary>
-        protected MultiCommand()
-        {
-        }
         #endregion
 
         #region Properties
@@ -140,7 +125,7 @@ namespace LORVIVIO.Editor
     {
         #region Private Fields
         /// <summary>
-        /// The private field used for the <see cref="Definition"/> property.
+        /// The definition this choice belongs to.
         /// </summary>
         private readonly MultiCommand _definition;
 
@@ -162,14 +147,6 @@ namespace LORVIVIO.Editor
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Gets the definition this choice belongs to.
-        /// </summary>
-        public MultiCommand Definition
-        {
-            get { return _definition; }
-        }
-
         /// <summary>
         /// Gets the text shown for this choice.
         /// </summary>
@@ -194,14 +171,13 @@ namespace LORVIVIO.Editor
     } // MultiCommandItem
 
     /// <summary>
-    /// One choice of a <see cref="MultiCommand"/> carrying a typed parameter; choosing it runs
-    /// the command with a <see cref="MultiCommandParameter{T}"/> wrapping that parameter.
+    /// One choice of a <see cref="MultiCommand"/> run with a <see cref="MultiCommandParameter{T}"/> of its parameter.
     /// </summary>
     public class MultiCommandItem<T> : MultiCommandItem
     {
         #region Private Fields
         /// <summary>
-        /// The private field used for the <see cref="Parameter"/> property.
+        /// The typed parameter of this choice.
         /// </summary>
         private readonly T _parameter;
         #endregion
@@ -218,14 +194,6 @@ namespace LORVIVIO.Editor
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Gets the typed parameter of this choice.
-        /// </summary>
-        public T Parameter
-        {
-            get { return _parameter; }
-        }
-
         /// <summary>
         /// Gets the parameter the command is run with when this choice is made.
         /// </summary>

@@ -7,9 +7,7 @@ using System.Windows.Input;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Reads the display data of commands from a string table, under the keys
-    /// <c>id + "Name"</c>, <c>"KeyGestures"</c>, <c>"Category"</c> and <c>"Description"</c>.
-    /// A missing table or key never throws: the name falls back to the id, the rest to nothing.
+    /// Reads command names, gestures, categories and descriptions (id + "Name" etc.) from a string table.
     /// </summary>
     public sealed class CommandResourceManager
     {
@@ -24,12 +22,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Initialises a new instance of the <see cref="CommandResourceManager"/> class.
         /// </summary>
-        /// <param name="baseName">
-        /// The base name of the string table, e.g. "Namespace.Resources.CommandStringTable".
-        /// </param>
-        /// <param name="assembly">
-        /// The assembly holding the string table.
-        /// </param>
         public CommandResourceManager(String baseName, Assembly assembly)
         {
             _resourceManager = new ResourceManager(baseName, assembly);
@@ -47,8 +39,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the input gestures of the specified command; empty for "", "None" or a gesture
-        /// that cannot be read.
+        /// Gets the input gestures of the specified command; empty for "", "None" or a gesture that cannot be read.
         /// </summary>
         public InputGestureCollection GetGestures(String id)
         {

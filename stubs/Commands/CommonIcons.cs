@@ -6,8 +6,7 @@ using System.Windows.Media.Imaging;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// The icons shared by the commands and views. The images are blank placeholders; all are
-    /// frozen so they can be read from any thread.
+    /// The icons shared by the commands and views: frozen blank placeholders.
     /// </summary>
     public static class CommonIcons
     {

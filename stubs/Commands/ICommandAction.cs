@@ -12,15 +12,8 @@ namespace LORVIVIO.Editor
     {
         #region Methods
         /// <summary>
-        /// Adds a command binding to the specified element that routes the specified command to
-        /// this action.
+        /// Adds a command binding to the specified element that routes the specified command to this action.
         /// </summary>
-        /// <param name="command">
-        /// The command this action runs.
-        /// </param>
-        /// <param name="element">
-        /// The element that receives the binding (a <see cref="UIElement"/>).
-        /// </param>
         void AddBinding(ICommand command, DependencyObject element);
         #endregion
     } // ICommandAction
@@ -34,12 +27,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Gets the service of the specified type.
         /// </summary>
-        /// <typeparam name="T">
-        /// The type of the service.
-        /// </typeparam>
-        /// <returns>
-        /// The service; or null if this provider has none of that type.
-        /// </returns>
         T GetService<T>() where T : class;
         #endregion
     } // ICommandServiceProvider

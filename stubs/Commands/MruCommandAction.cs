@@ -5,19 +5,13 @@ using System.Linq;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// An action that serves every entry of a most-recently-used list. An entry runs the command
-    /// with a string array parameter: the stored path followed by the additional strings saved
-    /// with it (a plain string is taken as a path with nothing additional).
+    /// An action serving a recent-file list; the command parameter is the path plus its additional strings.
     /// </summary>
-    /// <typeparam name="T">
-    /// The type of the arguments the action works on.
-    /// </typeparam>
     public abstract class MruCommandAction<T> : CommandActionBase<T>
     {
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="MruCommandAction{T}"/> class that takes
-        /// its arguments from the specified resolver.
+        /// Initialises a new instance that takes its arguments from the specified resolver.
         /// </summary>
         protected MruCommandAction(ParameterResolverDelegate<T> resolver)
             : base(null, resolver)

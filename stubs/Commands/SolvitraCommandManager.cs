@@ -7,8 +7,7 @@ using System.Windows.Input;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// The global command registry: binds commands to delegates, keeps the captions of menu and
-    /// toolbar items, the menu definitions of commands and the commands of each context menu.
+    /// The global command registry: command bindings, item captions, menu definitions and context menus.
     /// </summary>
     public static class SolvitraCommandManager
     {
@@ -38,16 +37,14 @@ namespace LORVIVIO.Editor
 
         #region Methods
         /// <summary>
-        /// Adds a command binding to the specified element that runs the specified delegates.
-        /// A cancelled user prompt (<see cref="OperationCanceledException"/>) ends the command
-        /// quietly.
+        /// Adds a command binding running the delegates; a cancelled prompt (OperationCanceledException) ends it quietly.
         /// </summary>
         public static void AddBinding(UIElement element, ICommand command, Action<ExecuteCommandData> execute, Func<CanExecuteCommandData, Boolean> canExecute)
         {
             CommandBinding binding = new CommandBinding(command);
             binding.CanExecute += (s, e) =>
             {
-                e.CanExecute = canExecute(new CanExecuteCommandData(e.Command, e.Parameter));
+                e.CanExecute = canExecute(new CanExecuteCommandData(e.Parameter));
                 e.Handled = true;
             };
             binding.Executed += (s, e) =>
@@ -55,7 +52,7 @@ namespace LORVIVIO.Editor
                 e.Handled = true;
                 try
                 {
-                    execute(new ExecuteCommandData(e.Command, e.Parameter));
+                    execute(new ExecuteCommandData(e.Parameter));
                 }
                 catch (OperationCanceledException)
                 {
@@ -84,8 +81,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the caption of the items showing the specified command: the last text set, or
-        /// else the command's own text.
+        /// Gets the caption of the items showing the specified command: the last text set, or else the command's own text.
         /// </summary>
         public static String GetItemText(RoutedCommand command)
         {
@@ -100,8 +96,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Registers the menu definition that shows its command; a command keeps the first
-        /// definition registered for it.
+        /// Registers the menu definition that shows its command; a command keeps the first definition registered for it.
         /// </summary>
         public static void AddCommandDefinition(CommandDefinition definition)
         {
@@ -122,8 +117,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Registers the commands of the context menu with the specified id (a null command is a
-        /// separator), replacing any registered before.
+        /// Registers the commands of the context menu with the specified id (null: a separator).
         /// </summary>
         public static void AddContextMenu(Guid id, IEnumerable<RoutedCommand> commands)
         {
@@ -131,8 +125,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the commands of the context menu with the specified id; empty when none is
-        /// registered.
+        /// Gets the commands of the context menu with the specified id; empty when none is registered.
         /// </summary>
         public static IReadOnlyList<RoutedCommand> GetContextMenuCommands(Guid id)
         {

@@ -14,59 +14,59 @@ namespace LORVIVIO.Editor.SharedCommands
         /// <summary>
         /// Gets the command that saves the active item.
         /// </summary>
-        public static SolvitraRoutedCommand Save { get; } = Create("Save", Key.S, ModifierKeys.Control, "File", "Saves the active item.", null);
+        public static SolvitraRoutedCommand Save { get; } = Create("Save", Key.S, ModifierKeys.Control, "Saves the active item.", null);
 
         /// <summary>
         /// Gets the command that saves the active item under a new path.
         /// </summary>
-        public static SolvitraRoutedCommand SaveAs { get; } = Create("Save As...", Key.None, ModifierKeys.None, "File", "Saves the active item under a new name.", null);
+        public static SolvitraRoutedCommand SaveAs { get; } = Create("Save As...", Key.None, ModifierKeys.None, "Saves the active item under a new name.", null);
 
         /// <summary>
         /// Gets the command that saves every modified item.
         /// </summary>
-        public static SolvitraRoutedCommand SaveAll { get; } = Create("Save All", Key.S, ModifierKeys.Control | ModifierKeys.Shift, "File", "Saves every modified item.", null);
+        public static SolvitraRoutedCommand SaveAll { get; } = Create("Save All", Key.S, ModifierKeys.Control | ModifierKeys.Shift, "Saves every modified item.", null);
 
         /// <summary>
         /// Gets the command that deletes the selection.
         /// </summary>
-        public static SolvitraRoutedCommand Delete { get; } = Create("Delete", Key.Delete, ModifierKeys.None, "Edit", "Deletes the selected items.", null);
+        public static SolvitraRoutedCommand Delete { get; } = Create("Delete", Key.Delete, ModifierKeys.None, "Deletes the selected items.", null);
 
         /// <summary>
         /// Gets the command that copies the selection to the clipboard.
         /// </summary>
-        public static SolvitraRoutedCommand Copy { get; } = Create("Copy", Key.C, ModifierKeys.Control, "Edit", "Copies the selected items to the clipboard.", CommonIcons.Copy);
+        public static SolvitraRoutedCommand Copy { get; } = Create("Copy", Key.C, ModifierKeys.Control, "Copies the selected items to the clipboard.", CommonIcons.Copy);
 
         /// <summary>
         /// Gets the command that pastes the clipboard onto the selection.
         /// </summary>
-        public static SolvitraRoutedCommand Paste { get; } = Create("Paste", Key.V, ModifierKeys.Control, "Edit", "Pastes the clipboard onto the selected items.", null);
+        public static SolvitraRoutedCommand Paste { get; } = Create("Paste", Key.V, ModifierKeys.Control, "Pastes the clipboard onto the selected items.", null);
 
         /// <summary>
         /// Gets the command that expands the selected tree items and all their descendants.
         /// </summary>
-        public static SolvitraRoutedCommand ExpandAll { get; } = Create("Expand All", Key.None, ModifierKeys.None, "View", "Expands the selected items and all their descendants.", null);
+        public static SolvitraRoutedCommand ExpandAll { get; } = Create("Expand All", Key.None, ModifierKeys.None, "Expands the selected items and all their descendants.", null);
 
         /// <summary>
         /// Gets the command that collapses the selected tree items and all their descendants.
         /// </summary>
-        public static SolvitraRoutedCommand CollapseAll { get; } = Create("Collapse All", Key.None, ModifierKeys.None, "View", "Collapses the selected items and all their descendants.", null);
+        public static SolvitraRoutedCommand CollapseAll { get; } = Create("Collapse All", Key.None, ModifierKeys.None, "Collapses the selected items and all their descendants.", null);
 
         /// <summary>
         /// Gets the command that expands the selected tree items.
         /// </summary>
-        public static SolvitraRoutedCommand Expand { get; } = Create("Expand", Key.None, ModifierKeys.None, "View", "Expands the selected items.", null);
+        public static SolvitraRoutedCommand Expand { get; } = Create("Expand", Key.None, ModifierKeys.None, "Expands the selected items.", null);
 
         /// <summary>
         /// Gets the command that collapses the selected tree items.
         /// </summary>
-        public static SolvitraRoutedCommand Collapse { get; } = Create("Collapse", Key.None, ModifierKeys.None, "View", "Collapses the selected items.", null);
+        public static SolvitraRoutedCommand Collapse { get; } = Create("Collapse", Key.None, ModifierKeys.None, "Collapses the selected items.", null);
         #endregion
 
         #region Methods
         /// <summary>
         /// Creates a shared command; <see cref="Key.None"/> gives it no gesture.
         /// </summary>
-        private static SolvitraRoutedCommand Create(String name, Key key, ModifierKeys modifiers, String category, String description, BitmapSource icon)
+        private static SolvitraRoutedCommand Create(String name, Key key, ModifierKeys modifiers, String description, BitmapSource icon)
         {
             InputGestureCollection gestures = new InputGestureCollection();
             if (key != Key.None)
@@ -74,7 +74,7 @@ namespace LORVIVIO.Editor.SharedCommands
                 gestures.Add(new KeyGesture(key, modifiers));
             }
 
-            return new SolvitraRoutedCommand(name, typeof(SolvitraCommands), gestures, category, description, icon);
+            return new SolvitraRoutedCommand(name, typeof(SolvitraCommands), gestures, null, description, icon);
         }
         #endregion
     } // SolvitraCommands

@@ -11,8 +11,7 @@ namespace LORVIVIO.Editor.Controls
     public static class AttachedDependencyProperties
     {
         /// <summary>
-        /// A focus scope that hands keyboard focus on to the element last focused inside it, or
-        /// else to its initial focused element, whenever the scope itself receives focus.
+        /// A focus scope that passes focus it receives on to the element last focused inside it, or its initial one.
         /// </summary>
         public static class EnhancedFocusScope
         {
@@ -49,14 +48,6 @@ namespace LORVIVIO.Editor.Controls
             #endregion
 
             #region Methods
-            /// <summary>
-            /// Gets whether the element is an enhanced focus scope.
-            /// </summary>
-            public static Boolean GetIsEnhancedFocusScope(DependencyObject element)
-            {
-                return (Boolean)element.GetValue(IsEnhancedFocusScopeProperty);
-            }
-
             /// <summary>
             /// Sets whether the element is an enhanced focus scope.
             /// </summary>
@@ -101,8 +92,7 @@ namespace LORVIVIO.Editor.Controls
             }
 
             /// <summary>
-            /// Remembers focus moving inside the scope and passes focus given to the scope
-            /// itself on to the remembered or initial element.
+            /// Remembers focus moving inside the scope and passes focus given to the scope on.
             /// </summary>
             private static void OnGotKeyboardFocus(Object sender, KeyboardFocusChangedEventArgs e)
             {

@@ -11,10 +11,7 @@ using LORVIVIO.Editor.Controls.Converters;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// Builds menus from the registered commands: a plain command becomes one item captioned
-    /// by <see cref="SolvitraCommandManager.GetItemText"/>, a command with a
-    /// <see cref="DynamicMenuCommand"/> or <see cref="MultiCommand"/> definition becomes a
-    /// submenu with one entry per definition item.
+    /// Builds menu items for commands; a command with a dynamic or multi definition becomes a submenu.
     /// </summary>
     public static class CommandMenuBuilder
     {
@@ -22,15 +19,6 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Creates the context menu registered under the specified id.
         /// </summary>
-        /// <param name="id">
-        /// The context menu id.
-        /// </param>
-        /// <param name="target">
-        /// The element the commands are routed from.
-        /// </param>
-        /// <returns>
-        /// The context menu; or null if no commands are registered under the id.
-        /// </returns>
         public static ContextMenu CreateContextMenu(Guid id, IInputElement target)
         {
             if (SolvitraCommandManager.GetContextMenuCommands(id).Count == 0)
@@ -57,12 +45,6 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Creates the menu item showing the specified command.
         /// </summary>
-        /// <param name="command">
-        /// The command to show.
-        /// </param>
-        /// <param name="target">
-        /// The element the command is routed from; null routes it from the focused element.
-        /// </param>
         public static MenuItem CreateMenuItem(RoutedCommand command, IInputElement target)
         {
             MenuItem item = new MenuItem();
@@ -97,19 +79,8 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Creates a menu item whose entries are the application's named recent-file list; an
-        /// entry runs the command with its path and additional strings (the parameter a
-        /// MruCommandAction takes).
+        /// Creates a submenu of the named recent-file list; an entry runs the command with its strings.
         /// </summary>
-        /// <param name="header">
-        /// The caption of the menu item.
-        /// </param>
-        /// <param name="listName">
-        /// The name of the recent-file list.
-        /// </param>
-        /// <param name="command">
-        /// The command the MruCommandAction is bound to.
-        /// </param>
         public static MenuItem CreateMruMenuItem(String header, String listName, ICommand command)
         {
             MenuItem item = new MenuItem { Header = header };
@@ -124,9 +95,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Makes the item a submenu with one entry per element of the collection; each entry
-        /// shows the element's header path as plain text and runs the command with the
-        /// element's parameter path. The submenu is disabled while it has no entries.
+        /// Makes the item a submenu with one entry per element, disabled while it has none.
         /// </summary>
         private static void SetEntries(MenuItem item, IEnumerable entries, ICommand command, String headerPath, String parameterPath, IInputElement target)
         {
@@ -148,8 +117,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Keeps the caption of the item in step with the command's item text while the item
-        /// is loaded.
+        /// Keeps the caption of the item in step with the command's item text while loaded.
         /// </summary>
         private static void FollowItemText(MenuItem item, RoutedCommand command)
         {

@@ -10,8 +10,7 @@ using LORVIVIO.Editor.Controls;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Lists the modified items that are about to close, each with a save check box; OK saves
-    /// the ticked items and closes the rest without saving, Cancel keeps everything open.
+    /// Lists the modified items about to close, each with a save check box; Cancel keeps everything open.
     /// </summary>
     public class RsCloseModifiedWindow : RsWindow
     {

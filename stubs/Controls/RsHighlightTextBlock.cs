@@ -9,15 +9,13 @@ using System.Windows.Media;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A text block that highlights the matches of the inherited highlight expression in its
-    /// text.
+    /// A text block that highlights the matches of the inherited highlight expression in its text.
     /// </summary>
     public class RsHighlightTextBlock : TextBlock
     {
         #region Fields
         /// <summary>
-        /// Identifies the HighlightExpression attached property; it is inherited, so setting it on
-        /// a window reaches every highlight block below it.
+        /// Identifies the inherited HighlightExpression attached property.
         /// </summary>
         public static readonly DependencyProperty HighlightExpressionProperty =
             DependencyProperty.RegisterAttached(
@@ -54,8 +52,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Sets the highlight expression of the element and its descendants; null removes the
-        /// highlight.
+        /// Sets the highlight expression of the element and its descendants; null removes the highlight.
         /// </summary>
         public static void SetHighlightExpression(DependencyObject element, Regex expression)
         {

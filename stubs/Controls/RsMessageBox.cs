@@ -11,8 +11,7 @@ namespace LORVIVIO.Editor.Controls
     {
         #region Properties
         /// <summary>
-        /// Gets the application's active window (or else its main window); null when there is
-        /// none.
+        /// Gets the application's active window (or else its main window); null when there is none.
         /// </summary>
         internal static Window ActiveWindow
         {
@@ -42,21 +41,14 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Shows a message box; a null caption shows the main window's title.
         /// </summary>
-        /// <returns>
-        /// The button the user clicked.
-        /// </returns>
         public static MessageBoxResult Show(String text, String caption, MessageBoxButton button, MessageBoxImage icon)
         {
             return Show(text, caption, button, icon, MessageBoxResult.None);
         }
 
         /// <summary>
-        /// Shows a message box with the specified default button; a null caption shows the main
-        /// window's title.
+        /// Shows a message box with the specified default button; a null caption shows the main window's title.
         /// </summary>
-        /// <returns>
-        /// The button the user clicked.
-        /// </returns>
         public static MessageBoxResult Show(String text, String caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
         {
             caption = caption ?? DefaultCaption;

@@ -10,9 +10,7 @@ using LORVIVIO.Editor.View;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A <see cref="RsVirtualisedTreeView"/> whose rows can be renamed in place: the row's
-    /// PART_RenameBox text box (in the node template) replaces its text until Enter commits
-    /// or Escape cancels the rename.
+    /// A <see cref="RsVirtualisedTreeView"/> whose rows can be renamed in place in their PART_RenameBox.
     /// </summary>
     public class RsRenameTreeView : RsVirtualisedTreeView
     {
@@ -42,9 +40,6 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Gets the visible row showing the item; it becomes the row the next rename applies to.
         /// </summary>
-        /// <returns>
-        /// The row's <see cref="VirtualisedTreeNode"/>, or null if the item is not shown.
-        /// </returns>
         public Object GetFirstTreeNode(Object item)
         {
             _renameTarget = this.Rows.Find(item);
@@ -52,8 +47,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Starts the in-place rename of the row last returned by <see cref="GetFirstTreeNode"/>
-        /// (or else the selected row), run by the specified controller.
+        /// Starts renaming the row last returned by <see cref="GetFirstTreeNode"/> (or else the selected row).
         /// </summary>
         public void BeginRename(IRenameController controller)
         {
@@ -96,8 +90,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Ends the rename in progress: a commit the controller rejects keeps the rename open,
-        /// unless <paramref name="force"/> is set, in which case it is cancelled.
+        /// Ends the rename; a rejected commit keeps it open unless forced, which cancels it.
         /// </summary>
         private void EndRename(Boolean commit, Boolean force = true)
         {

@@ -7,9 +7,7 @@ using System.Windows.Controls.Primitives;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A search box with regular-expression, match-case and match-word options (its template is
-    /// in Themes/Generic.xaml). Editing the text or an option raises <see cref="SearchStarted"/>
-    /// while there is text, and <see cref="SearchStopped"/> once the text is cleared.
+    /// A search box with regular-expression, match-case and match-word options (template in Themes/Generic.xaml).
     /// </summary>
     [TemplatePart(Name = "PART_ClearButton", Type = typeof(ButtonBase))]
     public class RsSearchControl : Control

@@ -23,9 +23,6 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Initialises a new instance of the <see cref="RsSelectFolderDialog"/> class.
         /// </summary>
-        /// <param name="historyId">
-        /// The id under which the last chosen folder is remembered.
-        /// </param>
         public RsSelectFolderDialog(Guid historyId)
         {
             _historyId = historyId;
@@ -56,9 +53,6 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Shows the dialog over the active window.
         /// </summary>
-        /// <returns>
-        /// True if the user chose a folder; otherwise, false.
-        /// </returns>
         public bool? ShowDialog()
         {
             using (Forms.FolderBrowserDialog dialog = new Forms.FolderBrowserDialog())

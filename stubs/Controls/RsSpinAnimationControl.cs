@@ -6,8 +6,7 @@ using System.Windows.Controls;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A small busy indicator that spins while <see cref="IsSpinning"/> is true (its template
-    /// is in Themes/Generic.xaml).
+    /// A small busy indicator that spins while <see cref="IsSpinning"/> is true (its template is in Themes/Generic.xaml).
     /// </summary>
     public class RsSpinAnimationControl : Control
     {

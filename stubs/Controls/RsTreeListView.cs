@@ -2,9 +2,7 @@
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A <see cref="RsVirtualisedTreeView"/> shown with columns: set its View to a GridView
-    /// whose tree column uses the <see cref="RsVirtualisedTreeView.TreeNodeTemplateKey"/>
-    /// template; every cell's data context is the row's VirtualisedTreeNode.
+    /// A <see cref="RsVirtualisedTreeView"/> shown with GridView columns; each cell's data context is the row node.
     /// </summary>
     public class RsTreeListView : RsVirtualisedTreeView
     {

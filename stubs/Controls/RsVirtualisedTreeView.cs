@@ -11,19 +11,13 @@ using LORVIVIO.Editor.Controls.Helpers;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A virtualised, multi-select tree. It shows <see cref="RootItemsSource"/> and, below each
-    /// expanded row, the items of the row item's <see cref="ChildrenPath"/> property, as a flat
-    /// list of <see cref="VirtualisedTreeNode"/> rows; rows are expanded with the toggle of the
-    /// node template, a double click, or the right and left arrow keys. A right click shows the
-    /// context menu registered with the <see cref="SolvitraCommandManager"/> under the id that
-    /// <see cref="GetContextMenuIdCallback"/> returns for the row item.
+    /// A virtualised, multi-select tree shown as a flat list of <see cref="VirtualisedTreeNode"/> rows.
     /// </summary>
     public class RsVirtualisedTreeView : ListView
     {
         #region Fields
         /// <summary>
-        /// The resource key of the default row template (indentation, expander, icons, text);
-        /// tree list views use it as the cell template of their tree column.
+        /// The resource key of the default row template (also the tree column's cell template).
         /// </summary>
         public static readonly ComponentResourceKey TreeNodeTemplateKey =
             new ComponentResourceKey(typeof(RsVirtualisedTreeView), "TreeNodeTemplate");
@@ -87,8 +81,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Gets or sets the method that returns the context menu id for an item
-        /// (<see cref="Guid.Empty"/> for none).
+        /// Gets or sets the method that returns the context menu id for an item (<see cref="Guid.Empty"/> for none).
         /// </summary>
         public Func<Object, Guid> GetContextMenuIdCallback { get; set; }
 
@@ -159,8 +152,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Collapses the visible row showing the item and all rows below it (collapsed rows
-        /// forget the expanded state of their descendants).
+        /// Collapses the row showing the item and all below it (collapsed rows forget their descendants).
         /// </summary>
         public void CollapseItemRecursively(Object item)
         {
@@ -170,9 +162,6 @@ namespace LORVIVIO.Editor.Controls
         /// <summary>
         /// Selects the visible row showing the item, alone, and scrolls it into view.
         /// </summary>
-        /// <returns>
-        /// True if the item is shown and was selected; otherwise, false.
-        /// </returns>
         public bool SelectItem(Object item)
         {
             VirtualisedTreeNode node = _rows.Find(item);

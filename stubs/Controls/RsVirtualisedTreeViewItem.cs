@@ -9,9 +9,7 @@ using LORVIVIO.Editor.Controls.Helpers;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// The container of one row of a <see cref="RsVirtualisedTreeView"/>; its data context is
-    /// the row's <see cref="VirtualisedTreeNode"/>. It raises <see cref="DragStartedEvent"/>
-    /// when the mouse is dragged from it with the left button down.
+    /// The container of one row of a <see cref="RsVirtualisedTreeView"/>; raises <see cref="DragStartedEvent"/> on a drag.
     /// </summary>
     public class RsVirtualisedTreeViewItem : ListViewItem
     {
@@ -67,8 +65,7 @@ namespace LORVIVIO.Editor.Controls
         }
 
         /// <summary>
-        /// Raises <see cref="DragStartedEvent"/> once the mouse has moved far enough with the
-        /// left button down.
+        /// Raises <see cref="DragStartedEvent"/> once the mouse has moved far enough with the left button down.
         /// </summary>
         protected override void OnMouseMove(MouseEventArgs e)
         {

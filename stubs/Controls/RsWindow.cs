@@ -6,10 +6,7 @@ using System.Windows.Input;
 namespace LORVIVIO.Editor.Controls
 {
     /// <summary>
-    /// A dialog window whose template (Themes/Generic.xaml) adds OK and Cancel buttons below
-    /// the content. OK (or Enter) runs <see cref="ConfirmDialogCommand"/>, enabled by
-    /// <see cref="CanConfirmDialog"/> and carried out by <see cref="ConfirmDialog"/>; Cancel (or
-    /// Escape) closes the dialog with a false result.
+    /// A dialog window whose template (Themes/Generic.xaml) adds OK and Cancel buttons below the content.
     /// </summary>
     public class RsWindow : Window
     {
@@ -43,24 +40,20 @@ namespace LORVIVIO.Editor.Controls
                     (s, e) =>
                     {
                         e.Handled = true;
-                        this.ConfirmDialog(new ExecuteCommandData(e.Command, e.Parameter));
+                        this.ConfirmDialog(new ExecuteCommandData(e.Parameter));
                     },
                     (s, e) =>
                     {
                         e.Handled = true;
-                        e.CanExecute = this.CanConfirmDialog(new CanExecuteCommandData(e.Command, e.Parameter));
+                        e.CanExecute = this.CanConfirmDialog(new CanExecuteCommandData(e.Parameter));
                     }));
         }
         #endregion
 
         #region Methods
         /// <summary>
-        /// When overridden in a derived class gets called to update the can execute state of
-        /// the confirm dialog command.
+        /// Determines whether the dialog can be confirmed.
         /// </summary>
-        /// <returns>
-        /// True if the dialog can be confirmed in its current state; otherwise, false.
-        /// </returns>
         protected virtual bool CanConfirmDialog(CanExecuteCommandData e)
         {
             return true;

@@ -31,9 +31,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         /// <summary>
         /// Initialises a new instance of the <see cref="DockingItem"/> class.
         /// </summary>
-        /// <param name="parentPane">
-        /// The pane the item is placed into.
-        /// </param>
         protected DockingItem(DockingPane parentPane)
         {
             _parentPane = parentPane;
@@ -60,8 +57,7 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether this item is the selected item of its pane;
-        /// selecting it activates it.
+        /// Gets or sets a value indicating whether this item is the selected item of its pane; selecting it activates it.
         /// </summary>
         public Boolean IsSelected
         {
@@ -93,12 +89,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         /// <summary>
         /// Initialises a new instance of the <see cref="ToolWindowItem"/> class.
         /// </summary>
-        /// <param name="parentPane">
-        /// The pane the tool window is placed into.
-        /// </param>
-        /// <param name="title">
-        /// The title of the tool window.
-        /// </param>
         public ToolWindowItem(DockingPane parentPane, String title)
             : base(parentPane)
         {
@@ -118,8 +108,7 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
     } // ToolWindowItem
 
     /// <summary>
-    /// A document shown in a <see cref="DocumentPane"/>, with its own undo engine; it is
-    /// modified while the engine is dirty.
+    /// A document shown in a <see cref="DocumentPane"/>, with its own undo engine; it is modified while the engine is dirty.
     /// </summary>
     public class DocumentItem : DockingItem, ISaveableDocument
     {
@@ -140,11 +129,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         private Boolean _isReadOnly;
 
         /// <summary>
-        /// The private field used for the <see cref="IsTemporaryFile"/> property.
-        /// </summary>
-        private Boolean _isTemporaryFile;
-
-        /// <summary>
         /// The private field used for the <see cref="UndoEngine"/> property.
         /// </summary>
         private readonly UndoEngine _undoEngine = new UndoEngine();
@@ -154,12 +138,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         /// <summary>
         /// Initialises a new instance of the <see cref="DocumentItem"/> class.
         /// </summary>
-        /// <param name="parentPane">
-        /// The pane the document is placed into.
-        /// </param>
-        /// <param name="fullPath">
-        /// The path of the document's file.
-        /// </param>
         public DocumentItem(DockingPane parentPane, String fullPath)
             : base(parentPane)
         {
@@ -167,13 +145,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
             _filename = Path.GetFileName(fullPath);
             _undoEngine.StateChanged += (s, e) => this.NotifyPropertyChanged("IsModified");
         }
-        #endregion
-
-        #region Events
-        /// <summary>
-        /// Occurs after the document has been saved.
-        /// </summary>
-        public event EventHandler Saved;
         #endregion
 
         #region Properties
@@ -213,13 +184,11 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets a value indicating whether the document has never been saved to its
-        /// path, so saving it asks for one.
+        /// Gets a value indicating whether the document has no permanent file yet (never: it opens from one).
         /// </summary>
         public Boolean IsTemporaryFile
         {
-            get { return _isTemporaryFile; }
-            set { this.SetProperty(ref _isTemporaryFile, value); }
+            get { return false; }
         }
 
         /// <summary>
@@ -251,33 +220,21 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         /// <summary>
         /// Saves the document to the specified stream.
         /// </summary>
-        /// <returns>
-        /// True if the save completed successfully; otherwise, false.
-        /// </returns>
         public Boolean Save(Stream stream)
         {
             return this.SaveCore(stream);
         }
 
         /// <summary>
-        /// Raises the <see cref="Saved"/> event.
+        /// Reports the document saved; nothing listens to a plain document.
         /// </summary>
         public void RaiseSavedEvent()
         {
-            EventHandler handler = this.Saved;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
         }
 
         /// <summary>
-        /// When overridden, writes the document to the specified stream; by default there is
-        /// nothing to write.
+        /// When overridden, writes the document to the specified stream; by default there is nothing to write.
         /// </summary>
-        /// <returns>
-        /// True if the save completed successfully; otherwise, false.
-        /// </returns>
         protected virtual Boolean SaveCore(Stream stream)
         {
             return false;

@@ -35,9 +35,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         /// <summary>
         /// Initialises a new instance of the <see cref="DockingPane"/> class.
         /// </summary>
-        /// <param name="viewSite">
-        /// The view site the pane belongs to.
-        /// </param>
         protected DockingPane(ViewSite viewSite)
         {
             _viewSite = viewSite;
@@ -175,8 +172,7 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
     } // ToolWindowPane
 
     /// <summary>
-    /// A group laying its panes side by side, each sized by its
-    /// <see cref="DockingPane.SplitterLength"/>.
+    /// A group laying its panes side by side, each sized by its <see cref="DockingPane.SplitterLength"/>.
     /// </summary>
     public class SplitGroup
     {

@@ -6,8 +6,7 @@ using System.Linq;
 namespace LORVIVIO.Editor.Controls.Dock.ViewModel
 {
     /// <summary>
-    /// The root of a docking layout: its split group of panes, the active document and the last
-    /// active document pane.
+    /// The root of a docking layout: its split group of panes, the active document and the last active document pane.
     /// </summary>
     public class ViewSite : NotifyPropertyChangedBase
     {
@@ -26,15 +25,6 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         /// The private field used for the <see cref="LastActiveDocumentPane"/> property.
         /// </summary>
         private DocumentPane _lastActiveDocumentPane;
-        #endregion
-
-        #region Constructors
-        /// <summary>
-        /// Initialises a new instance of the <see cref="ViewSite"/> class.
-        /// </summary>
-        private ViewSite()
-        {
-        }
         #endregion
 
         #region Properties
@@ -56,8 +46,7 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         }
 
         /// <summary>
-        /// Gets every document of the layout. The enumeration is live: copy it before closing
-        /// documents.
+        /// Gets every document of the layout. The enumeration is live: copy it before closing documents.
         /// </summary>
         public IEnumerable<DocumentItem> AllDocuments
         {
@@ -92,8 +81,7 @@ namespace LORVIVIO.Editor.Controls.Dock.ViewModel
         }
 
         /// <summary>
-        /// Called before the specified document leaves its pane: when it is the active document,
-        /// its neighbour in the pane (or else any other document) is activated.
+        /// Called before the document leaves its pane: an active document hands activation to a neighbour.
         /// </summary>
         public void HandleDocumentClosing(DocumentItem document)
         {

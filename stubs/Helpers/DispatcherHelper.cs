@@ -5,8 +5,7 @@ using System.Windows.Threading;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Runs actions on the UI thread's dispatcher. Until <see cref="Initialise"/> is called from the
-    /// UI thread (the application does this at start) there is no UI thread and actions run inline.
+    /// Runs actions on the UI dispatcher, or inline until <see cref="Initialise"/> registers one.
     /// </summary>
     public static class DispatcherHelper
     {
@@ -27,8 +26,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Runs the action now when on the UI thread (or when there is none), otherwise queues it
-        /// on the UI dispatcher.
+        /// Runs the action now when on the UI thread (or when there is none), otherwise queues it on the UI dispatcher.
         /// </summary>
         public static void CheckBeginInvokeOnUI(Action action)
         {

@@ -22,17 +22,14 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Sets the field and raises <see cref="PropertyChanged"/> when the value changed.
         /// </summary>
-        /// <returns>True if the value changed; otherwise, false.</returns>
         protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] String propertyName = null)
         {
             return SetProperty(ref field, value, new String[] { propertyName });
         }
 
         /// <summary>
-        /// Sets the field and raises <see cref="PropertyChanged"/> for every given name when the
-        /// value changed.
+        /// Sets the field and raises <see cref="PropertyChanged"/> for every given name when the value changed.
         /// </summary>
-        /// <returns>True if the value changed; otherwise, false.</returns>
         protected virtual bool SetProperty<T>(ref T field, T value, params String[] propertyNames)
         {
             if (EqualityComparer<T>.Default.Equals(field, value))

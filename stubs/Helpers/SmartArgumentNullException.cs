@@ -5,8 +5,7 @@ using System.Linq.Expressions;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// An <see cref="ArgumentNullException"/> that takes the parameter name from a lambda such as
-    /// <c>() => dictionary</c>.
+    /// An <see cref="ArgumentNullException"/> that takes the parameter name from a lambda such as <c>() => dictionary</c>.
     /// </summary>
     public class SmartArgumentNullException : ArgumentNullException
     {

@@ -4,7 +4,7 @@ using System;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Event data carrying the old and new value of a change.
+    /// Event data carrying the new value of a change.
     /// </summary>
     public class ValueChangedEventArgs<T> : EventArgs
     {
@@ -14,17 +14,11 @@ namespace LORVIVIO.Editor
         /// </summary>
         public ValueChangedEventArgs(T oldValue, T newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
         #endregion // Constructors
 
         #region Properties
-        /// <summary>
-        /// Gets the value before the change.
-        /// </summary>
-        public T OldValue { get; private set; }
-
         /// <summary>
         /// Gets the value after the change.
         /// </summary>

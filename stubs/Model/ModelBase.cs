@@ -6,9 +6,7 @@ using System.Reflection;
 namespace LORVIVIO.Editor.Model
 {
     /// <summary>
-    /// Base class of change-notifying model objects. Property changes made through
-    /// <see cref="SetProperty{T}(ref T, T, String[])"/> are recorded in the undo engine reached
-    /// through the parent chain, so they can be undone and redone through the property setter.
+    /// Base class of change-notifying model objects whose property changes are recorded for undo.
     /// </summary>
     public abstract class ModelBase : NotifyPropertyChangedBase, IModel, ICloneable
     {
@@ -51,8 +49,7 @@ namespace LORVIVIO.Editor.Model
         }
 
         /// <summary>
-        /// Gets the undo engine recording this model's changes: its own one if set, otherwise the
-        /// parent's.
+        /// Gets the undo engine recording this model's changes: its own one if set, otherwise the parent's.
         /// </summary>
         public virtual UndoEngine UndoEngine
         {
@@ -72,14 +69,6 @@ namespace LORVIVIO.Editor.Model
         #endregion // Properties
 
         #region Methods
-        /// <summary>
-        /// Moves this model under a new parent.
-        /// </summary>
-        public virtual void ChangeParent(IModel newParent)
-        {
-            SetProperty(ref _parent, newParent, "Parent");
-        }
-
         /// <summary>
         /// Creates a copy of this model (the deep clone).
         /// </summary>
@@ -102,11 +91,8 @@ namespace LORVIVIO.Editor.Model
         }
 
         /// <summary>
-        /// Sets the field, raises the change notifications and records the change in the undo
-        /// engine. The change is undone by setting the first named property that has a getter and a
-        /// setter back to its earlier value; without such a property it is not recorded.
+        /// Sets the field, notifies, and records the change as undoable through the first named settable property.
         /// </summary>
-        /// <returns>True if the value changed; otherwise, false.</returns>
         protected override bool SetProperty<T>(ref T field, T value, params String[] propertyNames)
         {
             if (EqualityComparer<T>.Default.Equals(field, value))

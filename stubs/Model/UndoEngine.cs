@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace LORVIVIO.Editor.Model
 {
     /// <summary>
-    /// Records changes as undo steps, undoes and redoes them, and tracks whether the current
-    /// state differs from the last one marked clean (saved).
+    /// Records changes as undo steps, undoes and redoes them, and tracks the dirty state.
     /// </summary>
     public class UndoEngine
     {
@@ -84,8 +83,7 @@ namespace LORVIVIO.Editor.Model
         }
 
         /// <summary>
-        /// Gets a value indicating whether the engine is applying an undo or redo; changes
-        /// reported meanwhile are not recorded.
+        /// Gets a value indicating whether the engine is applying an undo or redo; changes reported meanwhile are not recorded.
         /// </summary>
         public bool IsUndoingOrRedoing { get; private set; }
         #endregion // Properties
@@ -140,18 +138,6 @@ namespace LORVIVIO.Editor.Model
         public void PushCleanDirtyState()
         {
             _cleanStep = _undoSteps.Count > 0 ? _undoSteps.Peek() : null;
-            _cleanStepLost = false;
-            OnStateChanged();
-        }
-
-        /// <summary>
-        /// Removes every step; the resulting state counts as clean.
-        /// </summary>
-        public void Clear()
-        {
-            _undoSteps.Clear();
-            _redoSteps.Clear();
-            _cleanStep = null;
             _cleanStepLost = false;
             OnStateChanged();
         }

@@ -4,8 +4,7 @@ using System;
 namespace LORVIVIO.Editor.Model
 {
     /// <summary>
-    /// Groups every change recorded in the engine until disposal into a single undo step. A null
-    /// engine is accepted; the batch then does nothing.
+    /// Groups the changes recorded until disposal into one undo step (nothing for a null engine).
     /// </summary>
     public class UndoRedoBatch : DisposableObject
     {

@@ -20,11 +20,6 @@ namespace LORVIVIO.Editor.Model
         /// Gets where in a file the problem is (may be null).
         /// </summary>
         FileLocation Location { get; }
-
-        /// <summary>
-        /// Gets a value indicating whether this is a warning rather than an error.
-        /// </summary>
-        bool IsWarning { get; }
         #endregion // Properties
     } // IValidationError
 
@@ -82,7 +77,7 @@ namespace LORVIVIO.Editor.Model
         /// <summary>
         /// The errors and warnings in the order they were added.
         /// </summary>
-        private readonly List<IValidationError> _items = new List<IValidationError>();
+        private readonly List<ValidationError> _items = new List<ValidationError>();
         #endregion // Private Fields
 
         #region Properties
@@ -92,14 +87,6 @@ namespace LORVIVIO.Editor.Model
         public bool HasErrors
         {
             get { return _items.Any(i => !i.IsWarning); }
-        }
-
-        /// <summary>
-        /// Gets a value indicating whether any warning was found.
-        /// </summary>
-        public bool HasWarnings
-        {
-            get { return _items.Any(i => i.IsWarning); }
         }
 
         /// <summary>
@@ -170,7 +157,9 @@ namespace LORVIVIO.Editor.Model
             /// <inheritdoc/>
             public FileLocation Location { get; private set; }
 
-            /// <inheritdoc/>
+            /// <summary>
+            /// Gets a value indicating whether this is a warning rather than an error.
+            /// </summary>
             public bool IsWarning { get; private set; }
         } // ValidationError
         #endregion // Classes

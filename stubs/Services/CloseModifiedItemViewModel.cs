@@ -29,15 +29,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Initialises a new instance of the <see cref="CloseModifiedItemViewModel"/> class.
         /// </summary>
-        /// <param name="friendlyPath">
-        /// The path shown for the item.
-        /// </param>
-        /// <param name="markedForSave">
-        /// A value indicating whether the item starts ticked for saving.
-        /// </param>
-        /// <param name="item">
-        /// The modified item, e.g. a document, project or collection.
-        /// </param>
         public CloseModifiedItemViewModel(String friendlyPath, Boolean markedForSave, Object item)
         {
             _friendlyPath = friendlyPath;

@@ -8,9 +8,7 @@ using LORVIVIO.Editor.Controls.Dock.ViewModel;
 namespace LORVIVIO.Editor
 {
     /// <summary>
-    /// Keeps a backup of every registered document under a backup directory: a copy of its file
-    /// when registered, overwritten at each interval with the unsaved content of a modified
-    /// document. The backup is removed when the document is unregistered (closed).
+    /// Keeps a backup of each registered document, refreshed at each interval while it is modified.
     /// </summary>
     public class FileBackupManager
     {
@@ -26,8 +24,7 @@ namespace LORVIVIO.Editor
         private readonly Dictionary<DocumentItem, String> _backups = new Dictionary<DocumentItem, String>();
 
         /// <summary>
-        /// The context of the creating (UI) thread, where documents are saved; null to save on
-        /// the timer thread.
+        /// The context of the creating (UI) thread, where documents are saved; null to save on the timer thread.
         /// </summary>
         private readonly SynchronizationContext _context;
 
@@ -41,12 +38,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Initialises a new instance of the <see cref="FileBackupManager"/> class.
         /// </summary>
-        /// <param name="backupDirectory">
-        /// The directory holding the backups.
-        /// </param>
-        /// <param name="interval">
-        /// The time between two backups of the modified documents.
-        /// </param>
         public FileBackupManager(String backupDirectory, TimeSpan interval)
         {
             _backupDirectory = backupDirectory;
@@ -94,8 +85,7 @@ namespace LORVIVIO.Editor
         }
 
         /// <summary>
-        /// Gets the backup path of the specified file: its full path mirrored under the backup
-        /// directory.
+        /// Gets the backup path of the specified file: its full path mirrored under the backup directory.
         /// </summary>
         public String GetBackupPath(String path)
         {

@@ -18,32 +18,11 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Shows a message box and returns the button the user clicked.
         /// </summary>
-        /// <param name="message">
-        /// The message to show.
-        /// </param>
-        /// <param name="caption">
-        /// The caption; null for the application's name.
-        /// </param>
-        /// <param name="button">
-        /// The buttons to show.
-        /// </param>
-        /// <param name="image">
-        /// The icon to show.
-        /// </param>
-        /// <param name="defaultResult">
-        /// The result of the default button.
-        /// </param>
         MessageBoxResult Show(String message, String caption = null, MessageBoxButton button = MessageBoxButton.OK, MessageBoxImage image = MessageBoxImage.None, MessageBoxResult defaultResult = MessageBoxResult.None);
 
         /// <summary>
         /// Shows an error message with an OK button.
         /// </summary>
-        /// <param name="message">
-        /// The message to show.
-        /// </param>
-        /// <param name="caption">
-        /// The caption; null for the application's name.
-        /// </param>
         void ShowStandardErrorBox(String message, String caption);
         #endregion
     } // IMessageBoxService
@@ -64,19 +43,6 @@ namespace LORVIVIO.Editor
         /// <summary>
         /// Adds a button.
         /// </summary>
-        /// <param name="content">
-        /// The text of the button.
-        /// </param>
-        /// <param name="value">
-        /// The value returned when the button is clicked.
-        /// </param>
-        /// <param name="isDefault">
-        /// A value indicating whether the button is the default button.
-        /// </param>
-        /// <param name="isCancel">
-        /// A value indicating whether the button is the cancel button, also used when the box
-        /// is closed.
-        /// </param>
         void AddButton(String content, Int64 value, Boolean isDefault, Boolean isCancel);
 
         /// <summary>

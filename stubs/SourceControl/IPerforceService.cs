@@ -59,8 +59,7 @@ namespace LORVIVIO.Editor
     } // IPerforceFileMetaData
 
     /// <summary>
-    /// The version control service. Calls block; inside <see cref="SuspendExceptionsScope"/>
-    /// failures give null instead of throwing.
+    /// The version control service; inside <see cref="SuspendExceptionsScope"/> failures give null.
     /// </summary>
     public interface IPerforceService
     {
@@ -96,8 +95,7 @@ namespace LORVIVIO.Editor
         void GetLatest(IList<String> paths);
 
         /// <summary>
-        /// Starts a scope in which failures give null instead of throwing; disposing it ends the
-        /// scope.
+        /// Starts a scope in which failures give null instead of throwing; disposing it ends the scope.
         /// </summary>
         IDisposable SuspendExceptionsScope();
         #endregion

@@ -5,8 +5,7 @@ using System.Windows.Media.Imaging;
 namespace LORVIVIO.Editor.Controls.Perforce
 {
     /// <summary>
-    /// The overlay and state icons of the version control state. The images are frozen blank
-    /// Bgra32 placeholders; the state icons are 7 by 16 pixels.
+    /// The overlay and state icons of the version control state: frozen blank placeholders.
     /// </summary>
     public static class PerforceIcons
     {

@@ -5,8 +5,7 @@ using System.Collections.Generic;
 namespace LORVIVIO.Editor.Controls.Perforce
 {
     /// <summary>
-    /// The version control service of a workspace without version control: no file is known to
-    /// it, and the operations change nothing.
+    /// The version control service of a workspace without version control: no file is known to it.
     /// </summary>
     public class PerforceService : IPerforceService
     {

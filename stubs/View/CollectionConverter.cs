@@ -7,9 +7,7 @@ using System.Collections.Specialized;
 namespace LORVIVIO.Editor.View
 {
     /// <summary>
-    /// A read-only list holding one converted item for each item of a source collection, kept in
-    /// step with the source when it raises <see cref="INotifyCollectionChanged.CollectionChanged"/>.
-    /// Item i always belongs to source item i; a null conversion is kept as a null item.
+    /// A read-only list of one converted item per source item, kept in step with a change-notifying source.
     /// </summary>
     public abstract class CollectionConverter<TSource, TTarget> : IReadOnlyViewModelCollection<TTarget>
     {
@@ -34,8 +32,6 @@ namespace LORVIVIO.Editor.View
         /// <summary>
         /// Initialises a new instance of the <see cref="CollectionConverter{TSource, TTarget}"/> class.
         /// </summary>
-        /// <param name="source">The source collection.</param>
-        /// <param name="converter">The item converter, or null when a subclass overrides <see cref="ConvertItem"/>.</param>
         protected CollectionConverter(IEnumerable source, Func<TSource, TTarget> converter)
         {
             _converter = converter;

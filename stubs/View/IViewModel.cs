@@ -98,7 +98,6 @@ namespace LORVIVIO.Editor.View
         /// <summary>
         /// Starts renaming the item shown by the given tree node.
         /// </summary>
-        /// <returns>The controller that ends the rename, or null when the item cannot be renamed now.</returns>
         IRenameController BeginRename(Object treeNode);
         #endregion // Methods
     } // IRenameable

@@ -7,9 +7,7 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Editor.View
 {
     /// <summary>
-    /// A view model that re-validates its model when a property changes and publishes the errors
-    /// through <see cref="IDataErrorInfo"/>. The errors come from <see cref="ModelBase.Validate"/>
-    /// when the model is a <see cref="ModelBase"/>.
+    /// A view model that re-validates its model on property changes and publishes the errors through IDataErrorInfo.
     /// </summary>
     public abstract class ValidatingViewModelBase<T> : ViewModelBase<T>, IDataErrorInfo
     {
@@ -17,7 +15,7 @@ namespace LORVIVIO.Editor.View
         /// <summary>
         /// The properties whose changes never trigger validation.
         /// </summary>
-        private static readonly String[] _notValidated = { "Model", "Text", "Icon", "ValidationResult", "HasErrors", "Error", "Item[]" };
+        private static readonly String[] _notValidated = { "Model", "Text", "Icon", "Error", "Item[]" };
 
         /// <summary>
         /// Whether changes of the model's properties trigger validation.
@@ -45,7 +43,7 @@ namespace LORVIVIO.Editor.View
         private bool _validating;
 
         /// <summary>
-        /// The private field for the <see cref="ValidationResult"/> property.
+        /// The result of the last validation.
         /// </summary>
         private ValidationResult _validationResult = new ValidationResult();
         #endregion // Private Fields
@@ -54,9 +52,6 @@ namespace LORVIVIO.Editor.View
         /// <summary>
         /// Initialises a new instance of the <see cref="ValidatingViewModelBase{T}"/> class.
         /// </summary>
-        /// <param name="model">The wrapped model.</param>
-        /// <param name="validateOnModelChanges">Whether model property changes trigger validation.</param>
-        /// <param name="validateOnViewModelChanges">Whether view model property changes trigger validation.</param>
         protected ValidatingViewModelBase(T model, bool validateOnModelChanges, bool validateOnViewModelChanges)
             : base(model)
         {
@@ -67,22 +62,6 @@ namespace LORVIVIO.Editor.View
         #endregion // Constructors
 
         #region Properties
-        /// <summary>
-        /// Gets the result of the last validation.
-        /// </summary>
-        public ValidationResult ValidationResult
-        {
-            get { return _validationResult; }
-        }
-
-        /// <summary>
-        /// Gets a value indicating whether the last validation found errors.
-        /// </summary>
-        public bool HasErrors
-        {
-            get { return _validationResult.HasErrors; }
-        }
-
         /// <summary>
         /// Gets the error messages of the last validation, one a line, or null when there are none.
         /// </summary>
@@ -123,8 +102,7 @@ namespace LORVIVIO.Editor.View
         }
 
         /// <summary>
-        /// Determines whether a change of the named property triggers validation; by default every
-        /// property except the display ones (Model, Text, Icon) and the ones validation itself raises.
+        /// Determines whether a change of the named property triggers validation (not display or error ones).
         /// </summary>
         protected virtual bool ShouldRunValidation(String propertyName)
         {
@@ -132,8 +110,7 @@ namespace LORVIVIO.Editor.View
         }
 
         /// <summary>
-        /// Called after a validation run, with the property whose change triggered it (null when
-        /// <see cref="Validate"/> was called directly).
+        /// Called after a validation run, with the property whose change triggered it (or null).
         /// </summary>
         protected virtual void OnValidationRun(String propertyName)
         {
@@ -192,8 +169,6 @@ namespace LORVIVIO.Editor.View
             {
                 ModelBase model = Model as ModelBase;
                 _validationResult = model != null ? model.Validate(false) ?? new ValidationResult() : new ValidationResult();
-                NotifyPropertyChanged("ValidationResult");
-                NotifyPropertyChanged("HasErrors");
                 NotifyPropertyChanged("Error");
                 NotifyPropertyChanged("Item[]");
             }

@@ -7,9 +7,7 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Editor.View
 {
     /// <summary>
-    /// The display part of every view model: text and icon. It is kept out of the generic class so
-    /// that view models load where the WPF imaging assembly is missing (Mono inflates every
-    /// signature of a generic class, but resolves a plain class's lazily).
+    /// The display text and icon of every view model (outside the generic class so Mono loads it lazily).
     /// </summary>
     public abstract class ViewModelBase : NotifyPropertyChangedBase
     {
@@ -47,9 +45,7 @@ namespace LORVIVIO.Editor.View
     } // ViewModelBase
 
     /// <summary>
-    /// Base class of view models that wrap a model of type <typeparamref name="T"/>. Property
-    /// changes of a change-notifying model are passed to <see cref="OnModelPropertyChanged"/>,
-    /// which by default raises the same change on the view model.
+    /// Base class of view models that wrap a model of type T and pass on its property changes.
     /// </summary>
     public abstract class ViewModelBase<T> : ViewModelBase, IViewModel
     {

@@ -5,8 +5,7 @@ using LORVIVIO.Editor;
 namespace LORVIVIO.Metadata.Model.Converters
 {
     /// <summary>
-    /// Base of the numeric converters: the text may be the name of a numerical constant, and
-    /// integers may be written in hexadecimal with a "0x" prefix.
+    /// Base of the numeric converters: text may name a numerical constant or be "0x" hexadecimal.
     /// </summary>
     public abstract class NumericConverterBase<T> : ConverterBase<T>
     {
@@ -49,8 +48,7 @@ namespace LORVIVIO.Metadata.Model.Converters
         }
 
         /// <summary>
-        /// Initializes an integer converter; hexadecimal up to hexMax (the unsigned maximum of
-        /// the size) gives its bits through fromHex.
+        /// Initializes an integer converter; hexadecimal up to hexMax gives its bits through fromHex.
         /// </summary>
         protected NumericConverterBase(NumericalConstants constants, Parser parse, UInt64 hexMax, Func<UInt64, T> fromHex)
         {

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 namespace LORVIVIO.Metadata.Model.Converters
 {
     /// <summary>
-    /// The named constants a numeric attribute may use in place of a number. The table is
-    /// replaced as a whole, so converters may read it while definitions load on other threads.
+    /// The named constants a numeric attribute may use in place of a number.
     /// </summary>
     public class NumericalConstants
     {
@@ -18,11 +17,6 @@ namespace LORVIVIO.Metadata.Model.Converters
 
         #region Private Fields
         /// <summary>
-        /// The converter collection the table belongs to.
-        /// </summary>
-        private readonly ConverterCollection _converters;
-
-        /// <summary>
         /// The value text by constant name; never changed once published.
         /// </summary>
         private volatile Dictionary<String, String> _values;
@@ -30,31 +24,11 @@ namespace LORVIVIO.Metadata.Model.Converters
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the <see cref="NumericalConstants"/> class. The collection
-        /// is not yet complete here, so no converter is asked for.
+        /// Initializes a new instance of the <see cref="NumericalConstants"/> class.
         /// </summary>
         public NumericalConstants(ConverterCollection converters)
         {
-            _converters = converters;
             _values = new Dictionary<String, String>();
-        }
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// Gets the converter collection the table belongs to.
-        /// </summary>
-        public ConverterCollection Converters
-        {
-            get { return _converters; }
-        }
-
-        /// <summary>
-        /// Gets the number of constants.
-        /// </summary>
-        public int Count
-        {
-            get { return _values.Count; }
         }
         #endregion
 
@@ -77,8 +51,7 @@ namespace LORVIVIO.Metadata.Model.Converters
         }
 
         /// <summary>
-        /// Gets the value text a string stands for: a constant name is replaced by its value,
-        /// following names in values; any other text is returned as it is.
+        /// Gets the value text a string stands for, following constant names; other text is returned as it is.
         /// </summary>
         public String Resolve(String value)
         {

@@ -7,8 +7,7 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Metadata.Model.Definitions
 {
     /// <summary>
-    /// Base of the structure and enumeration definitions: the type name from the "type"
-    /// attribute, the owning dictionary and the file position.
+    /// Base of the structure and enumeration definitions: type name, owning dictionary and file position.
     /// </summary>
     public abstract class DefinitionBase : ModelBase
     {
@@ -60,8 +59,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
         }
 
         /// <summary>
-        /// Reads the type name and position from the element the reader is on; the reader must
-        /// have an absolute file BaseURI.
+        /// Reads the type name and position from the reader's element (whose BaseURI is an absolute file).
         /// </summary>
         protected DefinitionBase(XmlReader reader, IDefinitionDictionary dictionary)
         {

@@ -13,9 +13,7 @@ using LORVIVIO.Metadata.Model.Converters;
 namespace LORVIVIO.Metadata.Model.Definitions
 {
     /// <summary>
-    /// The definitions loaded from .psc files. A file's root element holds "structure",
-    /// "enumeration" and "constant" elements. Files may load on several threads at once while
-    /// others read; readers get a snapshot.
+    /// The definitions loaded from .psc files.
     /// </summary>
     public class DefinitionDictionary : IDefinitionDictionary
     {
@@ -149,8 +147,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
         }
 
         /// <summary>
-        /// Loads the definitions of a .psc file, replacing those loaded from it before. The file
-        /// is read outside the lock, so several files can load at once.
+        /// Loads the definitions of a .psc file, replacing those loaded from it before.
         /// </summary>
         public void LoadFile(String fullPath)
         {
@@ -229,8 +226,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
         }
 
         /// <summary>
-        /// Gets a value indicating whether attribute text converts to T; null is valid when
-        /// allowMissing is true.
+        /// Gets a value indicating whether attribute text converts to T; null is valid when allowMissing is true.
         /// </summary>
         public Boolean Validate<T>(String value, Boolean allowMissing)
         {
@@ -251,8 +247,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
         }
 
         /// <summary>
-        /// Validates every structure and enumeration and reports definitions of the same name,
-        /// writing the errors and warnings to the log.
+        /// Validates every definition and reports duplicate names, writing errors and warnings to the log.
         /// </summary>
         public ValidationResult Validate(ILog log, Boolean recursive)
         {

@@ -6,9 +6,7 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Metadata.Model.Definitions
 {
     /// <summary>
-    /// An enumeration definition: an "enumeration" element with the attributes "type",
-    /// "generator" (an EnumValueGenerator name) and "sort" (an EnumerationSortMethod name), and
-    /// one "constant" child element per constant.
+    /// An enumeration definition: attributes "type", "generator" and "sort", and one "constant" child per constant.
     /// </summary>
     public class Enumeration : DefinitionBase, IEnumeration
     {

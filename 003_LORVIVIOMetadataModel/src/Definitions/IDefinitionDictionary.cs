@@ -7,8 +7,7 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Metadata.Model.Definitions
 {
     /// <summary>
-    /// The structures, enumerations and constants loaded from a set of .psc files, and the
-    /// conversion of their attribute text.
+    /// The structures, enumerations and constants of a set of .psc files, and the conversion of attribute text.
     /// </summary>
     public interface IDefinitionDictionary
     {
@@ -61,14 +60,12 @@ namespace LORVIVIO.Metadata.Model.Definitions
         void LoadFile(String fullPath);
 
         /// <summary>
-        /// Converts attribute text (a value, or the name of a numeric constant), giving the fallback
-        /// when it is null or does not convert.
+        /// Converts attribute text (a value or a numeric constant's name); the fallback when null or not convertible.
         /// </summary>
         T To<T>(String value, T fallback);
 
         /// <summary>
-        /// Converts a comma list of exactly count values, or one value for all; all fallback when
-        /// it does not convert.
+        /// Converts a comma list of exactly count values, or one value for all; all fallback when it does not convert.
         /// </summary>
         T[] To<T>(String value, int count, T fallback);
 
@@ -78,8 +75,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
         TryResult<T> TryTo<T>(String value, T fallback);
 
         /// <summary>
-        /// Gets a value indicating whether attribute text converts to T; a null value is valid when
-        /// allowMissing is true.
+        /// Gets a value indicating whether attribute text converts to T; null is valid when allowMissing.
         /// </summary>
         Boolean Validate<T>(String value, Boolean allowMissing);
 

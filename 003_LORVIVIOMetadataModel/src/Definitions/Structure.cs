@@ -9,8 +9,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Definitions
 {
     /// <summary>
-    /// A structure definition: a "structure" element with the attributes "type", "base",
-    /// "metadataName", "category", "filter" and "root", and one child element per member.
+    /// A structure definition: a "structure" element with its attributes and one child element per member.
     /// </summary>
     public class Structure : DefinitionBase, IStructure
     {
@@ -59,8 +58,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
 
         #region Constructors
         /// <summary>
-        /// Reads the structure from its element and leaves the reader after it. Elements that
-        /// name no member kind are skipped.
+        /// Reads the structure from its element and leaves the reader after it.
         /// </summary>
         public Structure(XmlReader reader, IDefinitionDictionary dictionary)
             : base(reader, dictionary)

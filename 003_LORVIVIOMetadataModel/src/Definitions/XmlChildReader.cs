@@ -11,10 +11,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
     {
         #region Methods
         /// <summary>
-        /// Passes each child element of the element the reader is on to readElement, which
-        /// returns true when it read the element and false, without moving the reader, when the
-        /// element is to be skipped. Comments are skipped, and the reader is left after the
-        /// element.
+        /// Passes each child element of the reader's element to readElement, which returns false to skip it.
         /// </summary>
         public static void ReadChildren(XmlReader reader, Func<XmlReader, Boolean> readElement)
         {

@@ -11,8 +11,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Tunable holding a set of bits (bit i is 1UL &lt;&lt; i), stored as the element text in
-    /// decimal. Each bit the member knows of is one <see cref="BitsetItem"/>.
+    /// Tunable holding a set of bits (bit i is 1UL &lt;&lt; i), stored as the element text in decimal.
     /// </summary>
     public class BitsetTunable : ValueTunableBase<BitsetMember, UInt64>
     {
@@ -48,9 +47,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Gets one item for each of the member's NumBits bits (up to 64), named by the
-        /// constant of the values enumeration whose value is the bit index, else by the index;
-        /// with no bit count, one item for each constant.
+        /// Gets one item per bit (up to 64), named by the constant whose value is the bit index, else by the index.
         /// </summary>
         public ReadOnlyCollection<BitsetItem> Items
         {

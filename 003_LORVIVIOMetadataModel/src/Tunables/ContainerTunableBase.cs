@@ -9,12 +9,8 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Base of the tunables that hold child tunables. Changes to the children are recorded in
-    /// the document's undo engine.
+    /// Base of the tunables that hold child tunables.
     /// </summary>
-    /// <typeparam name="TMember">
-    /// The member class this tunable is an instance of.
-    /// </typeparam>
     public abstract class ContainerTunableBase<TMember> : TunableBase<TMember>, ITunableParent
         where TMember : class, IMember
     {

@@ -7,13 +7,8 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Base of the array and map tunables, whose items are the child elements, each an
-    /// instance of the element type. Adding, moving and removing items is recorded in the
-    /// document's undo engine.
+    /// Base of the array and map tunables, whose items are the child elements, each an instance of the element type.
     /// </summary>
-    /// <typeparam name="TMember">
-    /// The member class this tunable is an instance of.
-    /// </typeparam>
     public abstract class DynamicTunableParentBase<TMember> : ContainerTunableBase<TMember>, IDynamicTunableParent
         where TMember : class, IMember
     {
@@ -27,8 +22,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Initialises a new tunable with an item for each child element of the element the
-        /// reader is on, leaving the reader after the element.
+        /// Initialises a new tunable with an item per child of the reader's element, leaving the reader after it.
         /// </summary>
         protected DynamicTunableParentBase(XmlReader reader, TMember member, ITunableParent parent, ILog log)
             : base(member, parent)
@@ -126,8 +120,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Creates an item from the element the reader is on, leaving the reader after it; null,
-        /// with the reader not moved, when there is no element type.
+        /// Creates an item from the reader's element, leaving the reader after it; null, unmoved, with no element type.
         /// </summary>
         protected virtual ITunable CreateItem(XmlReader reader, ILog log)
         {

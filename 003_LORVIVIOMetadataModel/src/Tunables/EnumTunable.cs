@@ -7,8 +7,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Tunable holding the name of a constant of the member's enumeration, stored as the
-    /// element text.
+    /// Tunable holding the name of a constant of the member's enumeration, stored as the element text.
     /// </summary>
     public class EnumTunable : ValueTunableBase<EnumMember, String>
     {
@@ -50,8 +49,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
 
         #region Methods
         /// <summary>
-        /// Accepts the name of a constant of the enumeration (any name when the enumeration is
-        /// not defined).
+        /// Accepts the name of a constant of the enumeration (any name when the enumeration is not defined).
         /// </summary>
         protected override Boolean TryParse(String text, out String value)
         {

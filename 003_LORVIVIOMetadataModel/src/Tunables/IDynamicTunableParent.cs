@@ -6,8 +6,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// A tunable parent whose items can be added, moved and removed (arrays and maps). Every
-    /// edit is recorded in the document's undo engine.
+    /// A tunable parent whose items can be added, moved and removed (arrays and maps).
     /// </summary>
     public interface IDynamicTunableParent : ITunableParent
     {

@@ -44,9 +44,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         void ResetValueToDefault();
 
         /// <summary>
-        /// Writes the attributes and content of this tunable's element, which the caller has
-        /// opened; child tunables that hold their default value are only written when
-        /// serialiseDefaultTunables is true.
+        /// Writes the content of this tunable's opened element; default children only when serialiseDefaultTunables.
         /// </summary>
         void Serialise(XmlWriter writer, Boolean serialiseDefaultTunables);
         #endregion

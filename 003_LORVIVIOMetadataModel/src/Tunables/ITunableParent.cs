@@ -4,8 +4,7 @@ using System.Collections.ObjectModel;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// An object that holds child tunables: the document, a structure, a pointer, an array or
-    /// a map.
+    /// An object that holds child tunables: the document, a structure, a pointer, an array or a map.
     /// </summary>
     public interface ITunableParent
     {

@@ -7,8 +7,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Tunable holding the entries of a map, one child element each, with the entry's key in
-    /// the element's key attribute.
+    /// Tunable holding the entries of a map, one child element each, keyed by the element's key attribute.
     /// </summary>
     public class MapTunable : DynamicTunableParentBase<MapMember>
     {
@@ -69,8 +68,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
 
         #region Indexers
         /// <summary>
-        /// Gets or sets the key text of the specified entry; null for a tunable that is not an
-        /// entry.
+        /// Gets or sets the key text of the specified entry; null for a tunable that is not an entry.
         /// </summary>
         public String this[ITunable item]
         {
@@ -89,8 +87,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
 
         #region Methods
         /// <summary>
-        /// Gets the key of the specified entry (an empty key for a new entry), or null for a
-        /// tunable that is not an entry.
+        /// Gets the key of the entry (empty for a new entry), or null for a tunable that is not an entry.
         /// </summary>
         public KeyLookupItem GetTunableKeyMappingModel(ITunable item)
         {

@@ -9,10 +9,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Tunable holding a pointer. An owner pointer holds an object of the referenced structure
-    /// or a derived one: the type attribute holds the object's data type ("NULL" for none; when
-    /// it is missing the referenced structure is meant) and the child elements its members.
-    /// A link pointer holds the name of the object it refers to as the element text.
+    /// Tunable holding a pointer: an owner pointer's object (type attribute, member children) or a link's name.
     /// </summary>
     public class PointerTunable : ContainerTunableBase<PointerMember>
     {
@@ -49,8 +46,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Initialises a new pointer from the element the reader is on, leaving the reader
-        /// after the element.
+        /// Initialises a new pointer from the element the reader is on, leaving the reader after the element.
         /// </summary>
         public PointerTunable(XmlReader reader, PointerMember member, ITunableParent parent, ILog log)
             : base(member, parent)
@@ -116,9 +112,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
 
         #region Methods
         /// <summary>
-        /// Makes an owner pointer hold a new object of the specified structure whose members
-        /// hold their initial values, or no object for null, as one undo step. The same
-        /// structure keeps the current object.
+        /// Makes an owner pointer hold a new object of the structure (none for null) as one undo step.
         /// </summary>
         public void ChangePointerType(IStructure structure)
         {

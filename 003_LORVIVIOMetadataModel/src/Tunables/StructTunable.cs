@@ -6,8 +6,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Tunable holding an embedded structure: one child element for each member of the
-    /// referenced structure.
+    /// Tunable holding an embedded structure: one child element for each member of the referenced structure.
     /// </summary>
     public class StructTunable : ContainerTunableBase<StructMember>
     {

@@ -10,12 +10,8 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Base of every tunable: the member, the parent, the lock state, and the reporting of
-    /// values that cannot be read.
+    /// Base of every tunable: the member, the parent, the lock state, and the reporting of values that cannot be read.
     /// </summary>
-    /// <typeparam name="TMember">
-    /// The member class this tunable is an instance of.
-    /// </typeparam>
     public abstract class TunableBase<TMember> : ModelBase, ITunable
         where TMember : class, IMember
     {
@@ -46,8 +42,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
 
         #region Properties
         /// <summary>
-        /// Gets a value indicating whether the value can be inherited; documents have no parent
-        /// documents, so it never can.
+        /// Gets a value indicating whether the value can be inherited; never, as documents have no parents.
         /// </summary>
         public Boolean CanInheritValue
         {
@@ -149,8 +144,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Reads text as a value of the specified type through the definition dictionary's
-        /// converters; text that does not parse is reported to the log and gives the fallback.
+        /// Reads text as a value through the converters; text that does not parse is logged and gives the fallback.
         /// </summary>
         protected T Parse<T>(String text, T fallback, String location, ILog log)
         {

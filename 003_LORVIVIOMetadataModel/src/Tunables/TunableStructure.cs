@@ -11,8 +11,7 @@ using LORVIVIO.Metadata.Model.Definitions;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// One metadata document: the tunables of a root structure's members, under a root element
-    /// named by the structure's MetadataName.
+    /// One metadata document: the tunables of a root structure's members, under its MetadataName element.
     /// </summary>
     public class TunableStructure : ModelBase, ITunableParent
     {
@@ -40,15 +39,6 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Initialises a new document whose tunables hold their initial values.
         /// </summary>
-        /// <param name="definition">
-        /// The root structure.
-        /// </param>
-        /// <param name="basePath">
-        /// The path of the document's file.
-        /// </param>
-        /// <param name="undoEngine">
-        /// The undo engine that records the document's changes.
-        /// </param>
         public TunableStructure(IStructure definition, String basePath, UndoEngine undoEngine)
         {
             _definition = definition;
@@ -60,21 +50,6 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Initialises a new document from a .meta reader; problems are reported to the log.
         /// </summary>
-        /// <param name="definition">
-        /// The root structure.
-        /// </param>
-        /// <param name="reader">
-        /// The reader, before or on the root element.
-        /// </param>
-        /// <param name="basePath">
-        /// The path of the document's file.
-        /// </param>
-        /// <param name="undoEngine">
-        /// The undo engine that records the document's changes.
-        /// </param>
-        /// <param name="log">
-        /// The log that problems are reported to.
-        /// </param>
         public TunableStructure(IStructure definition, XmlReader reader, String basePath, UndoEngine undoEngine, ILog log)
         {
             _definition = definition;
@@ -143,8 +118,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Writes the whole document to the stream, every tunable included, and leaves the
-        /// stream open.
+        /// Writes the whole document to the stream, every tunable included, and leaves the stream open.
         /// </summary>
         public void Save(Stream stream)
         {

@@ -10,8 +10,7 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Creates, reads and writes the tunables of a structure's members. Each member is an
-    /// element named by its MetadataName; missing members get their initial values.
+    /// Creates, reads and writes the tunables of a structure's members.
     /// </summary>
     internal static class TunableXml
     {
@@ -24,8 +23,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
 
         #region Methods
         /// <summary>
-        /// Creates a tunable holding initial values for each member of the structure, base
-        /// structure members first; none for a null structure.
+        /// Creates a tunable with initial values for each member, base members first; none for a null structure.
         /// </summary>
         public static List<ITunable> CreateTunables(IStructure structure, ITunableParent parent)
         {
@@ -47,9 +45,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Reads the tunables of the structure's members from the child elements of the element
-        /// the reader is on, leaving the reader after the element. Elements that name no member
-        /// are reported to the log.
+        /// Reads the members' tunables from the child elements of the reader's element, leaving the reader after it.
         /// </summary>
         public static List<ITunable> ReadTunables(IStructure structure, XmlReader reader, ITunableParent parent, ILog log)
         {
@@ -81,8 +77,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Writes one element for each tunable, leaving out those that hold their default
-        /// value unless serialiseDefaultTunables is true.
+        /// Writes one element per tunable, skipping default ones unless serialiseDefaultTunables.
         /// </summary>
         public static void WriteTunables(XmlWriter writer, IEnumerable<ITunable> tunables, Boolean serialiseDefaultTunables)
         {

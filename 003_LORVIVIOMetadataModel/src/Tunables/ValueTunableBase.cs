@@ -10,12 +10,6 @@ namespace LORVIVIO.Metadata.Model.Tunables
     /// <summary>
     /// Base of the tunables that hold one value, stored as the text of their element.
     /// </summary>
-    /// <typeparam name="TMember">
-    /// The member class this tunable is an instance of.
-    /// </typeparam>
-    /// <typeparam name="T">
-    /// The type of the value.
-    /// </typeparam>
     public abstract class ValueTunableBase<TMember, T> : TunableBase<TMember>
         where TMember : class, IMember
     {
@@ -34,8 +28,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Initialises a new tunable from the text of the element the reader is on, leaving the
-        /// reader after the element.
+        /// Initialises a new tunable from the text of the reader's element, leaving the reader after it.
         /// </summary>
         protected ValueTunableBase(XmlReader reader, TMember member, ITunableParent parent, ILog log)
             : base(member, parent)

@@ -8,16 +8,8 @@ using LORVIVIO.Metadata.Model.Definitions.Members;
 namespace LORVIVIO.Metadata.Model.Tunables
 {
     /// <summary>
-    /// Base of the vector and matrix tunables. Each component is stored as an attribute named
-    /// by the lower-case component name: x, y, z, w for vectors, and row then column
-    /// (xx, xy, ... ww) for matrices.
+    /// Base of the vector and matrix tunables; each component is an attribute (x ... w, xx ... ww).
     /// </summary>
-    /// <typeparam name="TMember">
-    /// The member class this tunable is an instance of.
-    /// </typeparam>
-    /// <typeparam name="T">
-    /// The type of each component.
-    /// </typeparam>
     public abstract class VectorTunableBase<TMember, T> : TunableBase<TMember>
         where TMember : VectorMemberBase<T>
     {
@@ -46,8 +38,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Initialises a new tunable from the attributes of the element the reader is on,
-        /// leaving the reader after the element. Missing components take the initial value.
+        /// Initialises a new tunable from the attributes of the reader's element, leaving the reader after it.
         /// </summary>
         protected VectorTunableBase(XmlReader reader, TMember member, ITunableParent parent, ILog log)
             : this(member, parent)
@@ -120,8 +111,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Names the components: X, Y, Z, W for up to four, else the row and column of a 3x3,
-        /// 3x4 or 4x4 matrix in row-major order.
+        /// Names the components: X, Y, Z, W, else row and column of a 3x3, 3x4 or 4x4 matrix, row-major.
         /// </summary>
         private static String[] GetComponentNames(int count)
         {

@@ -11,8 +11,7 @@ using LORVIVIO.Project.ViewModel.Definitions;
 namespace LORVIVIO.Project.View.Dialogs
 {
     /// <summary>
-    /// The layout shared by the add selector windows: a list of definitions, a name, a location
-    /// and the collection option (shown for new projects only).
+    /// The layout shared by the add selector windows: definitions, name, location and collection option.
     /// </summary>
     public partial class SelectorWindow : RsWindow
     {
@@ -57,8 +56,7 @@ namespace LORVIVIO.Project.View.Dialogs
         }
 
         /// <summary>
-        /// The dialog can be confirmed once a definition is chosen and the name and location are
-        /// valid.
+        /// The dialog can be confirmed once a definition is chosen and the name and location are valid.
         /// </summary>
         protected override bool CanConfirmDialog(CanExecuteCommandData e)
         {

@@ -12,8 +12,7 @@ using LORVIVIO.Project.ViewModel.Definitions;
 namespace LORVIVIO.Project.View.Dialogs
 {
     /// <summary>
-    /// A window that converts files through their updating item definitions, showing the
-    /// progress, and closes once every file has been tried.
+    /// A window that converts files through their updating item definitions, showing the progress.
     /// </summary>
     public class UpdateProgressWindow : Window
     {
@@ -70,8 +69,7 @@ namespace LORVIVIO.Project.View.Dialogs
 
         #region Methods
         /// <summary>
-        /// Converts the files one by one, letting the window redraw in between; a file whose
-        /// conversion fails is reported and left out.
+        /// Converts the files one by one, letting the window redraw; a failed file is reported and left out.
         /// </summary>
         private async void OnContentRendered(object sender, EventArgs e)
         {

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 namespace LORVIVIO.Project.ViewModel.Definitions
 {
     /// <summary>
-    /// Describes a collection type: its file extension and filter, and the project types it can
-    /// hold.
+    /// Describes a collection type: its file extension and filter, and the project types it can hold.
     /// </summary>
     public abstract class ProjectCollectionDefinition
     {

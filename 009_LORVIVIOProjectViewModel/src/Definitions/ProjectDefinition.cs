@@ -5,8 +5,7 @@ using System.Linq;
 namespace LORVIVIO.Project.ViewModel.Definitions
 {
     /// <summary>
-    /// Describes a project type: its file extension and filters, its template, and the node that
-    /// shows it.
+    /// Describes a project type: its file extension and filters, its template, and the node that shows it.
     /// </summary>
     public abstract class ProjectDefinition : FileDefinitionBase
     {

@@ -9,8 +9,6 @@ namespace LORVIVIO.Editor.Controls.Converters
     /// <summary>
     /// A typed adapter for <see cref="IValueConverter"/>.
     /// </summary>
-    /// <typeparam name="TSource">The type of the bound source value.</typeparam>
-    /// <typeparam name="TTarget">The type of the target property.</typeparam>
     public abstract class ValueConverter<TSource, TTarget> : IValueConverter
     {
         #region Methods

@@ -12,11 +12,6 @@ namespace LORVIVIO.Editor.Controls.Dock
         /// The value is a weight shared with the other star-sized panes.
         /// </summary>
         Star,
-
-        /// <summary>
-        /// The value is a fixed size in device independent pixels.
-        /// </summary>
-        Pixel,
     } // SplitterUnitType
 
     /// <summary>
@@ -29,11 +24,6 @@ namespace LORVIVIO.Editor.Controls.Dock
         /// The private field used for the <see cref="Value"/> property.
         /// </summary>
         private readonly Double _value;
-
-        /// <summary>
-        /// The private field used for the <see cref="UnitType"/> property.
-        /// </summary>
-        private readonly SplitterUnitType _unitType;
         #endregion
 
         #region Constructors
@@ -43,7 +33,6 @@ namespace LORVIVIO.Editor.Controls.Dock
         public SplitterLength(Double value, SplitterUnitType unitType)
         {
             _value = value;
-            _unitType = unitType;
         }
         #endregion
 
@@ -54,14 +43,6 @@ namespace LORVIVIO.Editor.Controls.Dock
         public Double Value
         {
             get { return _value; }
-        }
-
-        /// <summary>
-        /// Gets how the value is read.
-        /// </summary>
-        public SplitterUnitType UnitType
-        {
-            get { return _unitType; }
         }
         #endregion
     } // SplitterLength

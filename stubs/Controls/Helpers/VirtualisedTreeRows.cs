@@ -11,10 +11,7 @@ using LORVIVIO.Editor.View;
 namespace LORVIVIO.Editor.Controls.Helpers
 {
     /// <summary>
-    /// Flattens a tree of items into the list of visible rows: every root item, and the
-    /// children of every expanded row directly below it. It follows the rows'
-    /// <see cref="VirtualisedTreeNode.IsExpanded"/> flags and the changes of child collections
-    /// that raise <see cref="INotifyCollectionChanged"/>.
+    /// Flattens a tree of items into the visible rows, following expanded flags and child collection changes.
     /// </summary>
     internal sealed class VirtualisedTreeRows
     {
@@ -238,8 +235,7 @@ namespace LORVIVIO.Editor.Controls.Helpers
         }
 
         /// <summary>
-        /// Rebuilds the child rows of a node from its source, reusing the nodes of the items
-        /// still present so that they keep their expanded state.
+        /// Rebuilds the child rows of a node, reusing the nodes of items still present (keeping their state).
         /// </summary>
         private void RefreshChildren(ChildState state)
         {

@@ -11,12 +11,8 @@ namespace LORVIVIO.Editor.Controls.Helpers
     {
         #region Methods
         /// <summary>
-        /// Gets the nearest ancestor of the given type in the visual tree (the logical parent
-        /// where an element has no visual one).
+        /// Gets the nearest ancestor of the given type in the visual (else logical) tree.
         /// </summary>
-        /// <returns>
-        /// The nearest ancestor of type T, or null when there is none.
-        /// </returns>
         public static T GetVisualAncestor<T>(this DependencyObject element) where T : DependencyObject
         {
             DependencyObject current = GetParent(element);

@@ -8,9 +8,7 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
     /// <summary>
-    /// Base of the member kinds: keeps the kind's own attributes as the raw strings read from the
-    /// .psc file (absent ones are not kept), writes them back in order and reads them through the
-    /// dictionary's converters.
+    /// Base of the member kinds: keeps the kind's raw .psc attributes and reads them through the converters.
     /// </summary>
     public abstract class AttributedMemberBase : MemberBase
     {
@@ -101,8 +99,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
 
         #region Properties
         /// <summary>
-        /// Gets a value indicating whether the value is edited as a colour ("colour" attribute,
-        /// read by the kinds whose AttributeNames are ColourAttributes).
+        /// Gets a value indicating whether the value is edited as a colour (the "colour" attribute).
         /// </summary>
         public Boolean RepresentsColourValue
         {
@@ -110,8 +107,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Gets the names of the attributes this kind reads, in the order they are written;
-        /// by default just "init".
+        /// Gets the names of the attributes this kind reads, in the order they are written; by default just "init".
         /// </summary>
         protected virtual String[] AttributeNames
         {
@@ -191,7 +187,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
 
         /// <summary>
         /// Reads the element type of a container: the first child element the factory can build.
-        /// Other elements are skipped, and the reader is left after the element.
         /// </summary>
         protected IMember ReadElementType(XmlReader reader)
         {
@@ -243,8 +238,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Adds an error when an attribute naming a definition is missing or empty, or when
-        /// the definition it names was not found (resolved is null).
+        /// Adds an error when an attribute naming a definition is missing, empty or names none (resolved is null).
         /// </summary>
         protected void ValidateReference(ValidationResult result, String name, Object resolved, Boolean required)
         {

@@ -9,7 +9,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
     /// <summary>
-    /// The "bitset" member: bits named by the constants of the enumeration given by "values" (a constant's value is its bit index), "numBits" bits wide.
+    /// The "bitset" member: "numBits" bits named by the constants of the "values" enumeration (value = bit index).
     /// </summary>
     public class BitsetMember : AttributedMemberBase
     {
@@ -66,8 +66,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Gets the initial bits: "init" as a number, or as '|'-separated constant names of
-        /// Values; 0 when missing.
+        /// Gets the initial bits: "init" as a number, or as '|'-separated constant names of Values; 0 when missing.
         /// </summary>
         public UInt64 InitialValue
         {

@@ -54,8 +54,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Gets the name of the initial constant: "init", else the enumeration's first constant,
-        /// else empty.
+        /// Gets the name of the initial constant: "init", else the enumeration's first constant, else empty.
         /// </summary>
         public String InitialValue
         {

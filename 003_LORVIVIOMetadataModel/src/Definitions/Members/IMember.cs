@@ -14,8 +14,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     {
         #region Properties
         /// <summary>
-        /// Gets a value indicating whether an instance of this member is created for each instance
-        /// of the owning structure.
+        /// Gets a value indicating whether an instance is created for each instance of the owning structure.
         /// </summary>
         Boolean CanBeInstanced { get; }
 
@@ -80,11 +79,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         /// Creates a tunable of this member from the .meta element the reader is on.
         /// </summary>
         ITunable CreateTunable(XmlReader reader, ITunableParent parent, ILog log);
-
-        /// <summary>
-        /// Gets a value indicating whether this member can be instanced.
-        /// </summary>
-        Boolean IsValidForInstancing(ILog log);
 
         /// <summary>
         /// Writes the attributes and content of the member's element.

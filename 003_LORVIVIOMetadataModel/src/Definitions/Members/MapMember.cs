@@ -8,7 +8,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
     /// <summary>
-    /// The "map" member: items of one element type (its single child element) under keys of the type "key" names ("enum" with "enumKey" naming the enumeration, "s8", "s16", "s32", "u8", "u16", "u32", "atHashString" or "atHashValue"); "type" is "atMap" (the default) or "atBinaryMap".
+    /// The "map" member: items of one element type (its child element) under keys of the type "key" names.
     /// </summary>
     public class MapMember : AttributedMemberBase
     {
@@ -178,8 +178,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Reports a missing or unknown key or map type, a missing enumeration for an enum key,
-        /// and a missing element type; the element type's result is attached.
+        /// Reports a missing or unknown key or map type, enum key enumeration or element type.
         /// </summary>
         protected override void ValidateAttributes(ValidationResult result, Boolean recursive)
         {

@@ -60,9 +60,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
 
         #region Methods
         /// <summary>
-        /// Creates the member defined by the element the reader is on, leaving the reader after
-        /// the element; or returns null, without moving the reader, when the element names no
-        /// member kind.
+        /// Creates the member the reader's element defines, leaving the reader after it; null, unmoved, if none.
         /// </summary>
         public static IMember Create(XmlReader reader, IStructure structure)
         {

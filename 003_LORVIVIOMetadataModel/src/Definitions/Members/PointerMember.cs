@@ -7,7 +7,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
     /// <summary>
-    /// The "pointer" member: a pointer to the structure named by "type". With policy "owner" (the default) it owns an instance of that structure, or of a structure derived from it when "canBeDerivedType" is not false; with policy "link" it refers to one held elsewhere.
+    /// The "pointer" member: a pointer to the structure named by "type".
     /// </summary>
     public class PointerMember : AttributedMemberBase
     {
@@ -74,8 +74,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Gets a value indicating whether the pointer may hold a structure derived from the
-        /// referenced one; true when not given.
+        /// Gets a value indicating whether the pointer may hold a derived structure; true when not given.
         /// </summary>
         public Boolean CanBeDerivedType
         {
@@ -83,8 +82,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         }
 
         /// <summary>
-        /// Gets a value indicating whether the pointer owns the object it points to (policy
-        /// "owner" or missing) rather than linking to it.
+        /// Gets a value indicating whether the pointer owns its object (policy "owner" or missing).
         /// </summary>
         public Boolean OwnsObject
         {

@@ -7,9 +7,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// <summary>
     /// Base of the single value kinds: a typed initial value from the "init" attribute.
     /// </summary>
-    /// <typeparam name="T">
-    /// The value type; one the dictionary's converters handle.
-    /// </typeparam>
     public abstract class ValueMemberBase<T> : AttributedMemberBase
     {
         #region Constructors

@@ -6,13 +6,8 @@ using LORVIVIO.Editor.Model;
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
     /// <summary>
-    /// Base of the vector and matrix kinds: a fixed number of components, whose initial values
-    /// come from the "init" attribute as a comma list of exactly that many items, or one item
-    /// for all of them.
+    /// Base of the vector and matrix kinds: a fixed number of components, initialised from the "init" list.
     /// </summary>
-    /// <typeparam name="T">
-    /// The component type.
-    /// </typeparam>
     public abstract class VectorMemberBase<T> : AttributedMemberBase
     {
         #region Constructors
@@ -35,14 +30,12 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
 
         #region Properties
         /// <summary>
-        /// Gets the number of components (X, Y, Z, W for vectors; rows times columns, row-major,
-        /// for matrices).
+        /// Gets the number of components (X, Y, Z, W for vectors; rows times columns, row-major, for matrices).
         /// </summary>
         public abstract int ComponentCount { get; }
 
         /// <summary>
-        /// Gets the initial component values; all default(T) when "init" is missing or does not
-        /// parse.
+        /// Gets the initial component values; all default(T) when "init" is missing or does not parse.
         /// </summary>
         public T[] InitialValue
         {
@@ -76,8 +69,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     } // VectorMemberBase{T}
 
     /// <summary>
-    /// Base of the float vector and matrix kinds, with a range from "min" and "max" (one value
-    /// for all components) and a step per component from "step".
+    /// Base of the float vector and matrix kinds, with "min", "max" and a per-component "step".
     /// </summary>
     public abstract class FloatVectorMemberBase : VectorMemberBase<Single>, IHasRange
     {
@@ -100,22 +92,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Gets the largest component value allowed.
-        /// </summary>
-        public Single Maximum
-        {
-            get { return this.GetValue(XmlMaxAttr, Single.MaxValue); }
-        }
-
-        /// <summary>
-        /// Gets the smallest component value allowed.
-        /// </summary>
-        public Single Minimum
-        {
-            get { return this.GetValue(XmlMinAttr, Single.MinValue); }
-        }
-
         /// <summary>
         /// Gets the step of each component, ComponentCount entries (0.1 when not given).
         /// </summary>

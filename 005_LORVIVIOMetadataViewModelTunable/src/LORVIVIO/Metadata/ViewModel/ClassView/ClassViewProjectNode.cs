@@ -7,7 +7,6 @@ namespace LORVIVIO.Metadata.ViewModel.ClassView
 {
     /// <summary>
     /// A loaded standard project in the class view: its structures, enumerations and constants.
-    /// The lists wait for the project's definitions to finish loading.
     /// </summary>
     public class ClassViewProjectNode
     {

@@ -30,9 +30,7 @@ namespace LORVIVIO.Metadata.ViewModel.Project
 
         #region Methods
         /// <summary>
-        /// Reads this file (the node given is this one) against the project's definitions into a
-        /// structure that records its changes in the document's undo engine; problems go to the
-        /// given log.
+        /// Reads this file against the project's definitions into an undoable structure; problems go to the log.
         /// </summary>
         public object CreateContent(HierarchyNode node, CreateContentArgs e)
         {

@@ -8,8 +8,7 @@ using LORVIVIO.Project.ViewModel.Definitions;
 namespace LORVIVIO.Metadata.ViewModel.Project
 {
     /// <summary>
-    /// The item definition of a new file of one structure with one extension; its template is a
-    /// .meta file holding the structure's default values.
+    /// The item definition of a new file of one structure; its template holds the structure's default values.
     /// </summary>
     public sealed class StructureProjectItemDefinition : ProjectItemDefinition
     {
