@@ -252,8 +252,8 @@ namespace MetadataEditor
             string extension = Path.GetExtension(commandline);
             if (String.Equals(extension, ".metaprojs", StringComparison.OrdinalIgnoreCase))
             {
-                // Through the command, so the recent list and the remembered documents follow.
-                ProjectCommands.OpenProjectCollectionFile.Execute(commandline, mainWindow);
+                dataContext.CollectionNode.Load(commandline);
+                this.AddToMruList("Projects and Collections", commandline);
             }
             else if (String.Equals(extension, ".metaproj", StringComparison.OrdinalIgnoreCase))
             {
