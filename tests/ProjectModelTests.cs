@@ -63,7 +63,18 @@ namespace MetadataEditor.Tests
 
             collection.Unload();
             Assert.Null(collection.Name);
-            collection.Load(Path.Combine(_dir, "c.metaprojs"));
+            String cwd = Environment.CurrentDirectory;
+            try
+            {
+                // A collection named on the command line may be relative to the working directory.
+                Environment.CurrentDirectory = _dir;
+                collection.Load("c.metaprojs");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+
             Assert.Equal("c", collection.Name);
             Assert.Equal("g1", collection["Folder"].Single().GetMetadata("UniqueIdentifier"));
             Project[] projects = collection["Project"].Cast<Project>().ToArray();
@@ -78,6 +89,8 @@ namespace MetadataEditor.Tests
             ProjectItem dynamic = projects[0]["DynamicFolder"].Single();
             Assert.True(dynamic.GetMetadataAsBool("Recursive", false));
             Assert.Equal(Path.Combine(_dir, "a"), dynamic.GetMetadata("FullPath"));
+            projects[0].FullPath = Path.Combine(_dir, "b", "a.metaproj");
+            Assert.Equal(Path.Combine("b", "a.metaproj"), projects[0].Include);
         }
 
         [Fact]

@@ -229,7 +229,7 @@ namespace LORVIVIO.Project.Model
             Unload();
             if (Scope == null)
             {
-                _fullPath = fullPath;
+                _fullPath = Path.GetFullPath(fullPath);
             }
 
             try
