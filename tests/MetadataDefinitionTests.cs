@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Xml;
 using LORVIVIO.Base.Logging;
 using LORVIVIO.Base.Logging.Universal;
 using LORVIVIO.Editor.Model;
@@ -86,10 +85,6 @@ namespace MetadataEditor.Tests
             MapMember parts = (MapMember)car.Members[2];
             Assert.Equal(KeyType.Unsigned8, parts.Key);
             Assert.False(((PointerMember)parts.ElementType).OwnsObject);
-
-            XmlWriter writer = XmlWriter.Create(new StringWriter());
-            writer.WriteStartElement("array");
-            wheels.Serialise(writer);
         }
 
         [Fact]

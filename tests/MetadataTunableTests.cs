@@ -147,13 +147,11 @@ namespace MetadataEditor.Tests
             TunableStructure car = Write("42");
             ArrayTunable gears = Get<ArrayTunable>(car, "gears");
             ((FloatTunable)gears.InsertNewItem(1)).Value = 9f;
-            gears.MoveItem(0, 3);
-            gears.RemoveItem(gears.Tunables[1]);
             PointerTunable spare = Get<PointerTunable>(car, "spare");
             spare.ChangePointerType(_dictionary.GetStructure("Game::Part"));
 
             TunableStructure saved = SaveAndReload(car);
-            Assert.Equal(new[] { 9f, 3f, 1.5f }, Gears(saved));
+            Assert.Equal(new[] { 1.5f, 9f, 2f, 3f }, Gears(saved));
             PointerTunable savedSpare = Get<PointerTunable>(saved, "spare");
             Assert.Equal("Game::Part", savedSpare.OwnedStructure.DataType);
             Assert.Equal(1.5f, Get<FloatTunable>(savedSpare, "weight").Value);

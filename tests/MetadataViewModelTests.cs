@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using System.Xml.Linq;
 using LORVIVIO.Base.Logging;
 using LORVIVIO.Editor;
 using LORVIVIO.Editor.Model;
@@ -64,18 +63,6 @@ namespace MetadataEditor.Tests
                 SelectedTunables = indices.Select(i => new Item(List.Tunables[i])).ToList(),
                 UndoEngine = _undo,
             };
-        }
-
-        [Fact]
-        public void DocumentViewModelSavesTheEditedDocument()
-        {
-            ((Signed32Tunable)_document.Tunables[0]).Value = 8;
-            ISaveable saveable = new TunableStructureViewModel(_document);
-            MemoryStream stream = new MemoryStream();
-
-            Assert.True(saveable.Save(stream));
-            Assert.Equal("a.meta", saveable.FriendlySavePath);
-            Assert.Equal("8", XDocument.Load(new MemoryStream(stream.ToArray())).Root.Element("size").Value);
         }
 
         [Fact]

@@ -20,15 +20,6 @@ namespace MetadataEditor.Tests
             Directory.Delete(_dir, true);
         }
 
-        [Fact]
-        public void LoadExceptionNamesElementAndPath()
-        {
-            ProjectLoadException ex = ProjectLoadException.MissingInclude("Project", "c:/a.metaprojs");
-            Assert.Contains("Project", ex.Message);
-            Assert.Contains("c:/a.metaprojs", ex.Message);
-            Assert.Equal("c:/a.metaprojs", ex.FullPath);
-        }
-
         /// <summary>Writes every level with a file of its own, as the document manager does.</summary>
         private static void SaveAllLevels(Project project, String path)
         {

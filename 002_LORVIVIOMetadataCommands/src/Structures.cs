@@ -1,5 +1,6 @@
 namespace LORVIVIO.Metadata.Commands
 {
+    using LORVIVIO.Base.Collections;
     using LORVIVIO.Editor;
     using LORVIVIO.Metadata.Model;
     using LORVIVIO.Metadata.Model.Definitions;

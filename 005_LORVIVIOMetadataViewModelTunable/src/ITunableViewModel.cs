@@ -37,7 +37,6 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
     /// </summary>
     public interface ITunableViewModelParent
     {
-        IReadOnlyViewModelCollection<ITunableViewModel> Tunables { get; }
     } // LORVIVIO.Metadata.ViewModel.Tunables.ITunableViewModelParent {Interface}
 
     /// <summary>

@@ -89,25 +89,12 @@ namespace LORVIVIO.Base.Logging
     /// </summary>
     public static class LogFactory
     {
-        #region Properties
-        /// <summary>
-        /// Gets the application log, created by <see cref="Initialize"/>.
-        /// </summary>
-        public static IUniversalLog ApplicationLog { get; private set; }
-        #endregion // Properties
-
         #region Methods
         /// <summary>
         /// Sets up logging; safe to call more than once.
         /// </summary>
         public static void Initialize(IUniversalLog applicationLog, Boolean keepExisting)
         {
-            if (ApplicationLog != null && keepExisting && applicationLog == null)
-            {
-                return;
-            }
-
-            ApplicationLog = applicationLog ?? CreateUniversalLog("Application");
         }
 
         /// <summary>
@@ -128,11 +115,6 @@ namespace LORVIVIO.Base.Logging.Universal
     /// </summary>
     public enum FlushMode
     {
-        /// <summary>
-        /// Each message is written at once.
-        /// </summary>
-        Immediate,
-
         /// <summary>
         /// Messages are queued and written on <see cref="UniversalLogFile.Flush"/> or when the queue is full.
         /// </summary>
@@ -230,7 +212,7 @@ namespace LORVIVIO.Base.Logging.Universal
     /// <summary>
     /// Writes every message of a log to a text file, one line each.
     /// </summary>
-    public class UniversalLogFile : IDisposable
+    public class UniversalLogFile
     {
         #region Constants
         /// <summary>
@@ -251,11 +233,6 @@ namespace LORVIVIO.Base.Logging.Universal
         private readonly String _path;
 
         /// <summary>
-        /// When messages are written.
-        /// </summary>
-        private readonly FlushMode _flushMode;
-
-        /// <summary>
         /// The number of queued lines that triggers a write.
         /// </summary>
         private readonly int _queueSize;
@@ -273,7 +250,6 @@ namespace LORVIVIO.Base.Logging.Universal
         public UniversalLogFile(String path, FileMode mode, FlushMode flushMode, IUniversalLog log, int queueSize)
         {
             _path = path;
-            _flushMode = flushMode;
             _queueSize = queueSize;
             _log = log;
             using (FileStream stream = new FileStream(path, mode, FileAccess.Write))
@@ -300,22 +276,13 @@ namespace LORVIVIO.Base.Logging.Universal
         }
 
         /// <summary>
-        /// Writes what is queued and stops receiving the log's messages.
-        /// </summary>
-        public void Dispose()
-        {
-            _log.LogMessage -= OnLogMessage;
-            Flush();
-        }
-
-        /// <summary>
         /// Queues a line for the message and writes it when due.
         /// </summary>
         private void OnLogMessage(Object sender, LogMessageEventArgs e)
         {
             _queue.Add(String.Format(
                 CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss} [{1}] {2}: {3}", e.Timestamp, _log.Name, e.Level, e.Message));
-            if (_flushMode == FlushMode.Immediate || _queue.Count >= _queueSize)
+            if (_queue.Count >= _queueSize)
             {
                 Flush();
             }

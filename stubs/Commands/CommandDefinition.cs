@@ -84,11 +84,6 @@ namespace LORVIVIO.Editor
         Object CommandParameter { get; }
 
         /// <summary>
-        /// Gets the definition this entry belongs to.
-        /// </summary>
-        DynamicMenuCommand ParentDefinition { get; }
-
-        /// <summary>
         /// Gets the text shown for this entry.
         /// </summary>
         String Text { get; }

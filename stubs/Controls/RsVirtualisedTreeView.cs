@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using LORVIVIO.Editor.Controls.Helpers;
 
 namespace LORVIVIO.Editor.Controls
@@ -224,23 +223,6 @@ namespace LORVIVIO.Editor.Controls
                 menu.PlacementTarget = container;
                 menu.IsOpen = true;
             }
-        }
-
-        /// <summary>
-        /// Expands or collapses the focused row with the right and left arrow keys.
-        /// </summary>
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            FrameworkElement focused = e.OriginalSource as FrameworkElement;
-            VirtualisedTreeNode node = focused is RsVirtualisedTreeViewItem ? focused.DataContext as VirtualisedTreeNode : null;
-            if (node != null && (e.Key == Key.Right || e.Key == Key.Left))
-            {
-                node.IsExpanded = e.Key == Key.Right;
-                e.Handled = true;
-                return;
-            }
-
-            base.OnKeyDown(e);
         }
 
         /// <summary>

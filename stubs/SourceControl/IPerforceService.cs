@@ -10,11 +10,6 @@ namespace LORVIVIO.Editor
     public enum PerforceFileAction
     {
         /// <summary>
-        /// The file is not open.
-        /// </summary>
-        None,
-
-        /// <summary>
         /// The file is checked out for editing.
         /// </summary>
         Edit,

@@ -44,11 +44,6 @@ namespace LORVIVIO.Editor.View
         BitmapSource Icon { get; }
 
         /// <summary>
-        /// Gets the icon shown while the item is expanded (null: use <see cref="Icon"/>).
-        /// </summary>
-        BitmapSource ExpandedIcon { get; }
-
-        /// <summary>
         /// Gets the icon drawn over the main icon, or null.
         /// </summary>
         BitmapSource OverlayIcon { get; }

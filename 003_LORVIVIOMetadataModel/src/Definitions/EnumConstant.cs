@@ -587,7 +587,7 @@ namespace LORVIVIO.Metadata.Model.Definitions
                 result.AddError(emptyNameText, this.Location);
             }
 
-            // _validValue is updated only by GetValue, which the first read of Value runs.
+            // _validValue is updated only by GetValue.
             long value = this.Value;
             if (!_validValue)
             {

@@ -19,30 +19,12 @@ namespace LORVIVIO.Editor.Controls.Dock
     /// </summary>
     public struct SplitterLength
     {
-        #region Fields
-        /// <summary>
-        /// The private field used for the <see cref="Value"/> property.
-        /// </summary>
-        private readonly Double _value;
-        #endregion
-
         #region Constructors
         /// <summary>
         /// Initialises a new instance of the <see cref="SplitterLength"/> struct.
         /// </summary>
         public SplitterLength(Double value, SplitterUnitType unitType)
         {
-            _value = value;
-        }
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// Gets the numeric value of this length.
-        /// </summary>
-        public Double Value
-        {
-            get { return _value; }
         }
         #endregion
     } // SplitterLength

@@ -54,11 +54,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         int Priority { get; }
 
         /// <summary>
-        /// Gets the structure the member is defined in.
-        /// </summary>
-        IStructure Structure { get; }
-
-        /// <summary>
         /// Gets the type name of the member, which is also its .psc element name.
         /// </summary>
         String TypeName { get; }

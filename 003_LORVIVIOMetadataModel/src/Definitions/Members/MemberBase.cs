@@ -159,7 +159,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
                     return new String[] {};
                 }
 
-                // Entries are trimmed, so text written by the setter as "a, b" reads back as "a", "b".
+                // The setter joins entries with ", ", so each entry is trimmed.
                 return _hideFrom.Split(new Char[] { ',' }).Select(s => s.Trim()).ToArray();
             }
 
