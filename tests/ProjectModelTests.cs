@@ -20,7 +20,9 @@ namespace MetadataEditor.Tests
             Directory.Delete(_dir, true);
         }
 
-        /// <summary>Writes every level with a file of its own, as the document manager does.</summary>
+        /// <summary>
+        /// Writes every level with a file of its own, as the document manager does.
+        /// </summary>
         private static void SaveAllLevels(Project project, String path)
         {
             foreach (MetadataLevel level in Enum.GetValues(typeof(MetadataLevel)))

@@ -10,46 +10,74 @@ namespace LORVIVIO.Project.ViewModel
     public static class ProjectIcons
     {
         #region Properties
-        /// <summary>Gets the add existing item icon.</summary>
+        /// <summary>
+        /// Gets the add existing item icon.
+        /// </summary>
         public static BitmapSource AddExistingItem { get; } = CreateBlank();
 
-        /// <summary>Gets the add new item icon.</summary>
+        /// <summary>
+        /// Gets the add new item icon.
+        /// </summary>
         public static BitmapSource AddNewItem { get; } = CreateBlank();
 
-        /// <summary>Gets the build collection icon.</summary>
+        /// <summary>
+        /// Gets the build collection icon.
+        /// </summary>
         public static BitmapSource BuildCollection { get; } = CreateBlank();
 
-        /// <summary>Gets the build selection icon.</summary>
+        /// <summary>
+        /// Gets the build selection icon.
+        /// </summary>
         public static BitmapSource BuildSelection { get; } = CreateBlank();
 
-        /// <summary>Gets the dynamic folder icon.</summary>
+        /// <summary>
+        /// Gets the dynamic folder icon.
+        /// </summary>
         public static BitmapSource DynamicFolder { get; } = CreateBlank();
 
-        /// <summary>Gets the expanded dynamic folder icon.</summary>
+        /// <summary>
+        /// Gets the expanded dynamic folder icon.
+        /// </summary>
         public static BitmapSource DynamicOpenedFolder { get; } = CreateBlank();
 
-        /// <summary>Gets the file icon.</summary>
+        /// <summary>
+        /// Gets the file icon.
+        /// </summary>
         public static BitmapSource File { get; } = CreateBlank();
 
-        /// <summary>Gets the folder icon.</summary>
+        /// <summary>
+        /// Gets the folder icon.
+        /// </summary>
         public static BitmapSource Folder { get; } = CreateBlank();
 
-        /// <summary>Gets the collection icon.</summary>
+        /// <summary>
+        /// Gets the collection icon.
+        /// </summary>
         public static BitmapSource GenericProjectCollection { get; } = CreateBlank();
 
-        /// <summary>Gets the open collection icon.</summary>
+        /// <summary>
+        /// Gets the open collection icon.
+        /// </summary>
         public static BitmapSource GenericOpenProjectCollection { get; } = CreateBlank();
 
-        /// <summary>Gets the locate in explorer icon.</summary>
+        /// <summary>
+        /// Gets the locate in explorer icon.
+        /// </summary>
         public static BitmapSource LocateInExplorer { get; } = CreateBlank();
 
-        /// <summary>Gets the new folder icon.</summary>
+        /// <summary>
+        /// Gets the new folder icon.
+        /// </summary>
         public static BitmapSource NewFolder { get; } = CreateBlank();
 
-        /// <summary>Gets the expanded folder icon.</summary>
+        /// <summary>
+        /// Gets the expanded folder icon.
+        /// </summary>
         public static BitmapSource OpenedFolder { get; } = CreateBlank();
 
-        /// <summary>Gets the open file icon.</summary>
+        /// <summary>
+        /// Gets the open file icon.
+        /// </summary>
         public static BitmapSource OpenFile { get; } = CreateBlank();
         #endregion // Properties
 

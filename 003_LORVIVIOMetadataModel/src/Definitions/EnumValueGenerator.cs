@@ -5,13 +5,19 @@ namespace LORVIVIO.Metadata.Model.Definitions
     /// </summary>
     public enum EnumValueGenerator
     {
-        /// <summary>The previous constant's value plus one; the first is 0. The default.</summary>
+        /// <summary>
+        /// The previous constant's value plus one; the first is 0. The default.
+        /// </summary>
         Increment,
 
-        /// <summary>The hash of the constant's name.</summary>
+        /// <summary>
+        /// The hash of the constant's name.
+        /// </summary>
         Hash,
 
-        /// <summary>A generator attribute with an unrecognised value; treated as Increment.</summary>
+        /// <summary>
+        /// A generator attribute with an unrecognised value; treated as Increment.
+        /// </summary>
         Unrecognised
     } // EnumValueGenerator
 } // LORVIVIO.Metadata.Model.Definitions

@@ -5,13 +5,19 @@ namespace LORVIVIO.Metadata.Model.Definitions
     /// </summary>
     public enum EnumerationSortMethod
     {
-        /// <summary>The order of the definition file. The default.</summary>
+        /// <summary>
+        /// The order of the definition file. The default.
+        /// </summary>
         ByListOrder,
 
-        /// <summary>By name.</summary>
+        /// <summary>
+        /// By name.
+        /// </summary>
         Alphabetical,
 
-        /// <summary>By value.</summary>
+        /// <summary>
+        /// By value.
+        /// </summary>
         ByNumericValue
     } // EnumerationSortMethod
 } // LORVIVIO.Metadata.Model.Definitions

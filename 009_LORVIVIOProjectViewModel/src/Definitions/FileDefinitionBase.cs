@@ -9,25 +9,39 @@ namespace LORVIVIO.Project.ViewModel.Definitions
     public abstract class FileDefinitionBase : IDefinition
     {
         #region Properties
-        /// <summary>Gets the description.</summary>
+        /// <summary>
+        /// Gets the description.
+        /// </summary>
         public abstract String Description { get; }
 
-        /// <summary>Gets the default name of a new file.</summary>
+        /// <summary>
+        /// Gets the default name of a new file.
+        /// </summary>
         public abstract String DefaultName { get; }
 
-        /// <summary>Gets the file extension.</summary>
+        /// <summary>
+        /// Gets the file extension.
+        /// </summary>
         public abstract String Extension { get; }
 
-        /// <summary>Gets the icon.</summary>
+        /// <summary>
+        /// Gets the icon.
+        /// </summary>
         public abstract BitmapSource Icon { get; }
 
-        /// <summary>Gets the name.</summary>
+        /// <summary>
+        /// Gets the name.
+        /// </summary>
         public abstract String Name { get; }
 
-        /// <summary>Gets the template of a new file.</summary>
+        /// <summary>
+        /// Gets the template of a new file.
+        /// </summary>
         public abstract Byte[] Template { get; }
 
-        /// <summary>Gets the type text.</summary>
+        /// <summary>
+        /// Gets the type text.
+        /// </summary>
         public abstract String Type { get; }
         #endregion // Properties
 

@@ -16,10 +16,14 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         #endregion // Private Fields
 
         #region Properties
-        /// <summary>Gets the collection file extension.</summary>
+        /// <summary>
+        /// Gets the collection file extension.
+        /// </summary>
         public abstract String Extension { get; }
 
-        /// <summary>Gets the file dialog filter for collection files.</summary>
+        /// <summary>
+        /// Gets the file dialog filter for collection files.
+        /// </summary>
         public abstract String Filter { get; }
 
         /// <summary>

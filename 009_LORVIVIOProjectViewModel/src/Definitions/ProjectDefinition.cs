@@ -17,10 +17,14 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         #endregion // Private Fields
 
         #region Properties
-        /// <summary>Gets the file dialog filter for project files.</summary>
+        /// <summary>
+        /// Gets the file dialog filter for project files.
+        /// </summary>
         public abstract String Filter { get; }
 
-        /// <summary>Gets the file dialog filter for adding existing items.</summary>
+        /// <summary>
+        /// Gets the file dialog filter for adding existing items.
+        /// </summary>
         public abstract String NewItemFilter { get; }
         #endregion // Properties
 

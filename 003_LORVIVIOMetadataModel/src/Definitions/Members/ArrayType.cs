@@ -5,25 +5,39 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </summary>
     public enum ArrayType
     {
-        /// <summary>No type attribute.</summary>
+        /// <summary>
+        /// No type attribute.
+        /// </summary>
         Unknown,
 
-        /// <summary>A type attribute with an unrecognised value.</summary>
+        /// <summary>
+        /// A type attribute with an unrecognised value.
+        /// </summary>
         Unrecognised,
 
-        /// <summary>"atArray": a variable length array.</summary>
+        /// <summary>
+        /// "atArray": a variable length array.
+        /// </summary>
         AtArray,
 
-        /// <summary>"atFixedArray".</summary>
+        /// <summary>
+        /// "atFixedArray".
+        /// </summary>
         Fixed,
 
-        /// <summary>"atRangeArray".</summary>
+        /// <summary>
+        /// "atRangeArray".
+        /// </summary>
         Range,
 
-        /// <summary>"pointer": sized by size or sizeVar.</summary>
+        /// <summary>
+        /// "pointer": sized by size or sizeVar.
+        /// </summary>
         Pointer,
 
-        /// <summary>"member": an in-place array.</summary>
+        /// <summary>
+        /// "member": an in-place array.
+        /// </summary>
         Member
     } // ArrayType
 } // LORVIVIO.Metadata.Model.Definitions.Members

@@ -5,13 +5,19 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
     /// </summary>
     public enum MapType
     {
-        /// <summary>"atMap", also used when the attribute is missing.</summary>
+        /// <summary>
+        /// "atMap", also used when the attribute is missing.
+        /// </summary>
         Defined,
 
-        /// <summary>"atBinaryMap".</summary>
+        /// <summary>
+        /// "atBinaryMap".
+        /// </summary>
         Binary,
 
-        /// <summary>A type attribute with an unrecognised value.</summary>
+        /// <summary>
+        /// A type attribute with an unrecognised value.
+        /// </summary>
         Unrecognised
     } // MapType
 } // LORVIVIO.Metadata.Model.Definitions.Members
