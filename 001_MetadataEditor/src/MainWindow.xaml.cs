@@ -302,7 +302,7 @@ namespace MetadataEditor
             // The project collection must be created before the view site, because the tool
             // windows built there take _collectionNode and would otherwise receive null.
             this.InitialiseProjectCollection();
-            this.InitialiseViewSite(window);
+            this.InitialiseViewSite();
         }
         #endregion
 
@@ -344,13 +344,13 @@ namespace MetadataEditor
             _collectionNode = new ProjectCollectionNode(definition);
             // The Perforce service is attached as soon as the node exists, so the tool windows
             // created later already get a node with version-control support.
-            _collectionNode.PerforceService = ((App)Application.Current).GetService<IPerforceService>();
+            _collectionNode.PerforceService = new LORVIVIO.Editor.Controls.Perforce.PerforceService();
         }
 
         /// <summary>
         /// Initialises the view site that is to be used by the main application window.
         /// </summary>
-        private void InitialiseViewSite(MainWindow window)
+        private void InitialiseViewSite()
         {
             // This assigns the field directly, so no ViewSite change notification is raised; the
             // constructor runs before any binding can observe the property.
@@ -359,8 +359,8 @@ namespace MetadataEditor
             ToolWindowPane toolWindowPane = new ToolWindowPane(_viewSite);
             // Both tool windows share one pane and one collection node, so the class view and
             // project explorer show the same project collection.
-            _classView = new ViewModel.ClassViewTool(_collectionNode, toolWindowPane, window);
-            _projectExplorer = new ViewModel.ProjectExplorer(_collectionNode, toolWindowPane, window);
+            _classView = new ViewModel.ClassViewTool(_collectionNode, toolWindowPane);
+            _projectExplorer = new ViewModel.ProjectExplorer(_collectionNode, toolWindowPane);
 
             // Star sizing divides the root group's width by weight: the tool pane takes 2 parts of
             // 9 (2 / (2 + 7), about 22%) and the document pane takes the remaining 7 parts.

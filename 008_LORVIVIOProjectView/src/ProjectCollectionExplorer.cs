@@ -953,9 +953,10 @@ namespace LORVIVIO.Project.View
             List<HierarchyNode> selectedNodes = new List<HierarchyNode>();
             foreach (object selectedItem in items)
             {
-                // A single selected item that is not a HierarchyNode, or is a CoreFolderNode,
-                // cancels the whole drag rather than dragging the rest.
-                if (!(selectedItem is HierarchyNode) || selectedItem is CoreFolderNode)
+                // A single selected item that is not a HierarchyNode, or has no model (a
+                // CoreFolderNode or a row listed under one), cancels the whole drag rather than
+                // dragging the rest.
+                if (!(selectedItem is HierarchyNode) || ((HierarchyNode)selectedItem).Model == null)
                 {
                     return;
                 }
@@ -1109,6 +1110,13 @@ namespace LORVIVIO.Project.View
                 destination = destination.Parent;
             }
 
+            // A node with no model (a CoreFolderNode or a row listed under one) takes no drop.
+            if (destination.Model == null)
+            {
+                item.IsSelected = false;
+                return;
+            }
+
             RsApplication application = Application.Current as RsApplication;
             IMessageBoxService messageService = application.GetService<IMessageBoxService>();
             // The dragged array holds only HierarchyNode entries, because OnDragStarted aborts the
@@ -1130,8 +1138,8 @@ namespace LORVIVIO.Project.View
                     return;
                 }
 
-                // Dropping a folder into one of its own descendants would make it its own
-                // ancestor, so that case is refused.
+                // Dropping a folder onto itself or into one of its own descendants would make it
+                // its own ancestor, so that case is refused.
                 if (IsParentASubItem(dragNode, destination))
                 {
                     // Stop it dragging into a child of itself
@@ -1203,8 +1211,8 @@ namespace LORVIVIO.Project.View
         }
 
         /// <summary>
-        /// Determines whether the specified parent node has the specified root node as one of
-        /// its parents.
+        /// Determines whether the specified parent node is the specified root node or has it as
+        /// one of its parents.
         /// </summary>
         /// <param name="root">
         /// The root node.
@@ -1213,15 +1221,14 @@ namespace LORVIVIO.Project.View
         /// The parent node.
         /// </param>
         /// <returns>
-        /// True if the specified parent node has the specified root node as one of its parents;
-        /// otherwise, false.
+        /// True if the specified parent node is the specified root node or has it as one of its
+        /// parents; otherwise, false.
         /// </returns>
         private static bool IsParentASubItem(HierarchyNode root, IHierarchyNode parent)
         {
-            // The walk starts at the parent's own parent, so the parent itself is never compared
-            // with the root. For example, with root A and parent A/B/C, it checks B and then A,
-            // and returns true.
-            IHierarchyNode current = parent.Parent;
+            // The walk starts at the parent itself, so a drop onto the root is refused too. For
+            // example, with root A and parent A/B/C, it checks C, B and then A, and returns true.
+            IHierarchyNode current = parent;
             while (current != null)
             {
                 if (object.ReferenceEquals(root, current))

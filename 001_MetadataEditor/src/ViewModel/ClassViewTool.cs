@@ -44,10 +44,7 @@ namespace MetadataEditor.ViewModel
         /// <param name="parentPane">
         /// The parent docking pane for this window.
         /// </param>
-        /// <param name="mainWindow">
-        /// The main window holding the "ClassView" resource.
-        /// </param>
-        public ClassViewTool(ProjectCollectionNode collectionNode, DockingPane parentPane, MainWindow mainWindow)
+        public ClassViewTool(ProjectCollectionNode collectionNode, DockingPane parentPane)
             : base(parentPane, StringTable.ClassViewTitle)
         {
             // Subscribed for the life of the collection node; nothing here unsubscribes, so the
@@ -57,7 +54,11 @@ namespace MetadataEditor.ViewModel
             collectionNode.ProjectUnloaded += this.OnProjectUnloaded;
             collectionNode.LoadedStateChanged += this.OnCollectionLoadedChanged;
 
+            // Assumes the application's main window is a MainWindow that is already created;
+            // otherwise mainWindow is null and this throws.
+            MainWindow mainWindow = Application.Current.MainWindow as MainWindow;
             this.Content = mainWindow.TryFindResource("ClassView");
+            ((FrameworkElement)this.Content).DataContext = this;
             // Synchronisation is enabled on the main window's dispatcher because it has to be
             // registered on the UI thread; until that queued call runs, changes made off the UI
             // thread are not yet synchronised.

@@ -29,16 +29,17 @@ namespace MetadataEditor.ViewModel
         /// <param name="parentPane">
         /// The parent docking pane the explorer will be initially placed in.
         /// </param>
-        /// <param name="mainWindow">
-        /// The main window holding the "Explorer" resource.
-        /// </param>
-        public ProjectExplorer(ProjectCollectionNode collectionNode, DockingPane parentPane, MainWindow mainWindow)
+        public ProjectExplorer(ProjectCollectionNode collectionNode, DockingPane parentPane)
             : base(parentPane, StringTable.ProjectExplorerTitle)
         {
             // The explorer content template binds to CollectionNode; the node is only held, so
             // events are not subscribed here.
             _collectionNode = collectionNode;
+            MainWindow mainWindow = Application.Current.MainWindow as MainWindow;
+            // Like the class view, this requires the main window to be a MainWindow that already
+            // exists when the tool window is built.
             this.Content = mainWindow.TryFindResource("Explorer");
+            ((FrameworkElement)this.Content).DataContext = this;
         }
         #endregion
 
