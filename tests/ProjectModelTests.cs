@@ -154,6 +154,15 @@ namespace MetadataEditor.Tests
         }
 
         [Fact]
+        public void AbsentPropertyReadsAsEmpty()
+        {
+            // As in MSBuild, so that callers resolving a path get the project's folder, not null.
+            Project project = new Project { FullPath = Path.Combine(_dir, "a.metaproj") };
+            Assert.Equal(String.Empty, project.GetProperty("DefinitionRoot"));
+            Assert.Equal(_dir, project.GetPropertyAsFullPath("ResourceConverter"));
+        }
+
+        [Fact]
         public void FolderNamesAreUniqueAndRenamesFollow()
         {
             Project project = new Project();

@@ -106,6 +106,14 @@ namespace LORVIVIO.Project.Commands
                 throw new OperationCanceledException();
             }
 
+            byte[] contentsToWrite = definition.Template;
+            // A failed variable replacement cancels before the project item is created or the file
+            // is written.
+            if (!definition.ReplaceVariables(ref contentsToWrite, projectFilePath))
+            {
+                throw new OperationCanceledException();
+            }
+
             // The project item is stored under the path as the selector returned it, with no
             // relative conversion.
             ProjectItem newProjectItem = collection.Model.AddNewProjectItem(
@@ -117,14 +125,6 @@ namespace LORVIVIO.Project.Commands
 
             ProjectNode projNode = definition.CreateProjectNode();
             projNode.SetParentAndModel(node, newProjectItem);
-
-            byte[] contentsToWrite = definition.Template;
-            // A failed variable replacement cancels after the project item was created but before
-            // the file is written.
-            if (!definition.ReplaceVariables(ref contentsToWrite, projectFilePath))
-            {
-                throw new OperationCanceledException();
-            }
 
             if (Directory.Exists(Path.GetDirectoryName(projectFilePath)) == false)
             {

@@ -814,8 +814,10 @@ namespace LORVIVIO.Project.Commands
                     return;
                 }
 
-                // As for the collection, the path is taken before writing, so that relative
-                // includes are rebased onto a new directory before they are saved.
+                // The path is taken before writing, so that relative includes are rebased onto a
+                // new directory before they are saved; an exit before every file is written
+                // restores the old path.
+                string oldPath = project.FullPath;
                 project.FullPath = path;
                 foreach (MetadataLevel type in Enum.GetValues(typeof(MetadataLevel)))
                 {
@@ -828,12 +830,14 @@ namespace LORVIVIO.Project.Commands
                         if (!dialogService.HandleSavingOfReadOnlyFile(ref savePath, ref readOnly))
                         {
                             project.IsReadOnly = true;
+                            project.FullPath = oldPath;
                             return;
                         }
 
                         project.IsReadOnly = false;
                         if (readOnly)
                         {
+                            project.FullPath = oldPath;
                             throw new OperationCanceledException();
                         }
 
@@ -856,6 +860,7 @@ namespace LORVIVIO.Project.Commands
                                     ProjectResources.SaveFailedMsg.FormatInvariant(filename),
                                     ProjectResources.SaveFailedCaption);
 
+                                project.FullPath = oldPath;
                                 return;
                             }
                         }

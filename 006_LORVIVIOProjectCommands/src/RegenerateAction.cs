@@ -107,8 +107,8 @@ namespace LORVIVIO.Project.Commands
         private void RegenerateFolder(ProjectDynamicFolderNode folder)
         {
             ProjectNode project = folder.ParentProject;
-            // All descendants are copied to a list first, so that the items of nested dynamic
-            // folders leave the model too, and because the folder's children change in the loop.
+            // All descendants are copied to a list first because the folder's child collection is
+            // changed during the loop.
             List<IHierarchyNode> children = folder.GetChildren(true).ToList();
 
             IProjectItemScope scope = folder.ProjectItem.Scope;

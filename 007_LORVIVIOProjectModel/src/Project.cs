@@ -185,21 +185,21 @@ namespace LORVIVIO.Project.Model
         }
 
         /// <summary>
-        /// Returns the named property, or null when it is not set.
+        /// Returns the named property, or an empty string when it is not set.
         /// </summary>
         public String GetProperty(String name)
         {
             String value;
-            return _properties.TryGetValue(name, out value) ? value : null;
+            return _properties.TryGetValue(name, out value) ? value : String.Empty;
         }
 
         /// <summary>
-        /// Returns the named property resolved against the file's directory, or null.
+        /// Returns the named property resolved against the file's directory, as it is while the file has no path.
         /// </summary>
         public String GetPropertyAsFullPath(String name)
         {
             String value = GetProperty(name);
-            if (value == null || DirectoryPath == null)
+            if (DirectoryPath == null)
             {
                 return value;
             }

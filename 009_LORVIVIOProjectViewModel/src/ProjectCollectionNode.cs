@@ -1173,7 +1173,6 @@ namespace LORVIVIO.Project.ViewModel
             // model. Because this is async void, callers cannot await it, and Loaded becomes false
             // only after every project's LoadAsync has finished.
             Model.Unload();
-            // The next collection must not inherit the temporary flag or the documents to reopen.
             IsTemporaryFile = false;
             _previouslyOpenedDocuments.Clear();
             await this.ReloadAsync();

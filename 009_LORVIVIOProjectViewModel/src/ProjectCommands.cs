@@ -408,8 +408,6 @@ namespace LORVIVIO.Project.ViewModel
                 // The array itself serves as the lock object for filling slots.
                 lock (_internalCommands)
                 {
-                    // The slot is read again under the lock, so a command another thread made
-                    // meanwhile is kept.
                     command = _internalCommands[index];
                     if (command == null)
                     {

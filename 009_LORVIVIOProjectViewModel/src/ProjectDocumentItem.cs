@@ -103,13 +103,9 @@ namespace LORVIVIO.Project.ViewModel
                     return;
                 }
 
-                var projectItem = fileNode.ProjectItem;
-                // Only when the include value really changed is the owning scope marked modified,
-                // so unsaved-change tracking reflects the rename.
-                if (projectItem.UpdateIncludeValueFromPathChange(value))
-                {
-                    fileNode.ProjectItemScopeNode.IsModified = true;
-                }
+                // The node takes the new include and name; only when the include value really
+                // changed is the owning scope marked modified.
+                fileNode.FullPath = value;
             }
         }
         #endregion Properties

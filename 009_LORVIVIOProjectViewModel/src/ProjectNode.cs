@@ -213,7 +213,7 @@ namespace LORVIVIO.Project.ViewModel
         /// </summary>
         public virtual Object CreatePropertyContent(UndoEngine undoEngine)
         {
-            return new ProjectPropertyContent(this);
+            return new ProjectPropertyContent(this, undoEngine);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace LORVIVIO.Project.ViewModel
         }
 
         /// <summary>
-        /// Returns the named project property, or null.
+        /// Returns the named project property, or an empty string when it is not set.
         /// </summary>
         public String GetProperty(String name)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LORVIVIO.Editor.Model;
 
 namespace LORVIVIO.Project.ViewModel
 {
@@ -18,13 +19,13 @@ namespace LORVIVIO.Project.ViewModel
 
         #region Constructors
         /// <summary>
-        /// Initialises a new instance of the <see cref="ProjectPropertyContent"/> class.
+        /// Initialises a new instance of the <see cref="ProjectPropertyContent"/> class; edits are recorded in the undo engine.
         /// </summary>
-        public ProjectPropertyContent(ProjectNode project)
+        public ProjectPropertyContent(ProjectNode project, UndoEngine undoEngine)
         {
             _project = project;
             Properties = ((LORVIVIO.Project.Model.Project)project.Model).Properties
-                .Select(p => new Property { Name = p.Key, Value = p.Value }).ToList();
+                .Select(p => new Property(p.Key, p.Value, undoEngine)).ToList();
         }
         #endregion // Constructors
 
@@ -52,10 +53,25 @@ namespace LORVIVIO.Project.ViewModel
 
         #region Classes
         /// <summary>
-        /// One editable project property.
+        /// One editable project property; a changed value is recorded for undo.
         /// </summary>
-        public sealed class Property
+        public sealed class Property : ModelBase
         {
+            /// <summary>
+            /// The private field for the <see cref="Value"/> property.
+            /// </summary>
+            private String _value;
+
+            /// <summary>
+            /// Initialises a new instance of the <see cref="Property"/> class.
+            /// </summary>
+            public Property(String name, String value, UndoEngine undoEngine)
+            {
+                Name = name;
+                _value = value;
+                UndoEngine = undoEngine;
+            }
+
             /// <summary>
             /// Gets or sets the property name.
             /// </summary>
@@ -64,7 +80,19 @@ namespace LORVIVIO.Project.ViewModel
             /// <summary>
             /// Gets or sets the property value.
             /// </summary>
-            public String Value { get; set; }
+            public String Value
+            {
+                get { return _value; }
+                set { SetProperty(ref _value, value, "Value"); }
+            }
+
+            /// <summary>
+            /// Creates a copy of this property.
+            /// </summary>
+            public override Object DeepClone()
+            {
+                return new Property(Name, _value, UndoEngine);
+            }
         } // Property
         #endregion // Classes
     } // ProjectPropertyContent

@@ -63,11 +63,16 @@ namespace LORVIVIO.Editor
 
         #region Methods
         /// <summary>
-        /// Runs the specified application; returns when it shuts down.
+        /// Runs the specified application, showing an exception that escapes a command in an error box; returns when it shuts down.
         /// </summary>
         public static void OnEntry(RsApplication application, ApplicationMode mode)
         {
             application.Startup += application.OnApplicationStartup;
+            application.DispatcherUnhandledException += (s, e) =>
+            {
+                application._messageBoxService.ShowStandardErrorBox(e.Exception.Message, null);
+                e.Handled = true;
+            };
             application.Run();
         }
 
