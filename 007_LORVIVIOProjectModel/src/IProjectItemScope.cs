@@ -10,17 +10,17 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets the directory of the file, or null while it has no path.
         /// </summary>
-        String DirectoryPath { get; }
+        string DirectoryPath { get; }
 
         /// <summary>
         /// Adds a new item of the specified type and include and returns it.
         /// </summary>
-        ProjectItem AddNewProjectItem(String itemType, String include);
+        ProjectItem AddNewProjectItem(string itemType, string include);
 
         /// <summary>
         /// Returns the first item with the specified include (case-insensitive), or null.
         /// </summary>
-        ProjectItem Find(String include);
+        ProjectItem Find(string include);
 
         /// <summary>
         /// Removes the specified item from this scope.
@@ -30,11 +30,11 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the include, numbered if needed so that no item in this scope has it yet.
         /// </summary>
-        String GetUniqueInclude(String include);
+        string GetUniqueInclude(string include);
 
         /// <summary>
         /// Returns the file name, numbered before its extension if needed so that no item in this scope has it yet.
         /// </summary>
-        String GetUniqueFilename(String fileName);
+        string GetUniqueFilename(string fileName);
     } // IProjectItemScope
 } // LORVIVIO.Project.Model

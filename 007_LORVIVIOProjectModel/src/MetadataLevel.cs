@@ -43,7 +43,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Initialises a new instance of the <see cref="FileExtensionAttribute"/> class.
         /// </summary>
-        public FileExtensionAttribute(String extension)
+        public FileExtensionAttribute(string extension)
         {
             Extension = extension;
         }
@@ -53,7 +53,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets the extension appended to the main file path, or null.
         /// </summary>
-        public String Extension { get; private set; }
+        public string Extension { get; private set; }
         #endregion // Properties
     } // FileExtensionAttribute
 
@@ -66,7 +66,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the extension the specified level is saved under, or null when it has no file.
         /// </summary>
-        public static String GetExtensionAttribute(MetadataLevel level)
+        public static string GetExtensionAttribute(MetadataLevel level)
         {
             var field = typeof(MetadataLevel).GetField(level.ToString());
             var attribute = field == null ? null : Attribute.GetCustomAttribute(field, typeof(FileExtensionAttribute)) as FileExtensionAttribute;

@@ -22,12 +22,12 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// The properties by case-insensitive name.
         /// </summary>
-        private readonly Dictionary<String, String> _properties = new Dictionary<String, String>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, string> _properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// The path of a project that is not an item of another scope.
         /// </summary>
-        private String _fullPath;
+        private string _fullPath;
         #endregion // Private Fields
 
         #region Constructors
@@ -42,7 +42,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Initialises a new instance of the <see cref="Project"/> class as an item of a scope.
         /// </summary>
-        internal Project(IProjectItemScope scope, String itemType, String include)
+        internal Project(IProjectItemScope scope, string itemType, string include)
             : base(scope, itemType, include)
         {
         }
@@ -52,12 +52,12 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets or sets the path of the file; null while it has none.
         /// </summary>
-        public String FullPath
+        public string FullPath
         {
             get { return Scope == null ? _fullPath : IncludeFullPath; }
             set
             {
-                String oldDirectory = DirectoryPath;
+                string oldDirectory = DirectoryPath;
                 if (Scope == null)
                 {
                     _fullPath = value;
@@ -67,8 +67,8 @@ namespace LORVIVIO.Project.Model
                     UpdateIncludeValueFromPathChange(value);
                 }
 
-                String newDirectory = DirectoryPath;
-                if (oldDirectory == null || newDirectory == null || String.Equals(oldDirectory, newDirectory))
+                string newDirectory = DirectoryPath;
+                if (oldDirectory == null || newDirectory == null || string.Equals(oldDirectory, newDirectory))
                 {
                     return;
                 }
@@ -77,7 +77,7 @@ namespace LORVIVIO.Project.Model
                 {
                     if (!item.IsFolder && !Path.IsPathRooted(item.Include))
                     {
-                        String full = Path.GetFullPath(Path.Combine(oldDirectory, item.Include));
+                        string full = Path.GetFullPath(Path.Combine(oldDirectory, item.Include));
                         item.Include = MakeRelative(newDirectory, full);
                     }
                 }
@@ -87,7 +87,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets the file name without extension, or null while the file has no path.
         /// </summary>
-        public String Name
+        public string Name
         {
             get { return FullPath == null ? null : Path.GetFileNameWithoutExtension(FullPath); }
         }
@@ -95,7 +95,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets the directory of the file, or null while it has no path.
         /// </summary>
-        public String DirectoryPath
+        public string DirectoryPath
         {
             get { return FullPath == null ? null : Path.GetDirectoryName(FullPath); }
         }
@@ -111,15 +111,15 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets a snapshot of the items of the specified type.
         /// </summary>
-        public IEnumerable<ProjectItem> this[String itemType]
+        public IEnumerable<ProjectItem> this[string itemType]
         {
-            get { return _items.Where(i => String.Equals(i.ItemType, itemType, StringComparison.OrdinalIgnoreCase)).ToList(); }
+            get { return _items.Where(i => string.Equals(i.ItemType, itemType, StringComparison.OrdinalIgnoreCase)).ToList(); }
         }
 
         /// <summary>
         /// Gets the properties of the file.
         /// </summary>
-        public IEnumerable<KeyValuePair<String, String>> Properties
+        public IEnumerable<KeyValuePair<string, string>> Properties
         {
             get { return _properties.ToList(); }
         }
@@ -129,9 +129,9 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Adds a new item; a "Project" item is itself a loadable project.
         /// </summary>
-        public ProjectItem AddNewProjectItem(String itemType, String include)
+        public ProjectItem AddNewProjectItem(string itemType, string include)
         {
-            ProjectItem item = String.Equals(itemType, "Project", StringComparison.OrdinalIgnoreCase) ?
+            ProjectItem item = string.Equals(itemType, "Project", StringComparison.OrdinalIgnoreCase) ?
                 new Project(this, itemType, include) : new ProjectItem(this, itemType, include);
             _items.Add(item);
             return item;
@@ -140,9 +140,9 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the first item with the specified include (case-insensitive), or null.
         /// </summary>
-        public ProjectItem Find(String include)
+        public ProjectItem Find(string include)
         {
-            return _items.FirstOrDefault(i => String.Equals(i.Include, include, StringComparison.OrdinalIgnoreCase));
+            return _items.FirstOrDefault(i => string.Equals(i.Include, include, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
@@ -156,27 +156,27 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the include, with a number appended if another item already has it.
         /// </summary>
-        public String GetUniqueInclude(String include)
+        public string GetUniqueInclude(string include)
         {
-            return MakeUnique(include, String.Empty, name => Find(name) != null);
+            return MakeUnique(include, string.Empty, name => Find(name) != null);
         }
 
         /// <summary>
         /// Returns the file name, with a number before its first dot if an item already has it.
         /// </summary>
-        public String GetUniqueFilename(String fileName)
+        public string GetUniqueFilename(string fileName)
         {
             int dot = fileName.IndexOf('.');
-            String stem = dot < 0 ? fileName : fileName.Substring(0, dot);
-            String extension = dot < 0 ? String.Empty : fileName.Substring(dot);
+            string stem = dot < 0 ? fileName : fileName.Substring(0, dot);
+            string extension = dot < 0 ? string.Empty : fileName.Substring(dot);
             return MakeUnique(stem, extension, name => _items.Any(
-                i => String.Equals(Path.GetFileName(i.Include), name, StringComparison.OrdinalIgnoreCase)));
+                i => string.Equals(Path.GetFileName(i.Include), name, StringComparison.OrdinalIgnoreCase)));
         }
 
         /// <summary>
         /// Renames a folder: it, its subfolders and the "Filter" of the items in them take the new include.
         /// </summary>
-        public void RenameFolder(String include, String newInclude)
+        public void RenameFolder(string include, string newInclude)
         {
             foreach (ProjectItem item in _items)
             {
@@ -187,18 +187,18 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the named property, or an empty string when it is not set.
         /// </summary>
-        public String GetProperty(String name)
+        public string GetProperty(string name)
         {
-            String value;
-            return _properties.TryGetValue(name, out value) ? value : String.Empty;
+            string value;
+            return _properties.TryGetValue(name, out value) ? value : string.Empty;
         }
 
         /// <summary>
         /// Returns the named property resolved against the file's directory, as it is while the file has no path.
         /// </summary>
-        public String GetPropertyAsFullPath(String name)
+        public string GetPropertyAsFullPath(string name)
         {
-            String value = GetProperty(name);
+            string value = GetProperty(name);
             if (DirectoryPath == null)
             {
                 return value;
@@ -210,7 +210,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Sets the named property; a null value removes it.
         /// </summary>
-        public void SetProperty(String name, String value)
+        public void SetProperty(string name, string value)
         {
             if (value == null)
             {
@@ -224,7 +224,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Loads the file at the specified path, then the file of each other metadata level that exists beside it.
         /// </summary>
-        public void Load(String fullPath)
+        public void Load(string fullPath)
         {
             Unload();
             if (Scope == null)
@@ -237,8 +237,8 @@ namespace LORVIVIO.Project.Model
                 Read(fullPath, MetadataLevel.NonVolatile, true);
                 foreach (MetadataLevel level in Enum.GetValues(typeof(MetadataLevel)))
                 {
-                    String extension = MetadataLevelUtil.GetExtensionAttribute(level);
-                    if (!String.IsNullOrEmpty(extension) && File.Exists(fullPath + extension))
+                    string extension = MetadataLevelUtil.GetExtensionAttribute(level);
+                    if (!string.IsNullOrEmpty(extension) && File.Exists(fullPath + extension))
                     {
                         Read(fullPath + extension, level, false);
                     }
@@ -267,9 +267,9 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Writes the part of the file for the level: all for the non-volatile level, else items with metadata at it.
         /// </summary>
-        public Boolean Save(Stream stream, MetadataLevel level)
+        public bool Save(Stream stream, MetadataLevel level)
         {
-            Boolean main = (level & MetadataLevel.NonVolatile) != 0;
+            bool main = (level & MetadataLevel.NonVolatile) != 0;
             XElement root = new XElement("Project");
             if (main && _properties.Count > 0)
             {
@@ -302,7 +302,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Reads one file: properties and items from the main file; only their metadata from a level's file.
         /// </summary>
-        private void Read(String path, MetadataLevel level, Boolean main)
+        private void Read(string path, MetadataLevel level, bool main)
         {
             XDocument document;
             try
@@ -340,9 +340,9 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Reads one item element with its metadata.
         /// </summary>
-        private void ReadItem(XElement element, String path, MetadataLevel level, Boolean main)
+        private void ReadItem(XElement element, string path, MetadataLevel level, bool main)
         {
-            String itemType = element.Name.LocalName;
+            string itemType = element.Name.LocalName;
             XAttribute include = element.Attribute("Include");
             if (include == null)
             {
@@ -350,11 +350,11 @@ namespace LORVIVIO.Project.Model
             }
 
             ProjectItem item = main ? AddNewProjectItem(itemType, include.Value) : _items.FirstOrDefault(
-                i => String.Equals(i.ItemType, itemType) && String.Equals(i.Include, include.Value));
+                i => string.Equals(i.ItemType, itemType) && string.Equals(i.Include, include.Value));
             foreach (XElement metadata in element.Elements())
             {
-                String name = metadata.Name.LocalName;
-                if (String.Equals(name, FullPathName, StringComparison.OrdinalIgnoreCase))
+                string name = metadata.Name.LocalName;
+                if (string.Equals(name, FullPathName, StringComparison.OrdinalIgnoreCase))
                 {
                     throw ProjectLoadException.BuiltinOverride(name, path);
                 }
@@ -369,9 +369,9 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns stem + suffix, or the first stem + number + suffix not in use.
         /// </summary>
-        private static String MakeUnique(String stem, String suffix, Func<String, Boolean> inUse)
+        private static string MakeUnique(string stem, string suffix, Func<string, bool> inUse)
         {
-            String candidate = stem + suffix;
+            string candidate = stem + suffix;
             for (int i = 1; inUse(candidate); i++)
             {
                 candidate = stem + i.ToStringInvariant() + suffix;

@@ -16,14 +16,14 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// The built-in metadata name that resolves the include against the scope's directory.
         /// </summary>
-        internal const String FullPathName = "FullPath";
+        internal const string FullPathName = "FullPath";
         #endregion // Constants
 
         #region Private Fields
         /// <summary>
         /// The item type, which is the item's element name in the file.
         /// </summary>
-        private readonly String _itemType;
+        private readonly string _itemType;
 
         /// <summary>
         /// The private field for the <see cref="Scope"/> property.
@@ -38,15 +38,15 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// The metadata values with the level each is kept at, by case-insensitive name.
         /// </summary>
-        private readonly Dictionary<String, KeyValuePair<String, MetadataLevel>> _metadata =
-            new Dictionary<String, KeyValuePair<String, MetadataLevel>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, KeyValuePair<string, MetadataLevel>> _metadata =
+            new Dictionary<string, KeyValuePair<string, MetadataLevel>>(StringComparer.OrdinalIgnoreCase);
         #endregion // Private Fields
 
         #region Constructors
         /// <summary>
         /// Initialises a new instance of the <see cref="ProjectItem"/> class in the given scope.
         /// </summary>
-        internal ProjectItem(IProjectItemScope scope, String itemType, String include)
+        internal ProjectItem(IProjectItemScope scope, string itemType, string include)
         {
             _scope = scope;
             _parent = scope as IModel;
@@ -59,7 +59,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets the item type.
         /// </summary>
-        public String ItemType
+        public string ItemType
         {
             get { return _itemType; }
         }
@@ -67,7 +67,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets the include: relative to the scope's directory, absolute, or for folders a virtual path.
         /// </summary>
-        public String Include { get; internal set; }
+        public string Include { get; internal set; }
 
         /// <summary>
         /// Gets the project or collection that holds this item.
@@ -96,19 +96,19 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Gets a value indicating whether this is a "Folder" item, whose include is a virtual path.
         /// </summary>
-        internal Boolean IsFolder
+        internal bool IsFolder
         {
-            get { return String.Equals(_itemType, "Folder", StringComparison.OrdinalIgnoreCase); }
+            get { return string.Equals(_itemType, "Folder", StringComparison.OrdinalIgnoreCase); }
         }
 
         /// <summary>
         /// Gets the include resolved against the scope's directory (as it is when absolute or the scope has no path).
         /// </summary>
-        internal String IncludeFullPath
+        internal string IncludeFullPath
         {
             get
             {
-                String directory = _scope == null ? null : _scope.DirectoryPath;
+                string directory = _scope == null ? null : _scope.DirectoryPath;
                 if (directory == null || Include == null || Path.IsPathRooted(Include))
                 {
                     return Include;
@@ -123,30 +123,30 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the named metadata value, or null when it is not set.
         /// </summary>
-        public String GetMetadata(String name)
+        public string GetMetadata(string name)
         {
-            if (String.Equals(name, FullPathName, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(name, FullPathName, StringComparison.OrdinalIgnoreCase))
             {
                 return IncludeFullPath;
             }
 
-            KeyValuePair<String, MetadataLevel> value;
+            KeyValuePair<string, MetadataLevel> value;
             return _metadata.TryGetValue(name, out value) ? value.Key : null;
         }
 
         /// <summary>
         /// Returns the named metadata value parsed as a boolean, or the default when it is not set or not a boolean.
         /// </summary>
-        public Boolean GetMetadataAsBool(String name, Boolean defaultValue)
+        public bool GetMetadataAsBool(string name, bool defaultValue)
         {
-            Boolean result;
-            return Boolean.TryParse(GetMetadata(name), out result) ? result : defaultValue;
+            bool result;
+            return bool.TryParse(GetMetadata(name), out result) ? result : defaultValue;
         }
 
         /// <summary>
         /// Sets the named metadata value at the given level; a null value removes it.
         /// </summary>
-        public void SetMetadata(String name, String value, MetadataLevel level)
+        public void SetMetadata(string name, string value, MetadataLevel level)
         {
             if (value == null)
             {
@@ -154,7 +154,7 @@ namespace LORVIVIO.Project.Model
                 return;
             }
 
-            _metadata[name] = new KeyValuePair<String, MetadataLevel>(value, level);
+            _metadata[name] = new KeyValuePair<string, MetadataLevel>(value, level);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace LORVIVIO.Project.Model
         /// </summary>
         public void ChangeProjectScope(IProjectItemScope newScope)
         {
-            String fullPath = IncludeFullPath;
+            string fullPath = IncludeFullPath;
             Project oldScope = (Project)_scope;
             oldScope.RemoveProjectItem(this);
             ((Project)newScope).AddItem(this);
@@ -174,7 +174,7 @@ namespace LORVIVIO.Project.Model
             }
 
             // A folder takes the items filed under it along.
-            foreach (ProjectItem item in oldScope.Items.Where(i => String.Equals(i.GetMetadata("Filter"), Include, StringComparison.OrdinalIgnoreCase)))
+            foreach (ProjectItem item in oldScope.Items.Where(i => string.Equals(i.GetMetadata("Filter"), Include, StringComparison.OrdinalIgnoreCase)))
             {
                 item.ChangeProjectScope(newScope);
             }
@@ -185,15 +185,15 @@ namespace LORVIVIO.Project.Model
         /// </summary>
         public void ChangeParent(IModel newParent)
         {
-            Boolean moved = IsFolder && !ReferenceEquals(newParent, _parent);
+            bool moved = IsFolder && !ReferenceEquals(newParent, _parent);
             _parent = newParent;
             ProjectItem folder = newParent as ProjectItem;
-            String filter = (folder == null || folder is IProjectItemScope) ? null : folder.Include;
+            string filter = (folder == null || folder is IProjectItemScope) ? null : folder.Include;
             SetMetadata("Filter", filter, MetadataLevel.NonVolatile);
             if (moved)
             {
                 // A moved folder's virtual path, and the filters beneath it, follow its new parent.
-                String name = Include.TrimEnd('\\');
+                string name = Include.TrimEnd('\\');
                 name = name.Substring(name.LastIndexOf('\\') + 1);
                 ((Project)_scope).RenameFolder(Include, filter == null ? name : filter.TrimEnd('\\') + "\\" + name);
             }
@@ -202,10 +202,10 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Updates the include after the item's file has moved to the specified path.
         /// </summary>
-        public Boolean UpdateIncludeValueFromPathChange(String newFullPath)
+        public bool UpdateIncludeValueFromPathChange(string newFullPath)
         {
-            String include = MakeInclude(newFullPath);
-            if (String.Equals(include, Include))
+            string include = MakeInclude(newFullPath);
+            if (string.Equals(include, Include))
             {
                 return false;
             }
@@ -217,9 +217,9 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the include for a full path: relative to the scope unless the include is absolute or unscoped.
         /// </summary>
-        internal String MakeInclude(String fullPath)
+        internal string MakeInclude(string fullPath)
         {
-            String directory = _scope == null ? null : _scope.DirectoryPath;
+            string directory = _scope == null ? null : _scope.DirectoryPath;
             if (directory == null || (Include != null && Path.IsPathRooted(Include)))
             {
                 return fullPath;
@@ -231,26 +231,26 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Follows a folder rename: a folder include or "Filter" at or under the old include takes the new one.
         /// </summary>
-        internal void ReplaceFolder(String include, String newInclude)
+        internal void ReplaceFolder(string include, string newInclude)
         {
             if (IsFolder)
             {
                 Include = ReplaceFolder(Include, include, newInclude);
             }
 
-            KeyValuePair<String, MetadataLevel> filter;
+            KeyValuePair<string, MetadataLevel> filter;
             if (_metadata.TryGetValue("Filter", out filter))
             {
-                _metadata["Filter"] = new KeyValuePair<String, MetadataLevel>(ReplaceFolder(filter.Key, include, newInclude), filter.Value);
+                _metadata["Filter"] = new KeyValuePair<string, MetadataLevel>(ReplaceFolder(filter.Key, include, newInclude), filter.Value);
             }
         }
 
         /// <summary>
         /// Returns the path with the old folder include at its start replaced by the new one.
         /// </summary>
-        private static String ReplaceFolder(String path, String include, String newInclude)
+        private static string ReplaceFolder(string path, string include, string newInclude)
         {
-            if (String.Equals(path, include, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(path, include, StringComparison.OrdinalIgnoreCase))
             {
                 return newInclude;
             }
@@ -263,8 +263,8 @@ namespace LORVIVIO.Project.Model
         /// </summary>
         internal XElement ToXml(MetadataLevel level)
         {
-            XElement element = new XElement(_itemType, new XAttribute("Include", Include ?? String.Empty));
-            foreach (KeyValuePair<String, KeyValuePair<String, MetadataLevel>> metadata in _metadata)
+            XElement element = new XElement(_itemType, new XAttribute("Include", Include ?? string.Empty));
+            foreach (KeyValuePair<string, KeyValuePair<string, MetadataLevel>> metadata in _metadata)
             {
                 // Values with no level of their own are kept with the non-volatile ones.
                 MetadataLevel own = metadata.Value.Value == MetadataLevel.None ? MetadataLevel.NonVolatile : metadata.Value.Value;
@@ -280,7 +280,7 @@ namespace LORVIVIO.Project.Model
         /// <summary>
         /// Returns the path relative to the directory, or the path itself when no relative form exists.
         /// </summary>
-        internal static String MakeRelative(String directory, String fullPath)
+        internal static string MakeRelative(string directory, string fullPath)
         {
             Uri from = new Uri(directory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
             Uri relative = from.MakeRelativeUri(new Uri(fullPath));

@@ -23,7 +23,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether collection folders can be added to this folder.
         /// </summary>
-        public override Boolean CanHaveCollectionFoldersAdded
+        public override bool CanHaveCollectionFoldersAdded
         {
             get { return true; }
         }
@@ -31,7 +31,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether projects can be added to this folder.
         /// </summary>
-        public override Boolean CanHaveProjectsAdded
+        public override bool CanHaveProjectsAdded
         {
             get { return true; }
         }
@@ -44,7 +44,7 @@ namespace LORVIVIO.Project.ViewModel
         /// </summary>
         public override IHierarchyNode AddNewFolder()
         {
-            String include = Model.Scope.GetUniqueInclude(@"{0}\NewFolder".FormatInvariant(Model.Include));
+            string include = Model.Scope.GetUniqueInclude(@"{0}\NewFolder".FormatInvariant(Model.Include));
             CollectionFolderNode node = new CollectionFolderNode(this, Model.Scope.AddNewProjectItem("Folder", include));
             AddChild(node);
             return node;

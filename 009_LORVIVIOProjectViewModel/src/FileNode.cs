@@ -30,7 +30,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets or sets the full path; a changed include marks the scope modified.
         /// </summary>
-        public virtual String FullPath
+        public virtual string FullPath
         {
             get { return Model == null ? null : Model.GetMetadata("FullPath"); }
             set
@@ -52,7 +52,7 @@ namespace LORVIVIO.Project.ViewModel
         {
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                Boolean mapped = metadata != null && metadata.IsMapped;
+                bool mapped = metadata != null && metadata.IsMapped;
                 OverlayIcon = !mapped || metadata.HeadRevision == -1 ? null :
                     metadata.HeadRevision == metadata.HaveRevision ? PerforceIcons.GotLatestOverlay : PerforceIcons.NotLatestOverlay;
                 StateIcon = !mapped ? null : metadata.Action == PerforceFileAction.Edit ? PerforceIcons.CheckedOutState :
@@ -63,9 +63,9 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Returns this node when the path is its own (case-insensitive), else searches below.
         /// </summary>
-        public override IHierarchyNode FindNodeWithFullPath(String fullPath)
+        public override IHierarchyNode FindNodeWithFullPath(string fullPath)
         {
-            return String.Equals(FullPath, fullPath, StringComparison.OrdinalIgnoreCase) ? this : base.FindNodeWithFullPath(fullPath);
+            return string.Equals(FullPath, fullPath, StringComparison.OrdinalIgnoreCase) ? this : base.FindNodeWithFullPath(fullPath);
         }
         #endregion // Methods
     } // FileNode

@@ -34,7 +34,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether this folder can be renamed.
         /// </summary>
-        public override Boolean CanBeRenamed
+        public override bool CanBeRenamed
         {
             get { return true; }
         }
@@ -44,7 +44,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Starts renaming this folder; null when it cannot be renamed.
         /// </summary>
-        public IRenameController BeginRename(Object treeNode)
+        public IRenameController BeginRename(object treeNode)
         {
             return CanBeRenamed ? new RenameController(this) : null;
         }
@@ -52,13 +52,13 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Renames the folder: its include, the folders under it and the filters of the items in them follow.
         /// </summary>
-        private Boolean Rename(String newText)
+        private bool Rename(string newText)
         {
-            String include = Model.Include;
-            String newInclude = include.Substring(0, include.LastIndexOf('\\') + 1) + newText;
-            if (String.IsNullOrWhiteSpace(newText) || newText.IndexOf('\\') >= 0 || Model.Scope.Find(newInclude) != null)
+            string include = Model.Include;
+            string newInclude = include.Substring(0, include.LastIndexOf('\\') + 1) + newText;
+            if (string.IsNullOrWhiteSpace(newText) || newText.IndexOf('\\') >= 0 || Model.Scope.Find(newInclude) != null)
             {
-                return String.Equals(newText, Text);
+                return string.Equals(newText, Text);
             }
 
             ((LORVIVIO.Project.Model.Project)Model.Scope).RenameFolder(include, newInclude);
@@ -90,7 +90,7 @@ namespace LORVIVIO.Project.ViewModel
             /// <summary>
             /// Gets the text to edit.
             /// </summary>
-            public String Text
+            public string Text
             {
                 get { return _folder.Text; }
             }
@@ -98,7 +98,7 @@ namespace LORVIVIO.Project.ViewModel
             /// <summary>
             /// Renames the folder to the new text.
             /// </summary>
-            public Boolean Commit(String newText)
+            public bool Commit(string newText)
             {
                 return _folder.Rename(newText);
             }

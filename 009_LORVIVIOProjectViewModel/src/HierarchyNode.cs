@@ -32,12 +32,12 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// The private field for the <see cref="IsExpandable"/> property.
         /// </summary>
-        private Boolean _isExpandable;
+        private bool _isExpandable;
 
         /// <summary>
         /// The private field for the <see cref="IsModified"/> property.
         /// </summary>
-        private Boolean _isModified;
+        private bool _isModified;
 
         /// <summary>
         /// The private field for the <see cref="OverlayIcon"/> property.
@@ -118,7 +118,7 @@ namespace LORVIVIO.Project.ViewModel
             get
             {
                 IProjectItemScope scope = ProjectItemScope;
-                return Ancestors().FirstOrDefault(node => scope != null && Object.ReferenceEquals(node.Model, scope));
+                return Ancestors().FirstOrDefault(node => scope != null && object.ReferenceEquals(node.Model, scope));
             }
         }
 
@@ -133,7 +133,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets or sets a value indicating whether this node has unsaved changes.
         /// </summary>
-        public Boolean IsModified
+        public bool IsModified
         {
             get { return _isModified; }
             set { SetProperty(ref _isModified, value, "IsModified"); }
@@ -142,7 +142,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets the include of this node's item.
         /// </summary>
-        public String Include
+        public string Include
         {
             get { return Model == null ? null : Model.Include; }
         }
@@ -150,7 +150,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets or sets a value indicating whether this node can be expanded.
         /// </summary>
-        public Boolean IsExpandable
+        public bool IsExpandable
         {
             get { return _isExpandable; }
             set { SetProperty(ref _isExpandable, value, "IsExpandable"); }
@@ -185,7 +185,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets the tool tip of the state icon.
         /// </summary>
-        public virtual String StateToolTipText
+        public virtual string StateToolTipText
         {
             get { return null; }
         }
@@ -193,7 +193,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether this node can be saved.
         /// </summary>
-        public virtual Boolean CanBeSaved
+        public virtual bool CanBeSaved
         {
             get { return false; }
         }
@@ -201,7 +201,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether this node can be removed.
         /// </summary>
-        public virtual Boolean CanBeRemoved
+        public virtual bool CanBeRemoved
         {
             get { return false; }
         }
@@ -209,7 +209,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether this node can be renamed.
         /// </summary>
-        public virtual Boolean CanBeRenamed
+        public virtual bool CanBeRenamed
         {
             get { return false; }
         }
@@ -217,7 +217,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether project items can be added to this node.
         /// </summary>
-        public virtual Boolean CanHaveItemsAdded
+        public virtual bool CanHaveItemsAdded
         {
             get { return false; }
         }
@@ -225,7 +225,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether project folders can be added to this node.
         /// </summary>
-        public virtual Boolean CanHaveProjectFoldersAdded
+        public virtual bool CanHaveProjectFoldersAdded
         {
             get { return false; }
         }
@@ -233,7 +233,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether collection folders can be added to this node.
         /// </summary>
-        public virtual Boolean CanHaveCollectionFoldersAdded
+        public virtual bool CanHaveCollectionFoldersAdded
         {
             get { return false; }
         }
@@ -241,7 +241,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether projects can be added to this node.
         /// </summary>
-        public virtual Boolean CanHaveProjectsAdded
+        public virtual bool CanHaveProjectsAdded
         {
             get { return false; }
         }
@@ -251,7 +251,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Adds the child node; its item is put under this node's item, which records the folder it sits in.
         /// </summary>
-        public Boolean AddChild(IHierarchyNode child)
+        public bool AddChild(IHierarchyNode child)
         {
             if (child.ProjectItem != null && Model != null)
             {
@@ -266,7 +266,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Removes the child node; false when it is not a child.
         /// </summary>
-        public Boolean RemoveChild(IHierarchyNode child)
+        public bool RemoveChild(IHierarchyNode child)
         {
             return _items.Remove(child);
         }
@@ -282,7 +282,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Returns the child nodes, and all their descendants when recursive.
         /// </summary>
-        public IEnumerable<IHierarchyNode> GetChildren(Boolean recursive)
+        public IEnumerable<IHierarchyNode> GetChildren(bool recursive)
         {
             return recursive ? _items.SelectMany(child => new[] { child }.Concat(child.GetChildren(true))).ToList() : _items.ToList();
         }
@@ -290,18 +290,18 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Returns the child nodes whose items are in the same scope as this node's item.
         /// </summary>
-        public IEnumerable<IHierarchyNode> GetChildrenInSameScope(Boolean recursive)
+        public IEnumerable<IHierarchyNode> GetChildrenInSameScope(bool recursive)
         {
             IProjectItemScope scope = ProjectItemScope;
             IEnumerable<IHierarchyNode> children = _items.Where(
-                child => child.ProjectItem != null && Object.ReferenceEquals(child.ProjectItem.Scope, scope));
+                child => child.ProjectItem != null && object.ReferenceEquals(child.ProjectItem.Scope, scope));
             return recursive ? children.SelectMany(child => new[] { child }.Concat(child.GetChildrenInSameScope(true))).ToList() : children.ToList();
         }
 
         /// <summary>
         /// Returns the node under this one with the specified full path, or null.
         /// </summary>
-        public virtual IHierarchyNode FindNodeWithFullPath(String fullPath)
+        public virtual IHierarchyNode FindNodeWithFullPath(string fullPath)
         {
             return _items.Select(child => child.FindNodeWithFullPath(fullPath)).FirstOrDefault(node => node != null);
         }

@@ -14,7 +14,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets the display text.
         /// </summary>
-        String Text { get; }
+        string Text { get; }
 
         /// <summary>
         /// Gets the parent node, or null at the top.
@@ -44,49 +44,49 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets or sets a value indicating whether this node has unsaved changes.
         /// </summary>
-        Boolean IsModified { get; set; }
+        bool IsModified { get; set; }
 
         /// <summary>
         /// Gets the include of this node's item, or null.
         /// </summary>
-        String Include { get; }
+        string Include { get; }
 
         /// <summary>
         /// Gets a value indicating whether this node can be saved.
         /// </summary>
-        Boolean CanBeSaved { get; }
+        bool CanBeSaved { get; }
 
         /// <summary>
         /// Gets a value indicating whether collection folders can be added to this node.
         /// </summary>
-        Boolean CanHaveCollectionFoldersAdded { get; }
+        bool CanHaveCollectionFoldersAdded { get; }
 
         /// <summary>
         /// Gets a value indicating whether project folders can be added to this node.
         /// </summary>
-        Boolean CanHaveProjectFoldersAdded { get; }
+        bool CanHaveProjectFoldersAdded { get; }
 
         /// <summary>
         /// Gets a value indicating whether project items can be added to this node.
         /// </summary>
-        Boolean CanHaveItemsAdded { get; }
+        bool CanHaveItemsAdded { get; }
 
         /// <summary>
         /// Gets a value indicating whether projects can be added to this node.
         /// </summary>
-        Boolean CanHaveProjectsAdded { get; }
+        bool CanHaveProjectsAdded { get; }
         #endregion // Properties
 
         #region Methods
         /// <summary>
         /// Adds the specified child node.
         /// </summary>
-        Boolean AddChild(IHierarchyNode child);
+        bool AddChild(IHierarchyNode child);
 
         /// <summary>
         /// Removes the specified child node; false when it is not a child.
         /// </summary>
-        Boolean RemoveChild(IHierarchyNode child);
+        bool RemoveChild(IHierarchyNode child);
 
         /// <summary>
         /// Adds a new folder under this node and returns it.
@@ -96,17 +96,17 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Returns the child nodes, and all their descendants when recursive.
         /// </summary>
-        IEnumerable<IHierarchyNode> GetChildren(Boolean recursive);
+        IEnumerable<IHierarchyNode> GetChildren(bool recursive);
 
         /// <summary>
         /// Returns the child nodes whose items are in the same scope as this node's.
         /// </summary>
-        IEnumerable<IHierarchyNode> GetChildrenInSameScope(Boolean recursive);
+        IEnumerable<IHierarchyNode> GetChildrenInSameScope(bool recursive);
 
         /// <summary>
         /// Returns the node at or under this one with the specified full path, or null.
         /// </summary>
-        IHierarchyNode FindNodeWithFullPath(String fullPath);
+        IHierarchyNode FindNodeWithFullPath(string fullPath);
         #endregion // Methods
     } // IHierarchyNode
 } // LORVIVIO.Project.ViewModel

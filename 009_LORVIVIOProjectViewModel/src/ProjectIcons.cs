@@ -87,8 +87,8 @@ namespace LORVIVIO.Project.ViewModel
         /// </summary>
         private static BitmapSource CreateBlank()
         {
-            const Int32 size = 16;
-            BitmapSource image = BitmapSource.Create(size, size, 96.0, 96.0, PixelFormats.Bgra32, null, new Byte[size * size * 4], size * 4);
+            const int size = 16;
+            BitmapSource image = BitmapSource.Create(size, size, 96.0, 96.0, PixelFormats.Bgra32, null, new byte[size * size * 4], size * 4);
             image.Freeze();
             return image;
         }

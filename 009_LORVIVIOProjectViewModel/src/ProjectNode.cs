@@ -25,7 +25,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// The private field for the <see cref="Loaded"/> property.
         /// </summary>
-        private Boolean _loaded;
+        private bool _loaded;
         #endregion // Private Fields
 
         #region Constructors
@@ -52,7 +52,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether the project file has been loaded.
         /// </summary>
-        public Boolean Loaded
+        public bool Loaded
         {
             get { return _loaded; }
             private set { SetProperty(ref _loaded, value, "Loaded"); }
@@ -61,14 +61,14 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets or sets the project file path; a new path updates the collection's include and rebases includes.
         /// </summary>
-        public override String FullPath
+        public override string FullPath
         {
             get { return base.FullPath; }
             set
             {
-                String include = Include;
+                string include = Include;
                 ProjectModel.FullPath = value;
-                if (!String.Equals(include, Include))
+                if (!string.Equals(include, Include))
                 {
                     Text = Path.GetFileNameWithoutExtension(value);
                     ModifiedScopeNode.IsModified = true;
@@ -79,7 +79,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets the project file name.
         /// </summary>
-        public String Filename
+        public string Filename
         {
             get { return Path.GetFileName(FullPath); }
         }
@@ -87,7 +87,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets the path shown to the user when saving.
         /// </summary>
-        public String FriendlySavePath
+        public string FriendlySavePath
         {
             get { return Filename; }
         }
@@ -95,20 +95,20 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets or sets a value indicating whether the project file is read-only.
         /// </summary>
-        public Boolean IsReadOnly { get; set; }
+        public bool IsReadOnly { get; set; }
 
         /// <summary>
         /// Gets a value indicating whether the project has no file yet.
         /// </summary>
-        public Boolean IsTemporaryFile
+        public bool IsTemporaryFile
         {
-            get { return String.IsNullOrEmpty(FullPath); }
+            get { return string.IsNullOrEmpty(FullPath); }
         }
 
         /// <summary>
         /// Gets a value indicating whether the project can be saved: only when loaded.
         /// </summary>
-        public override Boolean CanBeSaved
+        public override bool CanBeSaved
         {
             get { return Loaded; }
         }
@@ -116,7 +116,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether items can be added to the project.
         /// </summary>
-        public override Boolean CanHaveItemsAdded
+        public override bool CanHaveItemsAdded
         {
             get { return Loaded; }
         }
@@ -124,7 +124,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Gets a value indicating whether folders can be added to the project.
         /// </summary>
-        public override Boolean CanHaveProjectFoldersAdded
+        public override bool CanHaveProjectFoldersAdded
         {
             get { return Loaded; }
         }
@@ -189,7 +189,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Saves everything into one stream.
         /// </summary>
-        public Boolean Save(Stream stream)
+        public bool Save(Stream stream)
         {
             return Save(stream, MetadataLevel.All);
         }
@@ -197,9 +197,9 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Saves the part of the project file that belongs to the given level.
         /// </summary>
-        public Boolean Save(Stream stream, MetadataLevel level)
+        public bool Save(Stream stream, MetadataLevel level)
         {
-            Boolean result = ProjectModel.Save(stream, level);
+            bool result = ProjectModel.Save(stream, level);
             if (result)
             {
                 ParentCollection.OnProjectSaved(this);
@@ -211,7 +211,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Creates the content of the project properties document.
         /// </summary>
-        public virtual Object CreatePropertyContent(UndoEngine undoEngine)
+        public virtual object CreatePropertyContent(UndoEngine undoEngine)
         {
             return new ProjectPropertyContent(this, undoEngine);
         }
@@ -219,7 +219,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Adds a new file item with the include under the parent node, and marks the project modified.
         /// </summary>
-        public IHierarchyNode AddNewFile(IHierarchyNode parent, String include)
+        public IHierarchyNode AddNewFile(IHierarchyNode parent, string include)
         {
             FileNode node = CreateFileNode(parent, ProjectModel.AddNewProjectItem("File", include));
             parent.AddChild(node);
@@ -240,11 +240,11 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Adds a dynamic folder for the directory at the top of the project.
         /// </summary>
-        public ProjectDynamicFolderNode AddNewDynamicFolder(String path, String filters, Boolean recursive)
+        public ProjectDynamicFolderNode AddNewDynamicFolder(string path, string filters, bool recursive)
         {
             // As for nested dynamic folders, the project's own directory is stored as "".
-            String include = Shlwapi.MakeRelativeFromFileToDirectory(FullPath, path);
-            ProjectItem item = ProjectModel.AddNewProjectItem("DynamicFolder", include == "." ? String.Empty : include);
+            string include = Shlwapi.MakeRelativeFromFileToDirectory(FullPath, path);
+            ProjectItem item = ProjectModel.AddNewProjectItem("DynamicFolder", include == "." ? string.Empty : include);
             item.SetMetadata("Filters", filters, MetadataLevel.NonVolatile);
             item.SetMetadata("Recursive", recursive.ToString(), MetadataLevel.NonVolatile);
             ProjectDynamicFolderNode node = new ProjectDynamicFolderNode(this, item, Path.GetFileName(path));
@@ -255,7 +255,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Returns the named project property, or an empty string when it is not set.
         /// </summary>
-        public String GetProperty(String name)
+        public string GetProperty(string name)
         {
             return ProjectModel.GetProperty(name);
         }
@@ -301,7 +301,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Builds the children after a read and reports the result to the collection.
         /// </summary>
-        private void Complete(ProjectLoadException error, Boolean reloaded)
+        private void Complete(ProjectLoadException error, bool reloaded)
         {
             ProjectCollectionNode collection = ParentCollection;
             if (error != null)
@@ -317,7 +317,7 @@ namespace LORVIVIO.Project.ViewModel
             }
 
             // Folders first, so that every item can be put in the folder its filter names.
-            Dictionary<String, HierarchyNode> folders = new Dictionary<String, HierarchyNode>(StringComparer.OrdinalIgnoreCase);
+            Dictionary<string, HierarchyNode> folders = new Dictionary<string, HierarchyNode>(StringComparer.OrdinalIgnoreCase);
             List<HierarchyNode> nodes = new List<HierarchyNode>();
             foreach (ProjectItem item in ProjectModel.Items)
             {
@@ -333,7 +333,7 @@ namespace LORVIVIO.Project.ViewModel
             foreach (HierarchyNode node in nodes)
             {
                 HierarchyNode folder;
-                String filter = node.Model.GetMetadata("Filter");
+                string filter = node.Model.GetMetadata("Filter");
                 IHierarchyNode parent = filter != null && folders.TryGetValue(filter, out folder) && folder != node ? folder : (IHierarchyNode)this;
                 node.ChangeParent(parent);
                 parent.AddChild(node);

@@ -43,7 +43,7 @@ namespace LORVIVIO.Project.ViewModel
         public void ApplyProperties()
         {
             LORVIVIO.Project.Model.Project model = (LORVIVIO.Project.Model.Project)_project.Model;
-            foreach (Property property in Properties.Where(p => !String.Equals(model.GetProperty(p.Name), p.Value)))
+            foreach (Property property in Properties.Where(p => !string.Equals(model.GetProperty(p.Name), p.Value)))
             {
                 model.SetProperty(property.Name, property.Value);
                 _project.IsModified = true;
@@ -60,12 +60,12 @@ namespace LORVIVIO.Project.ViewModel
             /// <summary>
             /// The private field for the <see cref="Value"/> property.
             /// </summary>
-            private String _value;
+            private string _value;
 
             /// <summary>
             /// Initialises a new instance of the <see cref="Property"/> class.
             /// </summary>
-            public Property(String name, String value, UndoEngine undoEngine)
+            public Property(string name, string value, UndoEngine undoEngine)
             {
                 Name = name;
                 _value = value;
@@ -75,12 +75,12 @@ namespace LORVIVIO.Project.ViewModel
             /// <summary>
             /// Gets or sets the property name.
             /// </summary>
-            public String Name { get; set; }
+            public string Name { get; set; }
 
             /// <summary>
             /// Gets or sets the property value.
             /// </summary>
-            public String Value
+            public string Value
             {
                 get { return _value; }
                 set { SetProperty(ref _value, value, "Value"); }
@@ -89,7 +89,7 @@ namespace LORVIVIO.Project.ViewModel
             /// <summary>
             /// Creates a copy of this property.
             /// </summary>
-            public override Object DeepClone()
+            public override object DeepClone()
             {
                 return new Property(Name, _value, UndoEngine);
             }

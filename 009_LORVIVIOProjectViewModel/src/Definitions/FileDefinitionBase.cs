@@ -12,17 +12,17 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Gets the description.
         /// </summary>
-        public abstract String Description { get; }
+        public abstract string Description { get; }
 
         /// <summary>
         /// Gets the default name of a new file.
         /// </summary>
-        public abstract String DefaultName { get; }
+        public abstract string DefaultName { get; }
 
         /// <summary>
         /// Gets the file extension.
         /// </summary>
-        public abstract String Extension { get; }
+        public abstract string Extension { get; }
 
         /// <summary>
         /// Gets the icon.
@@ -32,24 +32,24 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Gets the name.
         /// </summary>
-        public abstract String Name { get; }
+        public abstract string Name { get; }
 
         /// <summary>
         /// Gets the template of a new file.
         /// </summary>
-        public abstract Byte[] Template { get; }
+        public abstract byte[] Template { get; }
 
         /// <summary>
         /// Gets the type text.
         /// </summary>
-        public abstract String Type { get; }
+        public abstract string Type { get; }
         #endregion // Properties
 
         #region Methods
         /// <summary>
         /// Replaces the variables of the template for a file at the path; false cancels.
         /// </summary>
-        public virtual Boolean ReplaceVariables(ref Byte[] template, String fullPath)
+        public virtual bool ReplaceVariables(ref byte[] template, string fullPath)
         {
             return true;
         }

@@ -19,7 +19,7 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Initialises a new instance of the <see cref="ItemDefinitionCategory"/> class.
         /// </summary>
-        public ItemDefinitionCategory(String name)
+        public ItemDefinitionCategory(string name)
         {
             Name = name;
         }
@@ -29,7 +29,7 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Gets the category name.
         /// </summary>
-        public String Name { get; private set; }
+        public string Name { get; private set; }
 
         /// <summary>
         /// Gets the item definitions of the category.

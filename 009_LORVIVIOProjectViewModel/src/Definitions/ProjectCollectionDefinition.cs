@@ -19,12 +19,12 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Gets the collection file extension.
         /// </summary>
-        public abstract String Extension { get; }
+        public abstract string Extension { get; }
 
         /// <summary>
         /// Gets the file dialog filter for collection files.
         /// </summary>
-        public abstract String Filter { get; }
+        public abstract string Filter { get; }
 
         /// <summary>
         /// Gets the project types the collection can hold.

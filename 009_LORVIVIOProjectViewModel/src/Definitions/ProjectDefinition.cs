@@ -20,12 +20,12 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Gets the file dialog filter for project files.
         /// </summary>
-        public abstract String Filter { get; }
+        public abstract string Filter { get; }
 
         /// <summary>
         /// Gets the file dialog filter for adding existing items.
         /// </summary>
-        public abstract String NewItemFilter { get; }
+        public abstract string NewItemFilter { get; }
         #endregion // Properties
 
         #region Methods
@@ -37,9 +37,9 @@ namespace LORVIVIO.Project.ViewModel.Definitions
         /// <summary>
         /// Returns the item definition for files with the extension (case-insensitive), or null.
         /// </summary>
-        public ProjectItemDefinition GetItemDefinition(String extension)
+        public ProjectItemDefinition GetItemDefinition(string extension)
         {
-            return _itemDefinitions.FirstOrDefault(d => String.Equals(d.Extension, extension, StringComparison.OrdinalIgnoreCase));
+            return _itemDefinitions.FirstOrDefault(d => string.Equals(d.Extension, extension, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
