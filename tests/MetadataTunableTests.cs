@@ -24,6 +24,7 @@ namespace MetadataEditor.Tests
             "    <array name='m_gears' type='atArray'><float /></array>" +
             "    <map name='m_parts' key='atHashString'><s32 /></map>" +
             "    <pointer name='m_spare' type='Game::Part' policy='owner' />" +
+            "    <array name='m_wheels' type='atFixedArray' size='4'><struct type='Game::Wheel' /></array>" +
             "  </structure>" +
             "</definitions>";
 
@@ -139,6 +140,27 @@ namespace MetadataEditor.Tests
 
             Assert.True(_log.HasErrors);
             Assert.Equal(10, Get<Signed32Tunable>(car, "speed").Value);
+        }
+
+        [Fact]
+        public void AMetaFileWhoseXmlDoesNotParseIsReportedAndNotRead()
+        {
+            Assert.Throws<XmlException>(() => Write("<42"));
+            Assert.True(_log.HasErrors);
+        }
+
+        [Fact]
+        public void AFixedArrayKeepsItsLengthWhileItsItemsEditMoveAndSave()
+        {
+            TunableStructure car = Write("42");
+            ArrayTunable wheels = Get<ArrayTunable>(car, "wheels");
+            Assert.True(wheels.HasFixedLength);
+            Assert.False(Get<ArrayTunable>(car, "gears").HasFixedLength || Get<MapTunable>(car, "parts").HasFixedLength);
+            Get<Unsigned8Tunable>((StructTunable)wheels.Tunables[3], "size").Value = 20;
+            wheels.MoveItem(3, 0);
+
+            ArrayTunable saved = Get<ArrayTunable>(SaveAndReload(car), "wheels");
+            Assert.Equal(new[] { 20, 16, 16, 16 }, saved.Tunables.Select(w => (int)Get<Unsigned8Tunable>((StructTunable)w, "size").Value));
         }
 
         [Fact]

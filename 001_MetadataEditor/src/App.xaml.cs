@@ -162,6 +162,7 @@ namespace MetadataEditor
                 return;
             }
 
+            mainWindow.CommitEditedText();
             try
             {
                 CloseCollectionAction closeAction = new CloseCollectionAction(this);

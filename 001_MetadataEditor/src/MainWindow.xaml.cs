@@ -62,6 +62,7 @@ namespace MetadataEditor
             app.SetFileWatcher(new FileWatcherManager());
             app.SetBackupManager(new FileBackupManager(Path.Combine(Path.GetTempPath(), "MetadataEditor", "Backups"), TimeSpan.FromMinutes(5)));
             this.BindActions();
+            CommandManager.AddPreviewExecutedHandler(this, (s, e) => { if (e.Command is SolvitraRoutedCommand) { this.CommitEditedText(); } });
             this.RegisterMenus();
             this.Explorer.MouseDoubleClick += this.OnExplorerDoubleClick;
         }
@@ -99,6 +100,14 @@ namespace MetadataEditor
             };
             args.Lock();
             return args;
+        }
+
+        /// <summary>
+        /// Writes the text being typed in the focused text box to its source, before a command or the close check reads it.
+        /// </summary>
+        internal void CommitEditedText()
+        {
+            (FocusManager.GetFocusedElement(this) as TextBox)?.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
         }
 
         /// <summary>

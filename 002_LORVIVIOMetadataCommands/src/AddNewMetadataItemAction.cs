@@ -42,7 +42,7 @@ namespace LORVIVIO.Metadata.Commands
             }
 
             IDynamicTunableParent parent = item.Model as IDynamicTunableParent;
-            if (parent == null)
+            if (parent == null || parent.HasFixedLength)
             {
                 return false;
             }

@@ -40,7 +40,8 @@ namespace LORVIVIO.Metadata.Commands
                     return false;
                 }
 
-                if (!(item.Model.Parent is IDynamicTunableParent))
+                IDynamicTunableParent parent = item.Model.Parent as IDynamicTunableParent;
+                if (parent == null || parent.HasFixedLength)
                 {
                     return false;
                 }

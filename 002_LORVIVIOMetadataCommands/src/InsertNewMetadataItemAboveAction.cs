@@ -36,7 +36,7 @@ namespace LORVIVIO.Metadata.Commands
             // Unlike Add, the check is on the selected item's parent, since the new item becomes
             // its sibling.
             IDynamicTunableParent parent = item.Model.Parent as IDynamicTunableParent;
-            if (parent == null)
+            if (parent == null || parent.HasFixedLength)
             {
                 return false;
             }

@@ -34,7 +34,7 @@ namespace LORVIVIO.Metadata.Commands
             }
 
             IDynamicTunableParent parent = item.Model.Parent as IDynamicTunableParent;
-            if (parent == null)
+            if (parent == null || parent.HasFixedLength)
             {
                 return false;
             }

@@ -505,15 +505,15 @@ namespace LORVIVIO.Metadata.View
             }
 
             // A paste goes into the parent of the selected item when that parent is dynamic, and
-            // only into the selected item itself when it is not. When neither is dynamic, the
-            // paste is ignored.
+            // only into the selected item itself when it is not. When neither is dynamic, or the
+            // chosen one has a fixed length, the paste is ignored.
             IDynamicTunableParent parent = (targetTunable as ITunable).Parent as IDynamicTunableParent;
             if (parent == null)
             {
                 parent = targetTunable as IDynamicTunableParent;
             }
 
-            if (parent == null)
+            if (parent == null || parent.HasFixedLength)
             {
                 return;
             }

@@ -232,9 +232,17 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
 
                     return value;
                 }
-                // The value is stored as text in the invariant-free ToString form. Minimum and
-                // Maximum are not enforced here.
-                set { Model.Value = value.ToString(); }
+                // The value is stored as text in the invariant-free ToString form; a value outside
+                // Minimum and Maximum is refused, which the key editor shows as a validation error.
+                set
+                {
+                    if (value < _minimum || value > _maximum)
+                    {
+                        throw new ArgumentOutOfRangeException("value");
+                    }
+
+                    Model.Value = value.ToString();
+                }
             }
             #endregion Properties
         } // MapTunableCollection.NumericalMapKey {Class}

@@ -49,6 +49,14 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
+        /// Gets a value indicating whether the member fixes the number of items.
+        /// </summary>
+        public override Boolean HasFixedLength
+        {
+            get { return this.TypedMember.HasFixedLength; }
+        }
+
+        /// <summary>
         /// Gets a value indicating whether the array holds its default items.
         /// </summary>
         public override Boolean HasDefaultValue

@@ -47,6 +47,14 @@ namespace LORVIVIO.Metadata.Model.Tunables
         public abstract IMember ElementType { get; }
 
         /// <summary>
+        /// Gets a value indicating whether the number of items is fixed; it is not unless overridden.
+        /// </summary>
+        public virtual Boolean HasFixedLength
+        {
+            get { return false; }
+        }
+
+        /// <summary>
         /// Gets the number of items.
         /// </summary>
         public int ItemCount

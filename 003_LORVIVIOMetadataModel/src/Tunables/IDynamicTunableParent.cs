@@ -17,6 +17,11 @@ namespace LORVIVIO.Metadata.Model.Tunables
         IMember ElementType { get; }
 
         /// <summary>
+        /// Gets a value indicating whether the number of items is fixed, so that none are added or removed.
+        /// </summary>
+        Boolean HasFixedLength { get; }
+
+        /// <summary>
         /// Gets the number of items.
         /// </summary>
         int ItemCount { get; }

@@ -19,7 +19,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         /// <summary>
         /// Log text for a file that cannot be read: {0}=location, {1}=message.
         /// </summary>
-        private const String ReadError = "{0}: {1} The document holds default values.";
+        private const String ReadError = "{0}: {1} The file is not opened.";
 
         /// <summary>
         /// Log text for a root element of another name: {0}=location, {1}=found, {2}=expected.
@@ -48,7 +48,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
         }
 
         /// <summary>
-        /// Initialises a new document from a .meta reader; problems are reported to the log.
+        /// Initialises a new document from a .meta reader; problems are reported to the log, and XML that does not parse also throws.
         /// </summary>
         public TunableStructure(IStructure definition, XmlReader reader, String basePath, UndoEngine undoEngine, ILog log)
         {
@@ -69,7 +69,7 @@ namespace LORVIVIO.Metadata.Model.Tunables
             catch (XmlException ex)
             {
                 log.Error(ReadError, TunableXml.GetLocation(reader), ex.Message);
-                tunables = TunableXml.CreateTunables(definition, this);
+                throw;
             }
 
             _tunables = Wrap(tunables);
