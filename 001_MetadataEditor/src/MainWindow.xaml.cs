@@ -107,7 +107,7 @@ namespace MetadataEditor
         /// </summary>
         internal void CommitEditedText()
         {
-            (FocusManager.GetFocusedElement(this) as TextBox)?.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
+            (Keyboard.FocusedElement as TextBox)?.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
         }
 
         /// <summary>
