@@ -149,7 +149,7 @@ namespace MetadataEditor.Tests
         [Fact]
         public void AbsentPropertyReadsAsEmpty()
         {
-            // As in MSBuild, so that callers resolving a path get the project's folder, not null.
+            // As in MSBuild: a path property that is not set resolves to the project's folder.
             Project project = new Project { FullPath = Path.Combine(_dir, "a.metaproj") };
             Assert.Equal(String.Empty, project.GetProperty("DefinitionRoot"));
             Assert.Equal(_dir, project.GetPropertyAsFullPath("ResourceConverter"));

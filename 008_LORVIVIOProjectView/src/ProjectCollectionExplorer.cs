@@ -1226,7 +1226,7 @@ namespace LORVIVIO.Project.View
         /// </returns>
         private static bool IsParentASubItem(HierarchyNode root, IHierarchyNode parent)
         {
-            // The walk starts at the parent itself, so a drop onto the root is refused too. For
+            // The walk starts at the parent itself, so a drop onto the root is refused. For
             // example, with root A and parent A/B/C, it checks C, B and then A, and returns true.
             IHierarchyNode current = parent;
             while (current != null)
