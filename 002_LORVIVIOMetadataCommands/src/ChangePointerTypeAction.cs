@@ -18,7 +18,8 @@ namespace LORVIVIO.Metadata.Commands
         }
 
         /// <summary>
-        /// Always enabled; Execute relies on every selected item being a pointer view model.
+        /// Always enabled; Execute retypes the selected pointer view models and skips any other
+        /// selected item.
         /// </summary>
         protected override bool CanExecute(
             MetadataCommandArgs args, Model.Definitions.IStructure structure)
@@ -36,7 +37,10 @@ namespace LORVIVIO.Metadata.Commands
                 foreach (ITunableViewModel item in args.SelectedTunables)
                 {
                     var pointer = item as PointerTunableViewModel;
-                    pointer.Model.ChangePointerType(structure);
+                    if (pointer != null)
+                    {
+                        pointer.Model.ChangePointerType(structure);
+                    }
                 }
             }
         }

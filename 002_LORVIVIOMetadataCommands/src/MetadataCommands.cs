@@ -151,6 +151,7 @@ namespace LORVIVIO.Metadata.Commands
                 // object.
                 lock (_internalCommands)
                 {
+                    command = _internalCommands[index];
                     if (command == null)
                     {
                         // The icon is fixed when the command is first created; a later call with a

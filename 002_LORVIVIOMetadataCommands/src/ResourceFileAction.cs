@@ -101,8 +101,9 @@ namespace LORVIVIO.Metadata.Commands
             // argument.
             arguments.AppendFormat(" \"{0}\"", Path.GetFullPath(doc.FullPath));
             ProcessStartInfo processInfo = new ProcessStartInfo(resourceExecutable, arguments.ToString());
-            // The process handle is not kept, so exit code and output are not observed here.
-            Process.Start(processInfo);
+            // The process handle is released at once, so exit code and output are not observed
+            // here.
+            Process.Start(processInfo)?.Dispose();
         }
 #endregion // ButtonAction<ProjectCommandArgs> Overrides
     } // ResourceFileAction

@@ -99,8 +99,9 @@ namespace LORVIVIO.Metadata.Commands
             // Full path in quotes so spaces in the saved file's path survive as a single argument.
             arguments.AppendFormat(" \"{0}\"", Path.GetFullPath(doc.FullPath));
             ProcessStartInfo processInfo = new ProcessStartInfo(resourceExecutable, arguments.ToString());
-            // Fire and forget: the converter runs separately and its result is not checked.
-            Process.Start(processInfo);
+            // Fire and forget: the converter runs separately and its result is not checked; only
+            // the handle to it is released.
+            Process.Start(processInfo)?.Dispose();
         }
         #endregion // ButtonAction<ProjectCommandArgs> Overrides
     } // SaveAndResourceFileAction
