@@ -85,6 +85,9 @@ namespace MetadataEditor.Tests
             MapMember parts = (MapMember)car.Members[2];
             Assert.Equal(KeyType.Unsigned8, parts.Key);
             Assert.False(((PointerMember)parts.ElementType).OwnsObject);
+
+            ((MemberBase)vehicle.Members[0]).Name = "m_weight";
+            Assert.Equal("weight", vehicle.Members[0].MetadataName);
         }
 
         [Fact]

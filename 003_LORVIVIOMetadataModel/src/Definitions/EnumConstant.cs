@@ -371,10 +371,10 @@ namespace LORVIVIO.Metadata.Model.Definitions
             }
             set
             {
-                // The raw value changes only when the value does. It becomes the decimal number
-                // and replaces any name expression. Example: "Read|Write" with Read=1 and Write=2
-                // becomes "3".
-                if (this.SetProperty(ref _value, value, "Value"))
+                // The raw value changes when the value does, or when the value has not been worked
+                // out yet. It becomes the decimal number and replaces any name expression.
+                // Example: "Read|Write" with Read=1 and Write=2 becomes "3".
+                if (this.SetProperty(ref _value, value, "Value") || !_initialisedValue)
                 {
                     _rawValue = value.ToString();
                 }
@@ -680,11 +680,11 @@ namespace LORVIVIO.Metadata.Model.Definitions
                 {
                     Dictionary<String, IEnumConstant> nameToConstantLookUp =
                         new Dictionary<String, IEnumConstant>();
-                    // With duplicate names the first member wins. The default comparer makes the
-                    // lookup case-sensitive.
+                    // With duplicate names the first member wins, and members with no name are left
+                    // out. The default comparer makes the lookup case-sensitive.
                     foreach (IEnumConstant savedConstant in enumeration.EnumConstants)
                     {
-                        if (!nameToConstantLookUp.ContainsKey(savedConstant.Name))
+                        if (savedConstant.Name != null && !nameToConstantLookUp.ContainsKey(savedConstant.Name))
                         {
                             nameToConstantLookUp.Add(savedConstant.Name, savedConstant);
                         }

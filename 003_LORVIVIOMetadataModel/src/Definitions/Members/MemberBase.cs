@@ -283,8 +283,21 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             get { return _name; }
             set
             {
-                // Both names are notified because MetadataName is shown as depending on Name,
-                // although the stored metadata name is only worked out in the xml constructor.
+                // The metadata name is worked out again as the xml constructor does, so both names
+                // are notified.
+                if (this.IsSubMember || value == null)
+                {
+                    _metadataName = "Item";
+                }
+                else if (!String.IsNullOrWhiteSpace(_parName))
+                {
+                    _metadataName = _parName;
+                }
+                else
+                {
+                    _metadataName = (value.Length > 2 && value.StartsWith("m_")) ? value.Substring(2) : value;
+                }
+
                 String[] properties = new String[] { "Name", "MetadataName" };
                 base.SetProperty(ref _name, value, properties);
             }
