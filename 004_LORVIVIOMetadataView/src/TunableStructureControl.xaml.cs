@@ -528,6 +528,7 @@ namespace LORVIVIO.Metadata.View
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.ConformanceLevel = ConformanceLevel.Fragment;
                 settings.CloseInput = true;
+                int endIndex = parent.ItemCount;
 
                 // Fragments are applied in reverse because each one is inserted at the same index
                 // just after the target, so reversing keeps the pasted items in their copied
@@ -565,12 +566,13 @@ namespace LORVIVIO.Metadata.View
                                 ILog log = LogFactory.CreateUniversalLog("Paste Content");
 
                                 // A target that is itself the dynamic parent is not one of its own
-                                // items, so IndexOf gives -1 and the item is appended at the end;
-                                // otherwise it goes directly after the selected item.
+                                // items, so IndexOf gives -1 and the item goes at the end the list
+                                // had before the paste; otherwise it goes directly after the
+                                // selected item.
                                 int index = parent.IndexOf(targetTunable);
                                 if (index == -1)
                                 {
-                                    index = parent.ItemCount;
+                                    index = endIndex;
                                 }
                                 else
                                 {

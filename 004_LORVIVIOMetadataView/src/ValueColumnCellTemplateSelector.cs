@@ -56,7 +56,8 @@ namespace LORVIVIO.Metadata.View
             }
 
             // Resources are looked up from the enclosing structure control, so editor templates
-            // must be defined in or above it; the result may be null if no such ancestor exists.
+            // must be defined in or above it; the result may be null if no such ancestor exists,
+            // and the editors looked up below then get an empty template.
             TunableStructureControl rootControl = GetRootControl(container);
             // Pointers are checked before the cached path because the template depends on whether
             // the pointer owns its object, not only on its type.
@@ -76,7 +77,7 @@ namespace LORVIVIO.Metadata.View
 
                 // Looked up on every call and never cached, because the choice varies per
                 // instance; a missing resource yields an empty template.
-                object templateResource = rootControl.TryFindResource(key);
+                object templateResource = rootControl == null ? null : rootControl.TryFindResource(key);
                 DataTemplate template = templateResource as DataTemplate;
                 if (template == null)
                 {
@@ -100,7 +101,7 @@ namespace LORVIVIO.Metadata.View
                     key = "BitsetIndeterminateValueEditor";
                 }
 
-                object templateResource = rootControl.TryFindResource(key);
+                object templateResource = rootControl == null ? null : rootControl.TryFindResource(key);
                 DataTemplate template = templateResource as DataTemplate;
                 if (template == null)
                 {
@@ -119,7 +120,7 @@ namespace LORVIVIO.Metadata.View
             if (unsigned32 != null && unsigned32.Model.Unsigned32Member.RepresentsColourValue)
             {
                 String key = "Unsigned32ColourValueEditor";
-                object templateResource = rootControl.TryFindResource(key);
+                object templateResource = rootControl == null ? null : rootControl.TryFindResource(key);
                 DataTemplate template = templateResource as DataTemplate;
                 if (template == null)
                 {
@@ -138,7 +139,7 @@ namespace LORVIVIO.Metadata.View
             if (vector3 != null && vector3.Model.Vector3Member.RepresentsColourValue)
             {
                 String key = "VectorColourValueEditor";
-                object templateResource = rootControl.TryFindResource(key);
+                object templateResource = rootControl == null ? null : rootControl.TryFindResource(key);
                 DataTemplate template = templateResource as DataTemplate;
                 if (template == null)
                 {
@@ -153,7 +154,7 @@ namespace LORVIVIO.Metadata.View
             if (vector3v != null && vector3v.Model.Vec3VMember.RepresentsColourValue)
             {
                 String key = "VectorColourValueEditor";
-                object templateResource = rootControl.TryFindResource(key);
+                object templateResource = rootControl == null ? null : rootControl.TryFindResource(key);
                 DataTemplate template = templateResource as DataTemplate;
                 if (template == null)
                 {

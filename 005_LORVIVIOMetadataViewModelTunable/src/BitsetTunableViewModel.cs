@@ -35,9 +35,8 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
             get
             {
                 List<String> list = new List<String>();
-                // Iterates the items list directly, so it throws if read before Items has created
-                // it.
-                foreach (BitsetItemViewModel item in _items)
+                // Reads through Items, so the list is created if nothing has read it yet.
+                foreach (BitsetItemViewModel item in this.Items)
                 {
                     if (item.IsChecked)
                     {
