@@ -285,17 +285,10 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             {
                 // The metadata name is worked out again as the xml constructor does, so both names
                 // are notified.
-                if (this.IsSubMember || value == null)
+                if (!this.IsSubMember && String.IsNullOrWhiteSpace(_parName))
                 {
-                    _metadataName = "Item";
-                }
-                else if (!String.IsNullOrWhiteSpace(_parName))
-                {
-                    _metadataName = _parName;
-                }
-                else
-                {
-                    _metadataName = (value.Length > 2 && value.StartsWith("m_")) ? value.Substring(2) : value;
+                    _metadataName = value == null ? "Item"
+                        : (value.Length > 2 && value.StartsWith("m_")) ? value.Substring(2) : value;
                 }
 
                 String[] properties = new String[] { "Name", "MetadataName" };
