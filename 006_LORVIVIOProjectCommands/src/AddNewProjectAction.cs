@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using LORVIVIO.Editor;
 using LORVIVIO.Editor.View;
+using LORVIVIO.Interop.Microsoft.Windows;
 using LORVIVIO.Project.Model;
 using LORVIVIO.Project.ViewModel;
 using LORVIVIO.Project.ViewModel.Definitions;
@@ -114,10 +115,11 @@ namespace LORVIVIO.Project.Commands
                 throw new OperationCanceledException();
             }
 
-            // The project item is stored under the path as the selector returned it, with no
-            // relative conversion.
+            // The project item is stored under a path relative to the collection, or under the
+            // path as the selector returned it when no relative path can be made.
+            string relativePath = Shlwapi.MakeRelativeFromDirectoryToFile(collection.Model.DirectoryPath, projectFilePath);
             ProjectItem newProjectItem = collection.Model.AddNewProjectItem(
-                "Project", projectFilePath);
+                "Project", relativePath == string.Empty ? projectFilePath : relativePath);
             if ((node is ProjectCollectionNode) == false)
             {
                 newProjectItem.SetMetadata("Filter", node.Include, MetadataLevel.None);

@@ -111,23 +111,23 @@ namespace LORVIVIO.Project.Commands
                 String existingPath = existingFolder.Model.GetMetadata("FullPath");
                 Boolean existingRecurse = existingFolder.Model.GetMetadataAsBool("Recursive", false);
 
-                // Paths are compared case-sensitively by plain prefix, so "C:\a" also matches
-                // "C:\ab".
-                if (String.Equals(existingPath, selectedFolderPath))
+                // Paths are compared ignoring case, and a folder lies under another only past a
+                // separator, so "C:\a" does not cover "C:\ab".
+                if (String.Equals(existingPath, selectedFolderPath, StringComparison.OrdinalIgnoreCase))
                 {
                     messageBox.Show(String.Format("The folder '{0}' has already been included in this project.", selectedFolderPath));
                     return;
                 }
 
                 // A recursive folder may not cover one already added.
-                if (recurseFolders && existingPath.StartsWith(selectedFolderPath))
+                if (recurseFolders && existingPath.StartsWith(selectedFolderPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     messageBox.Show(String.Format("Cannot add this folder with recursion as the folder '{0}' has already been added", existingPath));
                     return;
                 }
 
                 // A folder already covered by an existing recursive folder is refused.
-                if (existingRecurse && selectedFolderPath.StartsWith(existingPath))
+                if (existingRecurse && selectedFolderPath.StartsWith(existingPath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     messageBox.Show(String.Format("The folder '{0}' has already been included in this project.", selectedFolderPath));
                     return;

@@ -485,7 +485,9 @@ namespace LORVIVIO.Project.Commands
                 }
 
                 // The collection takes its new path and loses its temporary state before any file
-                // is written, so a later failure still leaves it pointing at the chosen path.
+                // is written; an exit before every file is written restores both.
+                string oldPath = collection.FullPath;
+                bool wasTemporary = collection.IsTemporaryFile;
                 collection.IsTemporaryFile = false;
                 collection.FullPath = path;
 
@@ -506,12 +508,16 @@ namespace LORVIVIO.Project.Commands
                         if (!dialogService.HandleSavingOfReadOnlyFile(ref savePath, ref readOnly))
                         {
                             collection.IsReadOnly = true;
+                            collection.FullPath = oldPath;
+                            collection.IsTemporaryFile = wasTemporary;
                             return;
                         }
 
                         collection.IsReadOnly = false;
                         if (readOnly)
                         {
+                            collection.FullPath = oldPath;
+                            collection.IsTemporaryFile = wasTemporary;
                             throw new OperationCanceledException();
                         }
 
@@ -540,6 +546,8 @@ namespace LORVIVIO.Project.Commands
                                 // A failure on one level stops the remaining levels, leaving any
                                 // earlier level files already written and the collection still
                                 // modified.
+                                collection.FullPath = oldPath;
+                                collection.IsTemporaryFile = wasTemporary;
                                 return;
                             }
                         }

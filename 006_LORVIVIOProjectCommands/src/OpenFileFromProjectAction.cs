@@ -50,11 +50,11 @@ namespace LORVIVIO.Project.Commands
         /// </returns>
         public override bool CanExecute(ProjectCommandArgs args, FileNode target)
         {
-            // An explicit target enables the command regardless of selection, and then args may
-            // even be null.
+            // An explicit target enables the command regardless of selection; args are still
+            // needed for the opened documents and the view site.
             if (target != null)
             {
-                return true;
+                return args != null;
             }
 
             if (args == null || !args.SelectedNodes.Any())
@@ -106,19 +106,26 @@ namespace LORVIVIO.Project.Commands
                     string path = node.ProjectItem.GetMetadata("FullPath");
                     if (path == null)
                     {
-                        // These early returns end the whole loop, so one failing or already-open
-                        // file stops the remaining selected files from opening.
-                        return;
+                        // A failing or already-open file is skipped, and the remaining selected
+                        // files still open.
+                        continue;
                     }
 
                     // Is the file already open?
+                    bool alreadyOpen = false;
                     foreach (DocumentItem item in args.OpenedDocuments)
                     {
                         if (String.Equals(item.FullPath, path))
                         {
                             item.IsSelected = true;
-                            return;
+                            alreadyOpen = true;
+                            break;
                         }
+                    }
+
+                    if (alreadyOpen)
+                    {
+                        continue;
                     }
 
                     // New documents go to the last active pane, falling back to the first pane;
@@ -138,7 +145,7 @@ namespace LORVIVIO.Project.Commands
                     {
                         messageBoxService.ShowStandardErrorBox(
                             StringTable.FileMissingMsg.FormatInvariant(path), null);
-                        return;
+                        continue;
                     }
 
                     ProjectDocumentItem documentItem = null;
@@ -193,7 +200,7 @@ namespace LORVIVIO.Project.Commands
 
                         messageBoxService.ShowStandardErrorBox(
                             StringTable.FailedFileParsing.FormatInvariant(path, ex.Message), null);
-                        return;
+                        continue;
                     }
 
                     // Registration with the watcher and backup manager happens only after content

@@ -72,9 +72,8 @@ namespace LORVIVIO.Project.Commands
             foreach (DocumentItem item in args.OpenedDocuments)
             {
                 ProjectDocumentItem projectDocumentItem = item as ProjectDocumentItem;
-                // The cast result is used without a null check, so every opened document is
-                // expected to be a project document here.
-                if (String.Equals(projectDocumentItem.FullPath, path))
+                // Only project documents are compared; other opened documents are passed over.
+                if (projectDocumentItem != null && String.Equals(projectDocumentItem.FullPath, path))
                 {
                     item.IsSelected = true;
                     return;

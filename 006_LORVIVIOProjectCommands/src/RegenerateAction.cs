@@ -135,7 +135,7 @@ namespace LORVIVIO.Project.Commands
             List<string> matchedFiles = new List<string>();
             char[] seperators = new char[] { ';' };
             // Filters are separated by semicolons; one file that matches two filters is added
-            // twice.
+            // once.
             foreach (string filter in filters.Split(seperators))
             {
                 if (!String.IsNullOrWhiteSpace(filter))
@@ -145,7 +145,7 @@ namespace LORVIVIO.Project.Commands
             }
 
             string root = scope.DirectoryPath;
-            foreach (string file in matchedFiles)
+            foreach (string file in matchedFiles.Distinct())
             {
                 // Files are added by paths relative to the scope directory rather than absolute
                 // paths.
