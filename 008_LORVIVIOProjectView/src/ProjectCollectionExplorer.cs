@@ -895,6 +895,7 @@ namespace LORVIVIO.Project.View
             {
                 // With no collection the tree shows nothing rather than keeping the old root.
                 exp.RootItemsSource = Enumerable.Empty<object>();
+                exp.CollectionLoaded = false;
                 return;
             }
 

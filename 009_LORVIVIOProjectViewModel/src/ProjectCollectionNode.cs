@@ -1013,7 +1013,7 @@ namespace LORVIVIO.Project.ViewModel
             {
                 FileAttributes attributes = File.GetAttributes(filename);
                 info.IsReadOnly = false;
-                attributes &= ~FileAttributes.Hidden;
+                attributes &= ~(FileAttributes.Hidden | FileAttributes.ReadOnly);
                 File.SetAttributes(filename, attributes);
             }
 
@@ -1161,7 +1161,7 @@ namespace LORVIVIO.Project.ViewModel
 
             // The source control refresh runs in the background so that loading returns without
             // waiting for it. Errors from the query are not observed by this method.
-            Task.Run(new Action(async () => await UpdatePerforceStateAsync(true)));
+            Task.Run(() => UpdatePerforceStateAsync(true));
         }
 
         /// <summary>

@@ -129,7 +129,11 @@ namespace LORVIVIO.Project.ViewModel
                 UserControl control = this.Content as UserControl;
                 // The data context is read on the UI thread at send priority, since this save may
                 // run off the dispatcher thread.
-                DispatcherHelper.InvokeOnUI(() => { saveable = control.DataContext as ISaveable; }, DispatcherPriority.Send);
+                if (control != null)
+                {
+                    DispatcherHelper.InvokeOnUI(() => { saveable = control.DataContext as ISaveable; }, DispatcherPriority.Send);
+                }
+
                 if (saveable == null)
                 {
                     // A document with no saveable content or data context reports failure instead
