@@ -17,6 +17,13 @@ namespace MetadataEditor
     /// </summary>
     public partial class StandardProjectWizard : RsWindow
     {
+        #region Fields
+        /// <summary>
+        /// The number of statistics refreshes started; only the latest one shows its counts.
+        /// </summary>
+        private int _refreshCount;
+        #endregion
+
         #region Constructors
         /// <summary>
         /// Initializes a new instance of the <see cref="StandardProjectWizard"/> class.
@@ -109,19 +116,23 @@ namespace MetadataEditor
         /// <param name="e">The event data.</param>
         private async void OnDirectoryChanged(object sender, TextChangedEventArgs e)
         {
-            // Every keystroke starts a new refresh and nothing cancels earlier ones, so an older,
-            // slower load can finish last and overwrite the counts.
+            // Every keystroke starts a new refresh and nothing cancels earlier ones; an older,
+            // slower load that finishes last neither shows its counts nor hides the spinner.
             if (this.CountValues != null && this.LoadingIcon != null)
             {
+                int refresh = ++this._refreshCount;
                 // The counts stay hidden behind the spinner until the load finishes, so stale
                 // numbers are never shown beside the new path.
                 this.CountValues.Visibility = Visibility.Hidden;
                 this.LoadingIcon.Visibility = Visibility.Visible;
                 this.LoadingIcon.IsSpinning = true;
                 await UpdateStatistics();
-                this.LoadingIcon.Visibility = Visibility.Hidden;
-                this.CountValues.Visibility = Visibility.Visible;
-                this.LoadingIcon.IsSpinning = false;
+                if (refresh == this._refreshCount)
+                {
+                    this.LoadingIcon.Visibility = Visibility.Hidden;
+                    this.CountValues.Visibility = Visibility.Visible;
+                    this.LoadingIcon.IsSpinning = false;
+                }
             }
         }
 
@@ -136,13 +147,17 @@ namespace MetadataEditor
             // handlers in step when changing one.
             if (this.CountValues != null && this.LoadingIcon != null)
             {
+                int refresh = ++this._refreshCount;
                 this.CountValues.Visibility = Visibility.Hidden;
                 this.LoadingIcon.Visibility = Visibility.Visible;
                 this.LoadingIcon.IsSpinning = true;
                 await UpdateStatistics();
-                this.LoadingIcon.Visibility = Visibility.Hidden;
-                this.CountValues.Visibility = Visibility.Visible;
-                this.LoadingIcon.IsSpinning = false;
+                if (refresh == this._refreshCount)
+                {
+                    this.LoadingIcon.Visibility = Visibility.Hidden;
+                    this.CountValues.Visibility = Visibility.Visible;
+                    this.LoadingIcon.IsSpinning = false;
+                }
             }
         }
 
@@ -157,13 +172,17 @@ namespace MetadataEditor
             // since the last load.
             if (this.CountValues != null && this.LoadingIcon != null)
             {
+                int refresh = ++this._refreshCount;
                 this.CountValues.Visibility = Visibility.Hidden;
                 this.LoadingIcon.Visibility = Visibility.Visible;
                 this.LoadingIcon.IsSpinning = true;
                 await UpdateStatistics();
-                this.LoadingIcon.Visibility = Visibility.Hidden;
-                this.CountValues.Visibility = Visibility.Visible;
-                this.LoadingIcon.IsSpinning = false;
+                if (refresh == this._refreshCount)
+                {
+                    this.LoadingIcon.Visibility = Visibility.Hidden;
+                    this.CountValues.Visibility = Visibility.Visible;
+                    this.LoadingIcon.IsSpinning = false;
+                }
             }
         }
 
@@ -211,24 +230,38 @@ namespace MetadataEditor
                 return;
             }
 
-            // File enumeration runs on the UI thread before the timer starts, so a large folder
-            // tree can stall the dialog and is left out of the reported time.
-            string[] files = Directory.GetFiles(location, "*.psc", option);
+            int refresh = this._refreshCount;
+            try
+            {
+                // File enumeration runs on the UI thread before the timer starts, so a large
+                // folder tree can stall the dialog and is left out of the reported time.
+                string[] files = Directory.GetFiles(location, "*.psc", option);
 
-            // The time covers only loading and parsing the definition files, not finding them.
-            Stopwatch stopwatch = Stopwatch.StartNew();
-            DefinitionDictionary dictionary = new DefinitionDictionary();
-            // All files load concurrently into one shared dictionary, so LoadFileAsync must
-            // tolerate parallel calls on the same instance; a failing file faults the whole await.
-            await Task.WhenAll(files.Select(f => dictionary.LoadFileAsync(f)));
-            stopwatch.Stop();
+                // The time covers only loading and parsing the definition files, not finding
+                // them.
+                Stopwatch stopwatch = Stopwatch.StartNew();
+                DefinitionDictionary dictionary = new DefinitionDictionary();
+                // All files load concurrently into one shared dictionary, so LoadFileAsync must
+                // tolerate parallel calls on the same instance; a failing file faults the whole
+                // await, and the error is shown with the previous counts left in place.
+                await Task.WhenAll(files.Select(f => dictionary.LoadFileAsync(f)));
+                stopwatch.Stop();
+                if (refresh != this._refreshCount)
+                {
+                    return;
+                }
 
-            // These writes run after the await on the captured UI context, so they may touch the
-            // controls directly.
-            this.StructureCount.Text = dictionary.Structures.Count.ToString();
-            this.EnumerationCount.Text = dictionary.Enumerations.Count.ToString();
-            this.ConstantCount.Text = dictionary.Constants.Count.ToString();
-            this.Time.Text = stopwatch.ElapsedMilliseconds.ToString();
+                // These writes run after the await on the captured UI context, so they may touch
+                // the controls directly.
+                this.StructureCount.Text = dictionary.Structures.Count.ToString();
+                this.EnumerationCount.Text = dictionary.Enumerations.Count.ToString();
+                this.ConstantCount.Text = dictionary.Constants.Count.ToString();
+                this.Time.Text = stopwatch.ElapsedMilliseconds.ToString();
+            }
+            catch (Exception ex)
+            {
+                RsMessageBox.Show(ex.Message, null, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         #endregion
     } // MetadataEditor.StandardProjectWizard {Class}

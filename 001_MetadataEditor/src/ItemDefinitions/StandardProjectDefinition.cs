@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Security;
 using System.Text;
 using System.Windows;
 using LORVIVIO.Editor.SharedCommands;
@@ -144,7 +145,7 @@ namespace MetadataEditor.ItemDefinitions
             newTemplate = newTemplate.Replace("$(*NewGuid)", projectGuid.ToString("D"));
 
             // Name (without path or extension)
-            newTemplate = newTemplate.Replace("$(Name)", Path.GetFileNameWithoutExtension(fullPath));
+            newTemplate = newTemplate.Replace("$(Name)", SecurityElement.Escape(Path.GetFileNameWithoutExtension(fullPath)));
 
             // set the definition root.
             StandardProjectWizard wizard = new StandardProjectWizard();
@@ -160,7 +161,7 @@ namespace MetadataEditor.ItemDefinitions
             // The definition folder is stored relative to the project file, so the project keeps
             // working when moved together with that folder.
             string relativeDefinitionRoot = Shlwapi.MakeRelativeFromFileToDirectory(fullPath, absoluteDefinitionRoot);
-            newTemplate = newTemplate.Replace("$(DefinitionRoot)", relativeDefinitionRoot);
+            newTemplate = newTemplate.Replace("$(DefinitionRoot)", SecurityElement.Escape(relativeDefinitionRoot));
 
             // sub directories
             string subDirs = "True";

@@ -17,6 +17,11 @@ namespace MetadataEditor.Services
         /// </summary>
         private const uint _gameRestServicePort = 7890;
 
+        /// <summary>
+        /// The worker of the latest refresh; null once the game disconnects.
+        /// </summary>
+        private BackgroundWorker _refreshWorker;
+
         #region Properties
         #region Imported Services
 
@@ -75,15 +80,17 @@ namespace MetadataEditor.Services
             {
                 Uri uri = new Uri(string.Format("http://{0}:{1}", ProxyService.SelectedGameIP, _gameRestServicePort));
 
-                // Each call starts its own worker, so overlapping refreshes each set the root in
-                // turn and the one that completes last wins.
+                // Each call starts its own worker; only the latest one sets the root, so an
+                // earlier refresh that completes late is ignored.
                 BackgroundWorker worker = new BackgroundWorker();
                 worker.DoWork += new DoWorkEventHandler(Refresh_DoWork);
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(Refresh_RunWorkerCompleted);
+                this._refreshWorker = worker;
                 worker.RunWorkerAsync(uri);
             }
             else
             {
+                this._refreshWorker = null;
                 this.LiveEditRootService = null;
                 if (this.RootServiceChanged != null)
                 {
@@ -120,9 +127,14 @@ namespace MetadataEditor.Services
         /// </summary>
         private void Refresh_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // The "as" cast leaves the root null whenever the result is not a RootService, and
+            if (sender != this._refreshWorker)
+            {
+                return;
+            }
+
+            // A failed acquire, or a result that is not a RootService, leaves the root null, and
             // listeners are still notified.
-            this.LiveEditRootService = e.Result as RootService;
+            this.LiveEditRootService = e.Error == null ? e.Result as RootService : null;
             if (this.RootServiceChanged != null)
             {
                 this.RootServiceChanged(this, EventArgs.Empty);

@@ -320,43 +320,49 @@ namespace MetadataEditor.Services.File
             Log.StaticLog.LogError += new EventHandler<LORVIVIO.Base.Logging.LogMessageEventArgs>(LogError);
             List<MetaFile> metaFiles = new List<MetaFile>();
             bool first = true;
-            foreach (string filename in filenames)
+            MultiMetaFiles file = null;
+            try
             {
-                String rootDataType = GetRootDataType(filename);
-
-                IMetadataDocumentProxy metadataDocProxy = GetValidProxy(rootDataType);
-                // GetValidProxy falls back to the default proxy, so this check mainly rejects a
-                // blank root type. An XmlException from GetRootDataType is not caught here and
-                // leaves this method.
-                if (String.IsNullOrEmpty(rootDataType) || metadataDocProxy == null)
+                foreach (string filename in filenames)
                 {
-                    MessageBox.Show("Unable to open meta file. Document is missing root node", "Invalid File Format", MessageBoxButton.OK, MessageBoxImage.Error);
-                    return false;
-                }
+                    String rootDataType = GetRootDataType(filename);
 
-                // Only the first file's root type is looked up in the structure dictionary. Later
-                // files are checked only for a root type and a proxy.
-                if (first == true)
-                {
-                    Structure structure = null;
-                    if (!structures.TryGetValue(rootDataType, out structure))
+                    IMetadataDocumentProxy metadataDocProxy = GetValidProxy(rootDataType);
+                    // GetValidProxy falls back to the default proxy, so this check mainly rejects
+                    // a blank root type. An XmlException from GetRootDataType is not caught here
+                    // and leaves this method.
+                    if (String.IsNullOrEmpty(rootDataType) || metadataDocProxy == null)
                     {
-                        string message = String.Format("Unable to open meta file. The structure dictionary does not contain the type '{0}'.", rootDataType);
-                        MessageBox.Show(message, "Missing <structdef>", MessageBoxButton.OK, MessageBoxImage.Error);
+                        MessageBox.Show("Unable to open meta file. Document is missing root node", "Invalid File Format", MessageBoxButton.OK, MessageBoxImage.Error);
                         return false;
                     }
-                    
-                    first = false;
-                }
-                
-                // LogError uses this as the fallback file name, so it must be set before the
-                // MetaFile is built for errors to be filed under the right file.
-                m_currentFilename = filename;
-                metaFiles.Add(new MetaFile(filename, Structures.Value.Structures));
-            }
-            MultiMetaFiles file = new MultiMetaFiles(metaFiles);
 
-            Log.StaticLog.LogError -= new EventHandler<LORVIVIO.Base.Logging.LogMessageEventArgs>(LogError);
+                    // Only the first file's root type is looked up in the structure dictionary.
+                    // Later files are checked only for a root type and a proxy.
+                    if (first == true)
+                    {
+                        Structure structure = null;
+                        if (!structures.TryGetValue(rootDataType, out structure))
+                        {
+                            string message = String.Format("Unable to open meta file. The structure dictionary does not contain the type '{0}'.", rootDataType);
+                            MessageBox.Show(message, "Missing <structdef>", MessageBoxButton.OK, MessageBoxImage.Error);
+                            return false;
+                        }
+                    
+                        first = false;
+                    }
+                
+                    // LogError uses this as the fallback file name, so it must be set before the
+                    // MetaFile is built for errors to be filed under the right file.
+                    m_currentFilename = filename;
+                    metaFiles.Add(new MetaFile(filename, Structures.Value.Structures));
+                }
+                file = new MultiMetaFiles(metaFiles);
+            }
+            finally
+            {
+                Log.StaticLog.LogError -= new EventHandler<LORVIVIO.Base.Logging.LogMessageEventArgs>(LogError);
+            }
                 
             if (null != file)
             {

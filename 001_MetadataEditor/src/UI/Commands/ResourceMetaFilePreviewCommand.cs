@@ -216,7 +216,7 @@ namespace MetadataEditor.UI.Commands
                 this.MessageService.Show("Unable to determine which file to process for previewing the tcs change.");
             }
 
-            return 0;
+            return 1;
         }
 
         /// <summary>
@@ -244,16 +244,18 @@ namespace MetadataEditor.UI.Commands
             arguments.AppendFormat(" \"{0}\"", inputFile);
 
             // Invoke the converter.
-            Process conversion = new Process();
-            conversion.StartInfo.UseShellExecute = false;
-            conversion.StartInfo.FileName = converter;
-            conversion.StartInfo.Arguments = arguments.ToString();
+            using (Process conversion = new Process())
+            {
+                conversion.StartInfo.UseShellExecute = false;
+                conversion.StartInfo.FileName = converter;
+                conversion.StartInfo.Arguments = arguments.ToString();
 
-            LORVIVIO.Base.Logging.Log.Log__Message("Preview convert: {0} {1}", conversion.StartInfo.FileName, conversion.StartInfo.Arguments);
-            conversion.Start();
-            conversion.WaitForExit();
+                LORVIVIO.Base.Logging.Log.Log__Message("Preview convert: {0} {1}", conversion.StartInfo.FileName, conversion.StartInfo.Arguments);
+                conversion.Start();
+                conversion.WaitForExit();
 
-            return conversion.ExitCode;
+                return conversion.ExitCode;
+            }
         }
 
         /// <summary>
