@@ -76,10 +76,11 @@ namespace MetadataEditor
             String fullResourcePath =
                 "pack://application:,,,/{0};component/{1}".FormatInvariant(assemblyName, resourceString);
             Uri resourceUri = new Uri(fullResourcePath, UriKind.RelativeOrAbsolute);
-            source = new BitmapImage(resourceUri);
-            // Frozen so the shared bitmap can be read from any thread and cannot be changed once
-            // cached.
-            source.Freeze();
+            BitmapImage image = new BitmapImage(resourceUri);
+            // Frozen before it is stored, so the shared bitmap can be read from any thread and
+            // cannot be changed once cached.
+            image.Freeze();
+            source = image;
         }
         #endregion // Methods
     }

@@ -253,7 +253,7 @@ namespace MetadataEditor
 
             // Verify the name doesn't contain any of the invalid filename characters.
             String invalidNameChars =
-                String.Format("\\A[^{0}]*\\z", new String(Path.GetInvalidFileNameChars()));
+                String.Format("\\A[^{0}]*\\z", Regex.Escape(new String(Path.GetInvalidFileNameChars())));
             Regex nameRegex = new Regex(invalidNameChars);
             if (!nameRegex.IsMatch(NameValueTextBox.Text))
             {

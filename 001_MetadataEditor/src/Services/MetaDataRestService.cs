@@ -166,6 +166,7 @@ namespace MetadataEditor.Services
         {
             BackgroundWorker backgroundWorker = new BackgroundWorker();
             backgroundWorker.DoWork += new DoWorkEventHandler(BackgroundWorker_DoWork);
+            backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted);
             backgroundWorker.RunWorkerAsync(action);
         }
 
@@ -178,6 +179,20 @@ namespace MetadataEditor.Services
         {
             Action action = e.Argument as Action;
             action();
+        }
+
+        /// <summary>
+        /// Called whenever the background worker has finished; reports an error the work threw.
+        /// </summary>
+        /// <param name="sender">The background worker.</param>
+        /// <param name="e">The arguments for the completed work.</param>
+        private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                Log.Log__Exception(e.Error, "Unhandled exception while handling a request from the game.");
+                this.MessageService.Show(e.Error.Message);
+            }
         }
 
         /// <summary>
@@ -360,6 +375,7 @@ namespace MetadataEditor.Services
                 }
                 catch (Exception ex)
                 {
+                    Log.Log__Exception(ex, "Perforce exception while trying to get the status of one of the files in {0}.", string.Join(", ", filePaths.ToArray()));
                 }
 
                 if (checkoutRequires)

@@ -53,13 +53,13 @@ namespace MetadataEditor.UI
         {
             try
             {
-                // Any failure, such as the folder being missing or a file being locked, is
-                // swallowed, so the user gets no message and a partial delete is possible.
+                // Any failure, such as the folder being missing or a file being locked, is shown
+                // to the user; a partial delete is possible.
                 Directory.Delete(this.Config.GameConfig.PreviewDir, true);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                MessageBox.Show(ex.Message, "Unable to clear the preview folder", MessageBoxButton.OK, MessageBoxImage.Error);
             }
            
         }

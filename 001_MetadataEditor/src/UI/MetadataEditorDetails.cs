@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Windows;
 using System.Windows.Interop;
@@ -63,8 +64,19 @@ namespace MetadataEditor.UI
             this.AssInfo = new AssemblyInfo(Assembly.GetExecutingAssembly());
             // The icon resource is converted to a WPF BitmapSource once, at construction. Every
             // read of Image returns that same instance.
-            BitmapSource image = Imaging.CreateBitmapSourceFromHBitmap(MetadataEditor.Resources.Images.MetadataEditorIcon.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            this.Image = image;
+            using (Bitmap icon = MetadataEditor.Resources.Images.MetadataEditorIcon)
+            {
+                IntPtr hBitmap = icon.GetHbitmap();
+                BitmapSource image = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                this.Image = image;
+            }
         }
+
+        /// <summary>
+        /// Deletes the native bitmap handle made by GetHbitmap.
+        /// </summary>
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
     }
 } // MetadataEditor.UI

@@ -98,22 +98,24 @@ namespace MetadataEditor.UI.Commands
             arguments.Append(" --rebuild");
             arguments.AppendFormat(" \"{0}\"", Path.GetFullPath(document.Path));
 
-            Process p = new Process();
-            p.StartInfo.UseShellExecute = false;
-            p.StartInfo.FileName = Path.Combine(this.ConfigService.GameConfig.ToolsRootDir, "ironlib", "lib", "LORVIVIO.Pipeline.Convert.exe");
-            p.StartInfo.Arguments = arguments.ToString();
-
-            LORVIVIO.Base.Logging.Log.Log__Message("Convert: {0} {1}", p.StartInfo.FileName, p.StartInfo.Arguments);
-            p.Start();
-            p.WaitForExit();
-
-            if (p.ExitCode == 0)
+            using (Process p = new Process())
             {
-                MessageService.Show("Successfully converted the metadata file.");
-            }
-            else
-            {
-                MessageService.Show("An error occurred while converting the file.");
+                p.StartInfo.UseShellExecute = false;
+                p.StartInfo.FileName = Path.Combine(this.ConfigService.GameConfig.ToolsRootDir, "ironlib", "lib", "LORVIVIO.Pipeline.Convert.exe");
+                p.StartInfo.Arguments = arguments.ToString();
+
+                LORVIVIO.Base.Logging.Log.Log__Message("Convert: {0} {1}", p.StartInfo.FileName, p.StartInfo.Arguments);
+                p.Start();
+                p.WaitForExit();
+
+                if (p.ExitCode == 0)
+                {
+                    MessageService.Show("Successfully converted the metadata file.");
+                }
+                else
+                {
+                    MessageService.Show("An error occurred while converting the file.");
+                }
             }
         }
         #endregion // Overrides

@@ -329,34 +329,36 @@ namespace MetadataEditor.UI.View
         /// </param>
         private void Browse(object param)
         {
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
-            // Only OK with a non-empty, existing path changes the location. OK with any other path
-            // leaves both the location and the flags as they are.
-            if (dialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                if (!String.IsNullOrEmpty(dialog.SelectedPath))
+                // Only OK with a non-empty, existing path changes the location. OK with any other
+                // path leaves both the location and the flags as they are.
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (Directory.Exists(dialog.SelectedPath))
+                    if (!String.IsNullOrEmpty(dialog.SelectedPath))
                     {
-                        this.DefinitionRootLocation = dialog.SelectedPath;
+                        if (Directory.Exists(dialog.SelectedPath))
+                        {
+                            this.DefinitionRootLocation = dialog.SelectedPath;
+                        }
                     }
-                }
-            }
-            else
-            {
-                // On cancel, the flags are set again from the current path in the same order as
-                // the constructor: asset, then code, then other.
-                if (this.DefinitionRootLocation == this.m_assetPath)
-                {
-                    this.UsingAssetPath = true;
-                }
-                else if (this.DefinitionRootLocation == this.m_codePath)
-                {
-                    this.UsingCodePath = true;
                 }
                 else
                 {
-                    this.UsingAnotherPath = true;
+                    // On cancel, the flags are set again from the current path in the same order
+                    // as the constructor: asset, then code, then other.
+                    if (this.DefinitionRootLocation == this.m_assetPath)
+                    {
+                        this.UsingAssetPath = true;
+                    }
+                    else if (this.DefinitionRootLocation == this.m_codePath)
+                    {
+                        this.UsingCodePath = true;
+                    }
+                    else
+                    {
+                        this.UsingAnotherPath = true;
+                    }
                 }
             }
         }
