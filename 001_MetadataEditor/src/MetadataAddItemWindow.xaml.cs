@@ -449,9 +449,9 @@ namespace MetadataEditor
             }
 
             view.SortDescriptions.Clear();
-            foreach (SortDescription descrition in GetCurrentSortDescriptions())
+            foreach (SortDescription description in GetCurrentSortDescriptions())
             {
-                view.SortDescriptions.Add(descrition);
+                view.SortDescriptions.Add(description);
             }
             // Re-sorts items already shown under the new descriptions.
             view.Refresh();
@@ -916,10 +916,10 @@ namespace MetadataEditor
                     }
                     
                     // Depth-first: a selected provider wins over any of its descendants.
-                    StructureProvider should = GetSelectedProvider(provider);
-                    if (should != null)
+                    StructureProvider selected = GetSelectedProvider(provider);
+                    if (selected != null)
                     {
-                        return should;
+                        return selected;
                     }
                 }
                 return null;
