@@ -217,8 +217,7 @@ namespace MetadataEditor
         /// </returns>
         protected override Window CreateMainWindow()
         {
-            MainWindow window = new MainWindow(this);
-            return window;
+            return new MainWindow(this);
         }
 
         /// <summary>

@@ -340,8 +340,7 @@ namespace MetadataEditor
         /// </summary>
         private ProjectCollectionDefinition InitialiseProjectDefinitions()
         {
-            ProjectCollectionDefinition definition = new ItemDefinitions.CollectionDefinition();
-            return definition;
+            return new ItemDefinitions.CollectionDefinition();
         }
 
         /// <summary>

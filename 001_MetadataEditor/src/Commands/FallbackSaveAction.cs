@@ -29,10 +29,8 @@ namespace MetadataEditor.Commands
         /// </summary>
         public override bool CanExecute(ProjectCommandArgs args)
         {
-            String itemText = "Save Selected Items";
-            SolvitraCommandManager.UpdateItemText(SolvitraCommands.Save, itemText);
-            itemText = "Save Selected Items As...";
-            SolvitraCommandManager.UpdateItemText(SolvitraCommands.SaveAs, itemText);
+            SolvitraCommandManager.UpdateItemText(SolvitraCommands.Save, "Save Selected Items");
+            SolvitraCommandManager.UpdateItemText(SolvitraCommands.SaveAs, "Save Selected Items As...");
             return false;
         }
 
