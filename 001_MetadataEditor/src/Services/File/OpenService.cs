@@ -395,8 +395,8 @@ namespace MetadataEditor.Services.File
                 {
                     IDocumentBase newDocument;
                     // The default proxy is tried only when no specific proxy opened the file.
-                    bool opened2 = DefaultMetadataDocument.Value.OpenDocument(out newDocument, file);
-                    if (opened2 == true)
+                    bool opened = DefaultMetadataDocument.Value.OpenDocument(out newDocument, file);
+                    if (opened == true)
                     {
                         documents.Add(newDocument, filenames);
                         models.Add(file);
@@ -498,8 +498,8 @@ namespace MetadataEditor.Services.File
             structure = null;
             proxy = null;
             MessageBoxButton popupButton = MessageBoxButton.OK;
-            MessageBoxImage pupupImage = MessageBoxImage.Error;
-            String pupupTitle = "Invalid Metadata";
+            MessageBoxImage popupImage = MessageBoxImage.Error;
+            String popupTitle = "Invalid Metadata";
 
             String structType = null;
             try
@@ -511,13 +511,13 @@ namespace MetadataEditor.Services.File
                 String message = "Unable to open meta file. The document contains invalid xml data.\n";
                 message += String.Format("{0}\n", xmlE.Message);
                 message += String.Format("Location: Line Number '{0}', Line Position '{1}'", xmlE.LineNumber, xmlE.LinePosition);
-                MessageBox.Show(message, pupupTitle, popupButton, pupupImage);
+                MessageBox.Show(message, popupTitle, popupButton, popupImage);
                 return false;
             }
 
             if (String.IsNullOrWhiteSpace(structType))
             {
-                MessageBox.Show("Unable to open meta file. Document is missing root node.", pupupTitle, popupButton, pupupImage);
+                MessageBox.Show("Unable to open meta file. Document is missing root node.", popupTitle, popupButton, popupImage);
                 return false;
             }
 
@@ -525,7 +525,7 @@ namespace MetadataEditor.Services.File
             if (proxy == null)
             {
                 String message = String.Format("Unable to open meta file. The root type '{0}' isn't linked to a document type.", structType);
-                MessageBox.Show(message, pupupTitle, popupButton, pupupImage);
+                MessageBox.Show(message, popupTitle, popupButton, popupImage);
                 return false;
             }
 
@@ -533,7 +533,7 @@ namespace MetadataEditor.Services.File
             {
                 String message = String.Format("Unable to open meta file. The loaded structure dictionary does not contain the psc type '{0}'.\n", structType);
                 message += "If you are seeing this message it means that the psc files located underneath the {metadata}/definitions folder doesn't contain a definition for the type and needs to be added.";
-                MessageBox.Show(message, pupupTitle, popupButton, pupupImage);
+                MessageBox.Show(message, popupTitle, popupButton, popupImage);
                 return false;
             }
 

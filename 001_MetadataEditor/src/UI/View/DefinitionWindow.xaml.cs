@@ -46,8 +46,7 @@ namespace MetadataEditor.UI.View
             TreeView tree = sender as TreeView;
             // Namespace nodes are not StructureViewModel, so selecting one sets SelectedStructure
             // to null.
-            StructureViewModel structure = tree.SelectedItem as StructureViewModel;
-            this.SelectedStructure = structure;
+            this.SelectedStructure = tree.SelectedItem as StructureViewModel;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
