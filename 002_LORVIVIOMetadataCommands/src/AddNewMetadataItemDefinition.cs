@@ -55,7 +55,7 @@ namespace LORVIVIO.Metadata.Commands
                 {
                     if (structure != null)
                     {
-                        foreach (Model.Definitions.IStructure descendant in GetSelfAndAllDescendents(structure))
+                        foreach (Model.Definitions.IStructure descendant in GetSelfAndAllDescendants(structure))
                         {
                             Items.Add(new DefinitionItem(this, descendant));
                         }
@@ -95,14 +95,14 @@ namespace LORVIVIO.Metadata.Commands
         /// B (child D) and C this yields A, B, D, C.
         /// </summary>
         private static IEnumerable<Model.Definitions.IStructure> 
-            GetSelfAndAllDescendents(Model.Definitions.IStructure root)
+            GetSelfAndAllDescendants(Model.Definitions.IStructure root)
         {
             if (root != null)
             {
                 yield return root;
                 foreach (var descendant in root.ImmediateDescendants)
                 {
-                    foreach (var childDescendant in GetSelfAndAllDescendents(descendant))
+                    foreach (var childDescendant in GetSelfAndAllDescendants(descendant))
                     {
                         yield return childDescendant;
                     }

@@ -63,7 +63,7 @@ namespace LORVIVIO.Metadata.Commands
             }
 
             var structure = pointer.PointerMember.ReferencedStructure;
-            var descendants = GetSelfAndAllDescendents(structure);
+            var descendants = GetSelfAndAllDescendants(structure);
             foreach (var descendant in descendants)
             {
                 var item = new ChangeTypeItemListItem(this, descendant);
@@ -76,7 +76,7 @@ namespace LORVIVIO.Metadata.Commands
         /// NewMetadataItemDefinitionBase.
         /// </summary>
         private static List<Model.Definitions.IStructure>
-            GetSelfAndAllDescendents(Model.Definitions.IStructure root)
+            GetSelfAndAllDescendants(Model.Definitions.IStructure root)
         {
             List<Model.Definitions.IStructure> list = new List<Model.Definitions.IStructure>();
             if (root == null)
@@ -87,7 +87,7 @@ namespace LORVIVIO.Metadata.Commands
 
             foreach (var descendant in root.ImmediateDescendants)
             {
-                list.AddRange(GetSelfAndAllDescendents(descendant));
+                list.AddRange(GetSelfAndAllDescendants(descendant));
             }
             return list;
         }
