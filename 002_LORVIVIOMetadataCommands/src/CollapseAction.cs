@@ -4,7 +4,7 @@ using System.Linq;
 namespace LORVIVIO.Metadata.Commands
 {
     /// <summary>
-    /// <see cref="MetadataCommands.Collapse"/> Command logic.
+    /// <see cref="LORVIVIO.Editor.SharedCommands.SolvitraCommands.Collapse"/> Command logic.
     /// </summary>
     public sealed class CollapseAction : MetadataCommandActionBase
     {

@@ -4,7 +4,7 @@ using System.Linq;
 namespace LORVIVIO.Metadata.Commands
 {
     /// <summary>
-    /// <see cref="MetadataCommands.CollapseAll"/> Command logic.
+    /// <see cref="LORVIVIO.Editor.SharedCommands.SolvitraCommands.CollapseAll"/> Command logic.
     /// </summary>
     public sealed class CollapseAllAction : MetadataCommandActionBase
     {

@@ -4,7 +4,7 @@ using System.Linq;
 namespace LORVIVIO.Metadata.Commands
 {
     /// <summary>
-    /// <see cref="MetadataCommands.Expand"/> Command logic.
+    /// <see cref="LORVIVIO.Editor.SharedCommands.SolvitraCommands.Expand"/> Command logic.
     /// </summary>
     public sealed class ExpandAction : MetadataCommandActionBase
     {

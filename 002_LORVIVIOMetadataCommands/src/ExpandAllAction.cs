@@ -4,7 +4,7 @@ using System.Linq;
 namespace LORVIVIO.Metadata.Commands
 {
     /// <summary>
-    /// <see cref="MetadataCommands.ExpandAll"/> Command logic.
+    /// <see cref="LORVIVIO.Editor.SharedCommands.SolvitraCommands.ExpandAll"/> Command logic.
     /// </summary>
     public sealed class ExpandAllAction : MetadataCommandActionBase
     {
