@@ -160,7 +160,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         public Int32 IndexBits
         {
             // When indexBits is missing, 16 is used.
-            get { return Dictionary.To(_indexBits, (Int32)16); }
+            get { return Dictionary.To(_indexBits, 16); }
             set 
             {
                 base.SetProperty(ref _indexBits, value.ToString(), "IndexBits");
@@ -482,7 +482,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             }
 
             // This parse is worked out once and reused in every type branch below.
-            TryResult<UInt16> isSizeValue = Dictionary.TryTo<UInt16>(_size, (UInt16)0);
+            TryResult<UInt16> isSizeValue = Dictionary.TryTo<UInt16>(_size, 0);
             if (this.Type == ArrayType.Fixed)
             {
                 // Fixed, range and member arrays all need a valid u16 size. Although the message

@@ -168,7 +168,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
                 if (value == null)
                 {
                     // Null clears the attribute, so serialisation omits hideFrom altogether.
-                    base.SetProperty(ref _hideFrom, (String)null, "HideFrom");
+                    base.SetProperty(ref _hideFrom, null, "HideFrom");
                 }
                 else
                 {
