@@ -482,12 +482,12 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             }
 
             // This parse is worked out once and reused in every type branch below.
-            TryResult<UInt16> isSizeValue = Dictionary.TryTo<UInt16>(_size, 0);
+            TryResult<UInt16> sizeResult = Dictionary.TryTo<UInt16>(_size, 0);
             if (this.Type == ArrayType.Fixed)
             {
                 // Fixed, range and member arrays all need a valid u16 size. Although the message
                 // text is a format warning, it is added as an error.
-                if ((_size == null) || (isSizeValue.Success == false))
+                if ((_size == null) || (sizeResult.Success == false))
                 {
                     String message = Resources.StringTable.FormatAttributeWarning;
                     message = message.FormatCurrent(XmlSizeAttr, _size, "u16");
@@ -496,7 +496,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             }
             else if (this.Type == ArrayType.Range)
             {
-                if ((_size == null) || (isSizeValue.Success == false))
+                if ((_size == null) || (sizeResult.Success == false))
                 {
                     String message = Resources.StringTable.FormatAttributeWarning;
                     message = message.FormatCurrent(XmlSizeAttr, _size, "u16");
@@ -505,7 +505,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             }
             else if (this.Type == ArrayType.Member)
             {
-                if ((_size == null) || (isSizeValue.Success == false))
+                if ((_size == null) || (sizeResult.Success == false))
                 {
                     String message = Resources.StringTable.FormatAttributeWarning;
                     message = message.FormatCurrent(XmlSizeAttr, _size, "u16");
@@ -526,7 +526,7 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             {
                 // For other types, including unknown ones, the size is optional and only a badly
                 // formatted one gives a warning.
-                if ((_size != null) && !(isSizeValue.Success))
+                if ((_size != null) && !(sizeResult.Success))
                 {
                     String message = Resources.StringTable.FormatAttributeWarning;
                     message = message.FormatCurrent(XmlSizeAttr, _size, "u16");
