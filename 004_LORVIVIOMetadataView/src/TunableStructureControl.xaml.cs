@@ -507,7 +507,7 @@ namespace LORVIVIO.Metadata.View
             // A paste goes into the parent of the selected item when that parent is dynamic, and
             // only into the selected item itself when it is not. When neither is dynamic, or the
             // chosen one has a fixed length, the paste is ignored.
-            IDynamicTunableParent parent = (targetTunable as ITunable).Parent as IDynamicTunableParent;
+            IDynamicTunableParent parent = targetTunable.Parent as IDynamicTunableParent;
             if (parent == null)
             {
                 parent = targetTunable as IDynamicTunableParent;
@@ -579,12 +579,12 @@ namespace LORVIVIO.Metadata.View
                                     index++;
                                 }
 
-                                ITunable tunabley = parent.InsertNewItem(index, xmlReader, log);
+                                ITunable newTunable = parent.InsertNewItem(index, xmlReader, log);
 
                                 MapTunable mapTunable = parent as MapTunable;
                                 if (mapTunable != null)
                                 {
-                                    mapTunable[tunabley] = mapKey;
+                                    mapTunable[newTunable] = mapKey;
                                 }
                             }
                             else
@@ -655,24 +655,23 @@ namespace LORVIVIO.Metadata.View
             settings.Indent = true;
             settings.ConformanceLevel = ConformanceLevel.Fragment;
 
-            using (XmlWriter writter = XmlWriter.Create(new StringWriter(sb), settings))
+            using (XmlWriter writer = XmlWriter.Create(new StringWriter(sb), settings))
             {
                 foreach (ITunable tunable in tunables)
                 {
-                    CopyTunable(tunable, writter);
+                    CopyTunable(tunable, writer);
                 }
             }
 
             // Store the content to the clipboard
-            Type type = typeof(List<ITunable>);
-            string format = type.FullName;
-            DataFormat sdataFormat = DataFormats.GetDataFormat(format);
+            string format = typeof(List<ITunable>).FullName;
+            DataFormat dataFormat = DataFormats.GetDataFormat(format);
             DataObject dataObject = new DataObject();
 
             string data = sb.ToString();
             // The same XML is also stored as plain text, so it can be pasted into text editors.
             // Paste, however, reads only the custom format.
-            dataObject.SetData(sdataFormat.Name, data, false);
+            dataObject.SetData(dataFormat.Name, data, false);
             dataObject.SetData(DataFormats.Text, data, false);
             // The data is not copied (false), so it is not kept on the clipboard after the
             // application exits.
@@ -686,10 +685,10 @@ namespace LORVIVIO.Metadata.View
             // a 1-based position. For example, an item at index 2 of an array named List under a
             // struct gives "/Def/Struct/List[3]" once the definition name is put in front.
             xpath.Append("/" + GetMetadataName(tunable));
-            ITunable tun = (tunable as ITunable).Parent as ITunable;
+            ITunable tun = tunable.Parent as ITunable;
             while (tun != null)
             {
-                IDynamicTunableParent dynamicMember = ((tun as ITunable).Parent) as IDynamicTunableParent;
+                IDynamicTunableParent dynamicMember = tun.Parent as IDynamicTunableParent;
                 string arrayIndexStr = null;
                 if (dynamicMember != null)
                 {
@@ -698,7 +697,7 @@ namespace LORVIVIO.Metadata.View
 
                 string nodeStr = "/" + GetMetadataName(tun) + arrayIndexStr;
                 xpath.Insert(0, nodeStr);
-                tun = (tun as ITunable).Parent as ITunable;
+                tun = tun.Parent as ITunable;
             }
 
             string definitionName = tunable.TunableStructure.Definition.MetadataName;
@@ -723,16 +722,13 @@ namespace LORVIVIO.Metadata.View
             }
             else if (pointerTunable != null)
             {
-                if (pointerTunable != null)
+                if (pointerTunable.OwnedStructure != null)
                 {
-                    if (pointerTunable.OwnedStructure != null)
-                    {
-                        dataType = pointerTunable.OwnedStructure.DataType;
-                    }
-                    else
-                    {
-                        dataType = pointerTunable.PointerMember.ReferencedStructure.DataType;
-                    }
+                    dataType = pointerTunable.OwnedStructure.DataType;
+                }
+                else
+                {
+                    dataType = pointerTunable.PointerMember.ReferencedStructure.DataType;
                 }
             }
             else
@@ -741,16 +737,16 @@ namespace LORVIVIO.Metadata.View
             }
 
             string mapKey = null;
-            MapTunable mapoParent = (tunable as ITunable).Parent as MapTunable;
-            if (mapoParent != null)
+            MapTunable mapParent = tunable.Parent as MapTunable;
+            if (mapParent != null)
             {
-                mapKey = mapoParent[tunable];
+                mapKey = mapParent[tunable];
             }
 
-            IDynamicTunableParent itunable = (tunable as ITunable).Parent as IDynamicTunableParent;
-            if (itunable != null)
+            IDynamicTunableParent dynamicParent = tunable.Parent as IDynamicTunableParent;
+            if (dynamicParent != null)
             {
-                int index = itunable.IndexOf(tunable);
+                int index = dynamicParent.IndexOf(tunable);
                 parentIndex = index.ToStringInvariant();
                 xpath.Append("[" + (index + 1).ToStringInvariant() + "]");
             }

@@ -61,12 +61,12 @@ namespace LORVIVIO.Metadata.View
             TunableStructureControl rootControl = GetRootControl(container);
             // Pointers are checked before the cached path because the template depends on whether
             // the pointer owns its object, not only on its type.
-            PointerTunableViewModel voidPointerVM = node.Item as PointerTunableViewModel;
-            if (voidPointerVM != null)
+            PointerTunableViewModel pointerVM = node.Item as PointerTunableViewModel;
+            if (pointerVM != null)
             {
                 // The initial key is always overwritten by one of the two branches below.
                 String key = "PointerValueEditor";
-                if (voidPointerVM.OwnsObject)
+                if (pointerVM.OwnsObject)
                 {
                     key = "OwnerPointerValueEditor";
                 }
