@@ -17,7 +17,7 @@ namespace LORVIVIO.Project.View
             InitializeComponent();
         }
 
-        protected override bool CanConfirmDialog(Editor.CanExecuteCommandData e)
+        protected override bool CanConfirmDialog(CanExecuteCommandData e)
         {
             if (string.IsNullOrWhiteSpace(LocationValueTextBox.Text))
             {
@@ -42,8 +42,8 @@ namespace LORVIVIO.Project.View
         private void OnBrowseButtonClicked(object sender, RoutedEventArgs e)
         {
             string newRoot = null;
-            Guid visualStudioGuid = new Guid("341B1E2B-74D7-41B6-A613-395F54821C19");
-            RsSelectFolderDialog dialog = new RsSelectFolderDialog(visualStudioGuid);
+            Guid historyId = new Guid("341B1E2B-74D7-41B6-A613-395F54821C19");
+            RsSelectFolderDialog dialog = new RsSelectFolderDialog(historyId);
             dialog.Title = "Select Directory";
 
             bool? result = dialog.ShowDialog();

@@ -926,8 +926,7 @@ namespace LORVIVIO.Project.View
         {
             // Tree items mark DragOver as handled in their class handler, so this override only
             // runs over parts of the control outside any item. There it refuses the drop.
-            DragEventArgs args = e as DragEventArgs;
-            args.Effects = DragDropEffects.None;
+            e.Effects = DragDropEffects.None;
             e.Handled = true;
         }
 
@@ -991,8 +990,7 @@ namespace LORVIVIO.Project.View
             // and by GetEffects. The payload must stay an object[], because every reader casts it
             // to that type.
             string format = "ProjectItem";
-            DragDropEffects effects = DragDropEffects.Move;
-            DragDrop.DoDragDrop(item, new DataObject(format, items), effects);
+            DragDrop.DoDragDrop(item, new DataObject(format, items), DragDropEffects.Move);
         }
 
         /// <summary>
