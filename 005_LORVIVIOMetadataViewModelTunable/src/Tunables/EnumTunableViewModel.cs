@@ -40,13 +40,13 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
                     {
                         // Only the first constant whose name matches the current value is marked
                         // selected, so duplicate names never give two selections.
-                        bool firstAdded = false;
+                        bool alreadySelected = false;
                         foreach (IEnumConstant item in enumeration.EnumConstants)
                         {
                             bool isSelected = false;
-                            if (!firstAdded && String.Equals(item.Name, Model.Value))
+                            if (!alreadySelected && String.Equals(item.Name, Model.Value))
                             {
-                                firstAdded = true;
+                                alreadySelected = true;
                                 isSelected = true;
                             }
                             _items.Add(new EnumItemViewModel(item.Name, isSelected, this));

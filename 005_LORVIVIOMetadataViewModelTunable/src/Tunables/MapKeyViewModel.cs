@@ -64,12 +64,12 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
                 IList<ITunableViewModel> items = new List<ITunableViewModel>(_mapTunableViewModel.Tunables);
                 foreach (ITunableViewModel viewModel in items)
                 {
-                    MapKeyViewModel k = viewModel.MapKey;
+                    MapKeyViewModel key = viewModel.MapKey;
                     // This key is skipped because it has just been validated; revalidating it here
                     // would recurse without end.
-                    if (k != null && !Object.ReferenceEquals(k, this))
+                    if (key != null && !Object.ReferenceEquals(key, this))
                     {
-                        k.Validate();
+                        key.Validate();
                     }
                 }
             }

@@ -144,8 +144,8 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
             if (viewModel != null)
             {
                 int thisIndex = ((ITunableParent)Tunable.Parent).Tunables.IndexOf(Tunable);
-                int thisOtherIndex = ((ITunableParent)viewModel.Tunable.Parent).Tunables.IndexOf(viewModel.Tunable);
-                return Comparer.Default.Compare(thisIndex, thisOtherIndex);
+                int otherIndex = ((ITunableParent)viewModel.Tunable.Parent).Tunables.IndexOf(viewModel.Tunable);
+                return Comparer.Default.Compare(thisIndex, otherIndex);
             }
 
             return 0;
