@@ -88,22 +88,22 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
                 case KeyType.UnsignedInt16:
                     mapKey = new NumericalMapKey(mapViewModel, tunable, item)
                         {
-                            Maximum = 65535,
-                            Minimum = 0
+                            Maximum = UInt16.MaxValue,
+                            Minimum = UInt16.MinValue
                         };
                     break;
                 case KeyType.Signed16:
                     mapKey = new NumericalMapKey(mapViewModel, tunable, item)
                         {
-                            Maximum = 32767,
-                            Minimum = -32768
+                            Maximum = Int16.MaxValue,
+                            Minimum = Int16.MinValue
                         };
                     break;
                 case KeyType.Signed8:
                     mapKey = new NumericalMapKey(mapViewModel, tunable, item)
                         {
-                            Maximum = 127,
-                            Minimum = -128
+                            Maximum = SByte.MaxValue,
+                            Minimum = SByte.MinValue
                         };
                     break;
                 case KeyType.Signed32:

@@ -6,7 +6,6 @@ using LORVIVIO.Editor.View;
 using LORVIVIO.Metadata.Model.Definitions;
 using LORVIVIO.Metadata.Model.Definitions.Members;
 using LORVIVIO.Metadata.Model.Tunables;
-using MapTunable = LORVIVIO.Metadata.Model.Tunables.MapTunable;
 
 namespace LORVIVIO.Metadata.ViewModel.Tunables
 {

@@ -153,7 +153,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
 
         public virtual void ResetValueToDefault()
         {
-            ITunable tunable = Model as ITunable;
+            ITunable tunable = Model;
             if (tunable != null)
             {
                 tunable.ResetValueToDefault();
