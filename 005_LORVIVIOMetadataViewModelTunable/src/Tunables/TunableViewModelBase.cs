@@ -144,8 +144,8 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
             if (viewModel != null)
             {
                 int thisIndex = ((ITunableParent)Tunable.Parent).Tunables.IndexOf(Tunable);
-                int thisOtherIndex = ((ITunableParent)viewModel.Tunable.Parent).Tunables.IndexOf(viewModel.Tunable);
-                return Comparer.Default.Compare(thisIndex, thisOtherIndex);
+                int otherIndex = ((ITunableParent)viewModel.Tunable.Parent).Tunables.IndexOf(viewModel.Tunable);
+                return Comparer.Default.Compare(thisIndex, otherIndex);
             }
 
             return 0;
@@ -153,7 +153,7 @@ namespace LORVIVIO.Metadata.ViewModel.Tunables
 
         public virtual void ResetValueToDefault()
         {
-            ITunable tunable = Model as ITunable;
+            ITunable tunable = Model;
             if (tunable != null)
             {
                 tunable.ResetValueToDefault();
