@@ -118,7 +118,7 @@ namespace LORVIVIO.Project.Commands
 
             bool applyToAll = false;
             bool skipAll = false;
-            List<string> paths2Ignore = new List<string>();
+            List<string> pathsToAdd = new List<string>();
             List<string> updatePaths = new List<string>();
             for (int n = 0; n < paths.Length; n++)
             {
@@ -130,7 +130,7 @@ namespace LORVIVIO.Project.Commands
                 IRequiresUpdatingDefinition updatingDefinition = definition as IRequiresUpdatingDefinition;
                 if (updatingDefinition == null)
                 {
-                    paths2Ignore.Add(path);
+                    pathsToAdd.Add(path);
                     continue;
                 }
 
@@ -194,10 +194,10 @@ namespace LORVIVIO.Project.Commands
             {
                 // Only the paths returned by the progress window are added, so an update that
                 // fails can drop its file.
-                paths2Ignore.AddRange(projectAddService.ShowFileUpdatingProgressWindow(project, updatePaths));
+                pathsToAdd.AddRange(projectAddService.ShowFileUpdatingProgressWindow(project, updatePaths));
             }
 
-            foreach (string path in paths2Ignore)
+            foreach (string path in pathsToAdd)
             {
                 // Paths are stored relative to the project directory when possible; an empty
                 // result keeps the absolute path.

@@ -192,16 +192,16 @@ namespace LORVIVIO.Project.Commands
             using (FileStream fileStream = new FileStream(fullFilePath, System.IO.FileMode.OpenOrCreate))
             {
                 fileStream.SetLength(0);
-                using (BinaryWriter w = new BinaryWriter(fileStream))
+                using (BinaryWriter writer = new BinaryWriter(fileStream))
                 {
                     // A null template still leaves an empty file on disk.
                     if (contentToWrite != null)
                     {
-                        w.Write(contentToWrite);
+                        writer.Write(contentToWrite);
                     }
 
-                    w.Flush();
-                    w.Close();
+                    writer.Flush();
+                    writer.Close();
                 }
             }
 

@@ -138,15 +138,15 @@ namespace LORVIVIO.Project.Commands
             using (FileStream fileStream = new FileStream(projectFilePath, System.IO.FileMode.OpenOrCreate))
             {
                 fileStream.SetLength(0);
-                using (BinaryWriter w = new BinaryWriter(fileStream))
+                using (BinaryWriter writer = new BinaryWriter(fileStream))
                 {
                     if (contentsToWrite != null)
                     {
-                        w.Write(contentsToWrite);
+                        writer.Write(contentsToWrite);
                     }
 
-                    w.Flush();
-                    w.Close();
+                    writer.Flush();
+                    writer.Close();
                 }
             }
 

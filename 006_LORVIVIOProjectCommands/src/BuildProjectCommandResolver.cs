@@ -6,5 +6,5 @@ namespace LORVIVIO.Project.Commands
     /// Represents a method that can be used to resolve the command args parameter
     /// from the command data context.
     /// </summary>
-    public delegate BuildProjectCommandArgs BuildProjectCommandResolver(CommandData cd);
+    public delegate BuildProjectCommandArgs BuildProjectCommandResolver(CommandData commandData);
 } // LORVIVIO.Project.Commands {Namespace}

@@ -133,10 +133,10 @@ namespace LORVIVIO.Project.Commands
             }
 
             List<string> matchedFiles = new List<string>();
-            char[] seperators = new char[] { ';' };
+            char[] separators = new char[] { ';' };
             // Filters are separated by semicolons; one file that matches two filters is added
             // once.
-            foreach (string filter in filters.Split(seperators))
+            foreach (string filter in filters.Split(separators))
             {
                 if (!String.IsNullOrWhiteSpace(filter))
                 {
