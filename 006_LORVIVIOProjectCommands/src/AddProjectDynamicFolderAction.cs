@@ -68,8 +68,8 @@ namespace LORVIVIO.Project.Commands
                 return;
             }
 
-            ICommonDialogService msgService = this.GetService<ICommonDialogService>();
-            if (msgService == null)
+            ICommonDialogService dialogService = this.GetService<ICommonDialogService>();
+            if (dialogService == null)
             {
                 return;
             }
@@ -90,7 +90,7 @@ namespace LORVIVIO.Project.Commands
             String selectedFolderFilter = null;
             Boolean recurseFolders = false;
             if (!projectAddService.ShowAddNewDynamicFolder(
-                msgService, out selectedFolderPath, out selectedFolderFilter, out recurseFolders))
+                dialogService, out selectedFolderPath, out selectedFolderFilter, out recurseFolders))
             {
                 throw new OperationCanceledException();
             }
@@ -98,7 +98,7 @@ namespace LORVIVIO.Project.Commands
             List<ProjectDynamicFolderNode> dynamicFolders = new List<ProjectDynamicFolderNode>();
             // Collects the project's dynamic folders first, then checks the new folder against
             // each of them.
-            foreach (IHierarchyNode child in ((HierarchyNode)project).GetChildren(true))
+            foreach (IHierarchyNode child in project.GetChildren(true))
             {
                 if (child is ProjectDynamicFolderNode)
                 {
@@ -188,7 +188,7 @@ namespace LORVIVIO.Project.Commands
                 {
                     // Update this node
                     IHierarchyNode dynamicNode = null;
-                    foreach (IHierarchyNode child in ((HierarchyNode)project).GetChildren(true))
+                    foreach (IHierarchyNode child in project.GetChildren(true))
                     {
                         if (Object.ReferenceEquals(child.ProjectItem, existing))
                         {

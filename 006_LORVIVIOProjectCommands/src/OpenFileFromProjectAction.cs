@@ -157,7 +157,7 @@ namespace LORVIVIO.Project.Commands
                     UniversalLogFile logFile = new UniversalLogFile(
                         logPath,
                         FileMode.Create,
-                        default(FlushMode),
+                        FlushMode.Queued,
                         log,
                         1000);
                     // Node-specific document creation is used when the node supports it, otherwise
