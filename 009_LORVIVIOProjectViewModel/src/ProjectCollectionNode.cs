@@ -276,7 +276,7 @@ namespace LORVIVIO.Project.ViewModel
             get { return _isExpandable; }
             set
             {
-                SetProperty<bool>(ref this._isExpandable, value, "IsExpandable");
+                SetProperty(ref this._isExpandable, value, "IsExpandable");
             }
         }
 
@@ -742,7 +742,7 @@ namespace LORVIVIO.Project.ViewModel
         /// </summary>
         protected ProjectNode CreateProject(IHierarchyNode parent, ProjectItem item)
         {
-            String extension = Path.GetExtension(item.GetMetadata("Fullpath"));
+            String extension = Path.GetExtension(item.GetMetadata("FullPath"));
             StringComparison comparisonMode = StringComparison.OrdinalIgnoreCase;
             ProjectDefinition definitionToUse = null;
             foreach (ProjectDefinition definition in Definition.ProjectDefinitions)
@@ -967,7 +967,7 @@ namespace LORVIVIO.Project.ViewModel
             ProjectItem projectItem = Model.AddNewProjectItem("Folder", name);
             // Each new folder gets a fresh GUID stored at machine metadata level.
             projectItem.SetMetadata("UniqueIdentifier", Guid.NewGuid().ToString("D"), MetadataLevel.Machine);
-            HierarchyNode node = CreateFolderNode(this, projectItem) as HierarchyNode;
+            HierarchyNode node = CreateFolderNode(this, projectItem);
             node.IsExpandable = false;
             AddChild(node);
             return node;
@@ -1048,15 +1048,15 @@ namespace LORVIVIO.Project.ViewModel
             path = path.TrimEnd('\\');
 
             FolderNode node = null;
-            IHierarchyNode p = parent;
-            if (p == null)
+            IHierarchyNode parentNode = parent;
+            if (parentNode == null)
             {
-                p = this;
+                parentNode = this;
             }
 
             // Every child is cast to HierarchyNode, so all children of the parent must derive from
             // it or the loop throws.
-            foreach (HierarchyNode folder in p.GetChildren(false))
+            foreach (HierarchyNode folder in parentNode.GetChildren(false))
             {
                 String childPath = folder.Model.Include.TrimEnd('\\');
                 if (!String.Equals(childPath, path, StringComparison.OrdinalIgnoreCase))
@@ -1091,8 +1091,8 @@ namespace LORVIVIO.Project.ViewModel
                     projectItem = Model.AddNewProjectItem("Folder", path.TrimEnd('\\'));
                 }
 
-                node = CreateFolderNode(p, projectItem) as FolderNode;
-                p.AddChild(node);
+                node = CreateFolderNode(parentNode, projectItem);
+                parentNode.AddChild(node);
             }
 
             return node;
@@ -1288,7 +1288,7 @@ namespace LORVIVIO.Project.ViewModel
         {
             // Icon properties are bound to the UI, and this method is reached from a background
             // task, so the update is marshalled onto the UI thread.
-            DispatcherHelper.CheckBeginInvokeOnUI(new Action(() =>
+            DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
                 if (metadata == null || !metadata.IsMapped)
                 {
@@ -1333,7 +1333,7 @@ namespace LORVIVIO.Project.ViewModel
                 }
 
                 StateIcon = BitmapSource.Create(width, height, dpi, dpi, PixelFormats.Bgra32, null, pixels, stride);
-            }));
+            });
         }
         #endregion // Methods
 
@@ -1343,8 +1343,7 @@ namespace LORVIVIO.Project.ViewModel
         /// </summary>
         private void UpdateText()
         {
-            String text = "Collection '{0}' ({1} projects)";
-            Text = text.FormatCurrent((Name), _projectCount);
+            Text = "Collection '{0}' ({1} projects)".FormatCurrent(Name, _projectCount);
         }
 
         /// <summary>
