@@ -144,8 +144,8 @@ namespace LORVIVIO.Project.ViewModel
 
         private async Task<IList<IPerforceFileMetaData>> GetChildMetadataAsync()
         {
-            IPerforceService ps = ParentCollection.PerforceService;
-            if (ps == null)
+            IPerforceService perforceService = ParentCollection.PerforceService;
+            if (perforceService == null)
             {
                 // With no service there is no metadata, and every file node is then updated with
                 // null.
@@ -176,9 +176,9 @@ namespace LORVIVIO.Project.ViewModel
                 {
                     // The query runs inside the service's suppressed-exceptions scope, which is
                     // disposed even if the call throws.
-                    using (ps.SuspendExceptionsScope())
+                    using (perforceService.SuspendExceptionsScope())
                     {
-                        return ps.GetFileMetaData(filenames);
+                        return perforceService.GetFileMetaData(filenames);
                     }
                 };
 
