@@ -25,7 +25,7 @@ namespace LORVIVIO.Project.ViewModel
         /// <summary>
         /// Takes no start location; also reports addToCurrentCollection.
         /// </summary>
-        void ShowNewProjectSelector(ProjectCollectionNode collection, out Boolean addToCurrentCollection, out ProjectDefinition selected, out string fullPath);
+        void ShowNewProjectSelector(ProjectCollectionNode collection, out bool addToCurrentCollection, out ProjectDefinition selected, out string fullPath);
 
         /// <summary>
         /// Opens a modal window that asks the user to select a folder and extension filter

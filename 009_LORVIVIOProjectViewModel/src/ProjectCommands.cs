@@ -413,7 +413,7 @@ namespace LORVIVIO.Project.ViewModel
                     {
                         // The icon passed by whichever caller first creates the command is the one
                         // kept; later icons are ignored.
-                        command = ProjectCommands.CreateCommand((id).ToString(), icon);
+                        command = ProjectCommands.CreateCommand(id.ToString(), icon);
                         _internalCommands[index] = command;
                     }
                 }

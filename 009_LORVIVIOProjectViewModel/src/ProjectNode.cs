@@ -334,7 +334,7 @@ namespace LORVIVIO.Project.ViewModel
             {
                 HierarchyNode folder;
                 string filter = node.Model.GetMetadata("Filter");
-                IHierarchyNode parent = filter != null && folders.TryGetValue(filter, out folder) && folder != node ? folder : (IHierarchyNode)this;
+                IHierarchyNode parent = filter != null && folders.TryGetValue(filter, out folder) && folder != node ? folder : this;
                 node.ChangeParent(parent);
                 parent.AddChild(node);
             }
