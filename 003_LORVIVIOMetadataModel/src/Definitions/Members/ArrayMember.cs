@@ -12,7 +12,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
-    #region Array Member Class (Metadata.Model.Members.ArrayMember)
+    #region Array Member Class (Metadata.Model.Definitions.Members.ArrayMember)
     /// <summary>
     /// Array type member 
     /// </summary>
@@ -692,6 +692,6 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
             }
         }
         #endregion Private Methods
-    } // Metadata.Model.Members.ArrayMember {Class}
+    } // Metadata.Model.Definitions.Members.ArrayMember {Class}
     #endregion
-} // Metadata.Model.Members {Namespace}
+} // Metadata.Model.Definitions.Members {Namespace}

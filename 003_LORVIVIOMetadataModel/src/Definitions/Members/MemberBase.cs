@@ -14,7 +14,7 @@ using LORVIVIO.Metadata.Model.Tunables;
 
 namespace LORVIVIO.Metadata.Model.Definitions.Members
 {
-    #region Member Base Class (Metadata.Model.Members.MemberBase)
+    #region Member Base Class (Metadata.Model.Definitions.Members.MemberBase)
     /// <summary>
     /// Metadata member base class, that all member parser classes should derive from.
     /// </summary>
@@ -751,4 +751,4 @@ namespace LORVIVIO.Metadata.Model.Definitions.Members
         #endregion
     } // MemberBase
     #endregion
-} // Metadata.Model.Members
+} // Metadata.Model.Definitions.Members
