@@ -874,8 +874,8 @@ namespace LORVIVIO.Project.View
             DependencyObject s,
             DependencyPropertyChangedEventArgs e)
         {
-            ProjectCollectionExplorer exp = s as ProjectCollectionExplorer;
-            if (exp == null)
+            ProjectCollectionExplorer explorer = s as ProjectCollectionExplorer;
+            if (explorer == null)
             {
                 return;
             }
@@ -886,7 +886,7 @@ namespace LORVIVIO.Project.View
                 e.OldValue as ProjectCollectionNode;
             if (oldCollection != null)
             {
-                oldCollection.LoadedStateChanged -= exp.CollectionLoadedStateChanged;
+                oldCollection.LoadedStateChanged -= explorer.CollectionLoadedStateChanged;
             }
 
             ProjectCollectionNode newCollection =
@@ -894,17 +894,17 @@ namespace LORVIVIO.Project.View
             if (newCollection == null)
             {
                 // With no collection the tree shows nothing rather than keeping the old root.
-                exp.RootItemsSource = Enumerable.Empty<object>();
-                exp.CollectionLoaded = false;
+                explorer.RootItemsSource = Enumerable.Empty<object>();
+                explorer.CollectionLoaded = false;
                 return;
             }
 
-            newCollection.LoadedStateChanged += exp.CollectionLoadedStateChanged;
+            newCollection.LoadedStateChanged += explorer.CollectionLoadedStateChanged;
             // The collection node itself is the single root item of the tree.
-            exp.RootItemsSource = Enumerable.Repeat(newCollection, 1);
+            explorer.RootItemsSource = Enumerable.Repeat(newCollection, 1);
             // Copies the current loaded state, because LoadedStateChanged only reports later
             // changes.
-            exp.CollectionLoaded = newCollection.Loaded;
+            explorer.CollectionLoaded = newCollection.Loaded;
         }
 
         /// <summary>
