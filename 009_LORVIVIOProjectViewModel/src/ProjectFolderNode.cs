@@ -171,7 +171,7 @@ namespace LORVIVIO.Project.ViewModel
                 return new List<IPerforceFileMetaData>();
             }
 
-            Func<IList<IPerforceFileMetaData>> GetFileMetaDataDelegate =
+            Func<IList<IPerforceFileMetaData>> retrieveFunc =
                 () =>
                 {
                     // The query runs inside the service's suppressed-exceptions scope, which is
@@ -185,7 +185,7 @@ namespace LORVIVIO.Project.ViewModel
             // Runs the blocking metadata query on a thread-pool thread; when BeforeExpand is
             // called on the UI thread, the await resumes there, so the node updates happen on the
             // UI thread.
-            return await Task.Factory.StartNew(GetFileMetaDataDelegate);
+            return await Task.Factory.StartNew(retrieveFunc);
         }
         #endregion
     }
